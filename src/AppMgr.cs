@@ -1,0 +1,26 @@
+using UnityEngine;
+using SeldeNex;
+
+public class AppMgr : EventNode
+{
+    public static AppMgr Instance { get; private set; }
+
+    string _innerResPath = string.Empty;
+    string _externalResPath = string.Empty;
+
+    public string InnerResPathUrl {
+        get { return "jar://" + _innerResPath; }
+    }
+
+    public string ExternalResPathUrl {
+        get { return "jar://" + _externalResPath; }
+    }
+
+    void Awake()
+    {
+        Instance = this;
+
+        _innerResPath = Application.streamingAssetsPath;
+        _externalResPath = Application.persistentDataPath;
+    }
+}

@@ -1,0 +1,184 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+using AssetBundlePackage;
+using System.IO;
+
+namespace SeldeNex
+{
+    public class WWWRequestInfo : WWWOrResRequestBase
+    {
+        public WWW www;
+
+        private readonly string AbPath = string.Empty;
+
+        /// <summary>
+        /// Maps each asset wanted from this bundle to its listeners; one bundle download serves all
+        /// of them.
+        /// </summary>
+        public Dictionary<string, List<Action<UnityEngine.Object>>> DicFinishListener = new Dictionary<string, List<Action<UnityEngine.Object>>>();
+
+        public WWWRequestInfo(string abName, bool isKeepInMemory , bool async = true )
+        {
+            var PersistantPath = Application.persistentDataPath + "/YF/AbPrefab/" + Utility.GetPlatformName() + "/" + abName;
+
+            // A downloaded copy in persistent data takes priority over the bundle shipped with the
+            // app.
+            if (File.Exists(PersistantPath))
+            {
+                AbPath = AppMgr.Instance.ExternalResPathUrl;
+                AssetName = abName;
+                _assetFulName = AbPath + "/YF/AbPrefab/" + Utility.GetPlatformName() + "/" + abName;
+            }
+            else
+            {
+                AbPath = AppMgr.Instance.InnerResPathUrl;
+                AssetName = abName;
+                _assetFulName = AbPath + "/AbPrefab/" + Utility.GetPlatformName() + "/" + abName;        
+            }
+
+            IsKeepInMemory = isKeepInMemory;
+            _isAsync = async;
+        }
+
+        public override bool IsDone
+        {
+            get { return www != null && www.isDone; }
+        }
+
+        public override UnityEngine.Object AssetLoaded
+        {
+            // Bundle assets are delivered by OnLoadResfinish to listeners, never through this
+            // property.
+            get { return null; }
+        }
+
+        public override void DoLoad()
+        {
+            // The bundle is always downloaded through WWW; the sync flag only changes how assets
+            // are read from it.
+            www = new WWW(_assetFulName);
+        }
+
+        public override void OnLoadResfinish()
+        {
+            AssetBundle ab = null;
+            // The bundle is read only when there was no error; either way the WWW is disposed
+            // before use of ab.
+            if (string.IsNullOrEmpty(www.error))
+            {
+                ab = www.assetBundle;
+            }
+            else
+            {
+                DebugUtil.Error(www.url + ":" + www.error, true);
+            }
+            www.Dispose();
+            www = null;
+            if (ab == null)
+            {
+                // On failure every listener of every asset gets null so no caller waits forever.
+                foreach (var listener in DicFinishListener)
+                {
+
+                    for (int i = 0; i < listener.Value.Count; i++)
+                    {
+                        //listener.Key 没有用， 只用了listener.Value
+                        listener.Value[i](null);
+                    }
+                }
+
+                return;
+            }
+
+            if (_isAsync)
+            {
+                foreach (var listener in DicFinishListener)
+                {
+                    // Each asset loads in its own coroutine, and each one unloads the bundle when
+                    // it finishes.
+                    ResMgr.Instance.StartCoroutine(LoadAbSync(ab, listener.Key, listener.Value, IsKeepInMemory));
+                }
+            }
+            else
+            {
+                foreach (var listener in DicFinishListener)
+                {
+                    var abInfo = ResMgr.Instance.GetAbInfo(listener.Key);
+                    // Throws if the name is missing from the ver table, since abInfo is then null.
+                    var asset = ab.LoadAsset(abInfo.FullName);
+                    var assetPack=new AssetPack(asset,IsKeepInMemory);
+                    ResMgr.Instance.AddLoadedAsset(listener.Key, assetPack);
+                    for (int i = 0; i < listener.Value.Count; i++)
+                    {
+                        if (listener.Value[i] != null)
+                        {
+                            listener.Value[i](asset);
+                        }
+                    }
+                    ResMgr.Instance.AddAssetToName(listener.Key);
+                }
+                   
+                // Unload(false) frees the bundle but keeps assets already loaded from it.
+                ab.Unload(false);
+            }
+        }
+
+
+        private System.Collections.IEnumerator LoadAbSync(AssetBundle ab, string assetName, List<Action<UnityEngine.Object>> loadListener, bool isKeepInMemory)
+        {
+            var abInfo = ResMgr.Instance.GetAbInfo(assetName);
+            var abRequest = ab.LoadAssetAsync(abInfo.FullName);
+            yield return abRequest;
+
+            // Waits one more frame after the load completes before handing the asset on.
+            yield return 0;
+            if (abRequest != null && abRequest.isDone)
+            {
+                var assetPack = new AssetPack(abRequest.asset, IsKeepInMemory);
+                ResMgr.Instance.AddLoadedAsset(assetName, assetPack);
+                for (int i = 0; i < loadListener.Count; i++)
+                {
+                    loadListener[i](assetPack.Asset);
+                }
+                ResMgr.Instance.AddAssetToName(assetName);
+            }
+            else
+            {
+                for (int i = 0; i < loadListener.Count; i++)
+                {
+                    loadListener[i](null);
+                }
+            }
+            abRequest = null;
+            // Every asset coroutine unloads the same bundle, so other coroutines sharing it may
+            // still be reading.
+            ab.Unload(false);
+        }
+
+        public override void AddLoadListener(Action<UnityEngine.Object> loadListener, string assetName)
+        {
+            // Null listeners are dropped, so an asset name with no listener is not loaded from the
+            // bundle.
+            if (loadListener == null)
+            {
+                return;
+            }
+            List<Action<UnityEngine.Object>> listeners = null;
+            if (DicFinishListener.ContainsKey(assetName))
+            {//如果这个资源名已经记录个监听列表
+                listeners = DicFinishListener[assetName];
+            }
+            else
+            {//不存在则创建个列表
+                listeners = new List<Action<UnityEngine.Object>>();
+                DicFinishListener.Add(assetName, listeners);
+            }
+            if (listeners.Contains(loadListener))
+            {
+                return;
+            }
+            listeners.Add(loadListener);
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace ValriTec
+{
+    [ExecuteInEditMode]
+    public class GridSnap : MonoBehaviour
+    {
+        private void Update()
+        {
+        }
+    }
+}
