@@ -14,6 +14,6 @@ public class AdmobIntAds : MonoBehaviour
 
     public void ShowInterstitialAd()
     {
-     
+        BelteLio.Ads.AdsManager.Instance.ShowInterstitial(null);
     }
 }

@@ -1,4 +1,4 @@
-using TalroDor.BallX;
+using TalroDor.CCBAN;
 using GameCore;
 using UnityEngine;
 using UnityEngine.UI;

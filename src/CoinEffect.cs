@@ -23,6 +23,9 @@ public class CoinEffect : MonoBehaviour
     private void Awake()
     {
         instance = this;
+        coinEffect01 = transform.Find("CoinEffect01").GetComponent<Animator>();
+        coinEffect02 = transform.Find("CoinEffect02").GetComponent<Animator>();
+        coinEffect03 = transform.Find("CoinEffect03").GetComponent<Animator>();
     }
 
 

@@ -104,12 +104,12 @@ public class CoinSystem : MonoBehaviour
         {
             if (i <= gameId)
             {
-                GameCore.EventDispatcher.TriggerEvent<EGameId>(GameCore.EMessageType.UnLockedGame, (EGameId)i);
+                EventDispatcher.TriggerEvent<EGameId>(GameCore.EMessageType.UnLockedGame, (EGameId)i);
                 dicUnLockedGame[(EGameId)i] = true;
             }
             else
             {
-                GameCore.EventDispatcher.TriggerEvent<EGameId>(GameCore.EMessageType.LockedGame, (EGameId)i);
+                EventDispatcher.TriggerEvent<EGameId>(GameCore.EMessageType.LockedGame, (EGameId)i);
 
                 dicUnLockedGame[(EGameId)i] = false;
 
@@ -141,7 +141,7 @@ public class CoinSystem : MonoBehaviour
                     // Saving this id as GameId means the next launch unlocks every id up to it,
                     // not only this one.
                     PlayerPrefs.SetInt("GameId", (int)eGameId);
-                    GameCore.EventDispatcher.TriggerEvent<EGameId>(GameCore.EMessageType.UnLockedGame, eGameId);
+                    EventDispatcher.TriggerEvent<EGameId>(GameCore.EMessageType.UnLockedGame, eGameId);
 
                 });
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Puzzle;
 
 /// <summary>
 /// None is -1 so that 0 stays a real game; default(EGameId) is therefore Jump, not None.

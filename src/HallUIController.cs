@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using BelteLio.Ads;
-using BelteLio.Json;
 
 public class HallUIController : MonoBehaviour
 {

@@ -60,6 +60,19 @@ public class SdkForAndroid: SdkBase
     public SdkForAndroid()
     {
     }
+
+    public override void ShowBanner()
+    {
+        BelteLio.Ads.AdsManager.Instance.ShowBanner();
+    }
+    public override void HideBanner()
+    {
+        BelteLio.Ads.AdsManager.Instance.CloseBanner();
+    }
+    public override void ShowPopupAd()
+    {
+        BelteLio.Ads.AdsManager.Instance.ShowInterstitial(null);
+    }
 }
 
 public class SDKConroller : MonoBehaviour
@@ -189,6 +202,7 @@ public class SDKConroller : MonoBehaviour
         }
         else
         {
+            _sdkApi.ShowPopupAd();
         }
     }
 
@@ -196,6 +210,14 @@ public class SDKConroller : MonoBehaviour
 
     public void ShowPopupAdOrVideo(bool isRewardVideo = true, Action finishHandle = null, Action notFinishHandle = null)
     {
+        if (isRewardVideo)
+        {
+            BelteLio.Ads.AdsManager.Instance.ShowVideo(finishHandle);
+        }
+        else
+        {
+            BelteLio.Ads.AdsManager.Instance.ShowInterstitial(finishHandle);
+        }
     }
     
     //广告初始化

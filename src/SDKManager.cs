@@ -9,7 +9,9 @@ using BelteLio.Ads;
 
 public enum E_StartUpType
 {
+    Addit,
     FirstUI,
+    SecondUI,
     Fail,
 }
 public class SDKManager : MonoBehaviour
@@ -95,39 +97,55 @@ public class SDKManager : MonoBehaviour
 
     /// <summary> 移除所有的横幅 </summary>
     public void RemoveAllBanner()
-    { 
+    {
+        AdsManager.Instance.CloseBanner();
     }
 /// <summary> 显示插页 </summary> 
     public void ShowInterstitial()
-    {}
+    {
+        AdsManager.Instance.ShowInterstitial(null);
+    }
 
     /// <summary> 加载插页 </summary>
     public void LoadInterstitial(bool isAutoshow = false)
-    {} 
+    {
+        try
+        {
+            AdsManager.Instance.LoadInterstitial();
+        }
+        catch (Exception e)
+        {
+            // AdsManager creates its ads in Start and loads them there, so a load from Awake is early.
+            Debug.Log("插页广告未就绪 ：" + e.Message);
+        }
+    }
 
 
 
 
     public bool IsInterstitialReady()
-    { 
-        return false;
+    {
+        return AdsManager.Instance.IsInterstitialLoaded;
     }
 
     public bool IsRewardedVideoReady()
     {
-        return false;
+        return AdsManager.Instance.IsVideoLoaded;
     }
 
 
     /// <summary> 加载视频 </summary>
     public void LoadRewardedVideo(bool isAutoShow = true)
     {
+        AdsManager.Instance.LoadVideo();
     }
 
 
     /// <summary> 显示视频广告 </summary> 
     public void ShowRewardedVideo()
-    {  }
+    {
+        AdsManager.Instance.ShowVideo(null);
+    }
 
 
     public void ShowBanner(float changeTime, int adPosition = 8)
@@ -151,7 +169,8 @@ public class SDKManager : MonoBehaviour
     public void ShowBanner()
     {
         try
-        { 
+        {
+            AdsManager.Instance.ShowBanner();
         }
         catch (Exception e)
         {

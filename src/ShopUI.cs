@@ -193,6 +193,7 @@ public class ShopUI : MonoBehaviour
     }
     private void ButtonAddCoin_OnClick()
     {
+        BelteLio.Ads.AdsManager.Instance.ShowVideo(OnLoadAdFinished);
     }
 
     private void OnLoadAdFinished()

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using BelteLio.Ads;
+using GameCore;
 
 /// <summary>
 /// Check-in panel: one plain and one video button, plus one toggle per day of the cycle.

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using GameCore;
 using MiniGames.Snake2;
-using ZKW;
 
 /// <summary>
 /// Snake revive by coins; each paid revive doubles the next price.

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using MiniGamesHall;
 using UnityEngine.UI;
-using BelteLio.Store;
 using GameCore;
 using BelteLio.Ads;
 using DG.Tweening;
@@ -171,7 +170,7 @@ public class StoreUI : MonoBehaviour
         if(CoinEntity.Instance.times >= 5)
         {
             EventDispatcher.TriggerEvent(EMessageType.TipSetactive);
-            EventDispatcher.TriggerEvent(EMessageType.ShowTip, "Tips", "今日次数超限");
+            EventDispatcher.TriggerEvent(EMessageType.ShowTip, "Tips", "今日次数超限", (DelPositive)null, (DelNegative)null);
             return;
         }
         AdsClickTimeAdd(5);
@@ -183,7 +182,7 @@ public class StoreUI : MonoBehaviour
 
         CoinsEffect.instance.Play(orginTrans,targetTrans, () => {
             EventDispatcher.TriggerEvent(EMessageType.TipSetactive);
-            EventDispatcher.TriggerEvent(EMessageType.ShowTip, "任务完成", "获得" + count + "金币");
+            EventDispatcher.TriggerEvent(EMessageType.ShowTip, "任务完成", "获得" + count + "金币", (DelPositive)null, (DelNegative)null);
             EventDispatcher.TriggerEvent(EMessageType.InitCoin);
         });
     }
@@ -205,7 +204,7 @@ public class StoreUI : MonoBehaviour
 
             CoinsEffect.instance.Play(orginTrans, targetTrans, () => {
                 EventDispatcher.TriggerEvent(EMessageType.TipSetactive);
-                EventDispatcher.TriggerEvent(EMessageType.ShowTip, "任务完成", "获得5金币");
+                EventDispatcher.TriggerEvent(EMessageType.ShowTip, "任务完成", "获得5金币", (DelPositive)null, (DelNegative)null);
                 EventDispatcher.TriggerEvent(EMessageType.InitCoin);
             });
         }
@@ -215,7 +214,7 @@ public class StoreUI : MonoBehaviour
     {
         CoinSystem.instance.SubCoin(count, callback);
         EventDispatcher.TriggerEvent(EMessageType.TipSetactive);
-        EventDispatcher.TriggerEvent(EMessageType.ShowTip, "任务完成", "获得5金币");
+        EventDispatcher.TriggerEvent(EMessageType.ShowTip, "任务完成", "获得5金币", (DelPositive)null, (DelNegative)null);
         EventDispatcher.TriggerEvent(EMessageType.InitCoin);
     }
 

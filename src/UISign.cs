@@ -9,7 +9,6 @@ using MiniGames.Snake2;
 using UnityEngine.Networking;
 using LitJson;
 using UnityEngine.SceneManagement;
-using Assets.Scripts;
 using BelteLio.Ads;
 
 /// <summary>

@@ -25,7 +25,7 @@ public class UITip : UIBase {
 
     protected override void OnMyInitUI()
     {
-        if(SceneMgr.Instance.CurrentSceneType == ESceneType.Menu)
+        if(SceneMgr.Instance.CurrentSceneType == E_SceneType.Hall)
         {
             contentPane.SetPosition(0, GRoot.inst.height*0.5f, 0);
         }

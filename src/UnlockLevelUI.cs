@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using BelteLio.Ads;
-using ZKW;
 using GameCore;
 using MiniGames.PuzzleBall;
 
@@ -46,6 +45,7 @@ public class UnlockLevelUI : MonoBehaviour
 
     void ButtonVideoUnlock_OnClick()
     {
+        AdsManager.Instance.ShowVideo(OnLoadAdFinished);
     }
 
     void ButtonClose_OnClick()
@@ -70,7 +70,7 @@ public class UnlockLevelUI : MonoBehaviour
             PlayerPrefs.SetInt("PuzzleBallLevel", Prefs.currentLevel);
             EventDispatcher.TriggerEvent<string, string, DelPositive>(EMessageType.ShowDialog, LanguageDefine.Get(LanguageKey.Tips), LanguageDefine.Get(LanguageKey.UnlockSuccess), () =>
             {
-                CUtils.LoadScene(E_SceneType.PuzzleBall_Main, true);
+                SceneMgr.Instance.LoadSceneAsync(E_SceneType.PuzzleBall_Main, true);
             });
         }
         else
@@ -91,7 +91,7 @@ public class UnlockLevelUI : MonoBehaviour
             SelectLevelControler.instance.tipUI.gameObject.SetActive(true);
             EventDispatcher.TriggerEvent<string, string, DelPositive>(EMessageType.ShowDialog, LanguageDefine.Get(LanguageKey.Tips), LanguageDefine.Get(LanguageKey.UnlockSuccess), () =>
             {
-                CUtils.LoadScene(E_SceneType.PuzzleBall_Main, true);
+                SceneMgr.Instance.LoadSceneAsync(E_SceneType.PuzzleBall_Main, true);
             });
         });
     }

@@ -46,21 +46,21 @@ namespace MiniGamesHall
         }
         private void ButtonJump_OnClick()
         {
-            // The keys "jump", "snake", "2048" and "tower" are matched by UIHall; renaming one
+            // The keys "Jump", "Snake", "Game2048" and "Tower" are matched by UIHall; renaming one
             // here breaks that game's launch.
-            UIHall.instance.OnItemClick("jump");
+            UIHall.instance.OnItemClick("Jump");
         }
         private void ButtonSnake_OnClick()
         {
-            UIHall.instance.OnItemClick("snake");
+            UIHall.instance.OnItemClick("Snake");
         }
         private void ButtonGame2048_OnClick()
         {
-            UIHall.instance.OnItemClick("2048");
+            UIHall.instance.OnItemClick("Game2048");
         }
         private void ButtonTower_OnClick()
         {
-            UIHall.instance.OnItemClick("tower");
+            UIHall.instance.OnItemClick("Tower");
         }
         private void ButtonMore_OnClick()
         {

@@ -92,7 +92,7 @@ namespace MiniGamesHall
             FirstPanel = transform.Find("FirstPanel");
             FirstPanel.transform.Find("JumpBtn").GetComponent<Button>().onClick.AddListener(() =>
             {
-                OnItemClick("jump");
+                OnItemClick("Jump");
             });
 
             FirstPanel.transform.Find("MoreBtn").GetComponent<Button>().onClick.AddListener(() =>
@@ -123,7 +123,7 @@ namespace MiniGamesHall
                     return;
                 }
 
-                OnItemClick("jump");
+                OnItemClick("Jump");
             });
 
             // In Addit start-up the JumpHall entry is shown and the sign-in panel is kept closed.
@@ -169,7 +169,7 @@ namespace MiniGamesHall
                 }
             });
             
-            BelteLio.Ads.AdsManager.Instance.ShowInterstitial();
+            BelteLio.Ads.AdsManager.Instance.ShowInterstitial(null);
         }
         
         /// <summary>
@@ -306,39 +306,39 @@ namespace MiniGamesHall
             _dpList.onValueChanged.AddListener(OnDropDownListValChanged);
             var btnGameJump =
                 transform.Find("Scroll View/Viewport/Content/ButtonJump").GetComponent<Button>();
-            btnGameJump.onClick.AddListener(() => { UnlockGame(EGameId.Jump, "jump"); });
+            btnGameJump.onClick.AddListener(() => { UnlockGame(EGameId.Jump, "Jump"); });
 
             var btnGameKnife =
                 transform.Find("Scroll View/Viewport/Content/ButtonKnife").GetComponent<Button>();
-            btnGameKnife.onClick.AddListener(() => { UnlockGame(EGameId.Knife, "knife"); });
+            btnGameKnife.onClick.AddListener(() => { UnlockGame(EGameId.Knife, "Knife"); });
 
             var btnGameTqwz =
                 transform.Find("Scroll View/Viewport/Content/ButtonTQWZ").GetComponent<Button>();
-            btnGameTqwz.onClick.AddListener(() => { UnlockGame(EGameId.TQWZ, "tqwz"); });
+            btnGameTqwz.onClick.AddListener(() => { UnlockGame(EGameId.TQWZ, "TQWZ"); });
 
             var btnGameTyt =
                 transform.Find("Scroll View/Viewport/Content/ButtonTYT").GetComponent<Button>();
-            btnGameTyt.onClick.AddListener(() => { UnlockGame(EGameId.TYT, "tyt"); });
+            btnGameTyt.onClick.AddListener(() => { UnlockGame(EGameId.TYT, "TYT"); });
 
             var btnGame2048 =
                 transform.Find("Scroll View/Viewport/Content/Button2048").GetComponent<Button>();
-            btnGame2048.onClick.AddListener(() => { UnlockGame(EGameId.Game2048, "2048"); });
+            btnGame2048.onClick.AddListener(() => { UnlockGame(EGameId.Game2048, "Game2048"); });
 
             var btnGameStar =
                 transform.Find("Scroll View/Viewport/Content/ButtonStar").GetComponent<Button>();
-            btnGameStar.onClick.AddListener(() => { UnlockGame(EGameId.Star, "star"); });
+            btnGameStar.onClick.AddListener(() => { UnlockGame(EGameId.Star, "Star"); });
             
             var btnGameTower =
                 transform.Find("Scroll View/Viewport/Content/ButtonTower").GetComponent<Button>();
-            btnGameTower.onClick.AddListener(() => { UnlockGame(EGameId.Tower, "tower"); });
+            btnGameTower.onClick.AddListener(() => { UnlockGame(EGameId.Tower, "Tower"); });
             
             var btnGameSnake =
                 transform.Find("Scroll View/Viewport/Content/ButtonSnake").GetComponent<Button>();
-            btnGameSnake.onClick.AddListener(() => { UnlockGame(EGameId.Snake, "snake"); });
+            btnGameSnake.onClick.AddListener(() => { UnlockGame(EGameId.Snake, "Snake"); });
             
             var btnGamePuzzleBall =
                 transform.Find("Scroll View/Viewport/Content/ButtonPuzzleBall").GetComponent<Button>();
-            btnGamePuzzleBall.onClick.AddListener(() => { UnlockGame(EGameId.PuzzleBall, "puzzleBall"); });
+            btnGamePuzzleBall.onClick.AddListener(() => { UnlockGame(EGameId.PuzzleBall, "PuzzleBall"); });
 
             #region 右上角按钮事件统一处理声明
 

@@ -43,7 +43,7 @@ namespace BelteLio.Ads
 
         public void JumpLeisureSubject()
         {
-
+            ads.JumpLeisureSubject();
         }
 
         public bool IsInterstitialLoaded
@@ -86,7 +86,7 @@ namespace BelteLio.Ads
 
         private void Start()
         {
-            ads = new VivoAds();
+            ads = new HuaweiAds();
             ads.CreatePay();
             ads.SetCheckPayOffine(null);
             CreateBanner("YOUR_BANNER_ID");
@@ -117,7 +117,7 @@ namespace BelteLio.Ads
             Debug.LogFormat("haveAd {0} , appid {1} , interid {2}", ret["haveAd"].ToString(), ret["platformdata"]["appid"].ToString(), ret["adddata"]["interid"][0].ToString());
 
 
-            ads = new VivoAds();
+            ads = new HuaweiAds();
             CreateBanner(ret["adddata"]["bannerid"][0].ToString());
             InterstitialId = ret["adddata"]["interid"][0].ToString();
             CreateInterstitial(InterstitialId);
@@ -233,7 +233,7 @@ namespace BelteLio.Ads
             });
         }
 
-        public void PayLevel_1(System.Action sucessCallBack, System.Action failedCallBack)
+        public void PayLevel_1(System.Action sucessCallBack, System.Action failedCallBack = null)
         {
             int sucessCallBackId = CreateCallBackID(sucessCallBack);
             int failedCallBackId = CreateCallBackID(failedCallBack);
@@ -247,7 +247,7 @@ namespace BelteLio.Ads
                 callBackEvents.Remove(sucessCallBackId);
             });
         }
-        public void PayLevel_2(System.Action sucessCallBack, System.Action failedCallBack)
+        public void PayLevel_2(System.Action sucessCallBack, System.Action failedCallBack = null)
         {
             int sucessCallBackId = CreateCallBackID(sucessCallBack);
             int failedCallBackId = CreateCallBackID(failedCallBack);
@@ -262,7 +262,7 @@ namespace BelteLio.Ads
             });
         }
 
-        public void PayLevel_3(System.Action sucessCallBack, System.Action failedCallBack)
+        public void PayLevel_3(System.Action sucessCallBack, System.Action failedCallBack = null)
         {
             int sucessCallBackId = CreateCallBackID(sucessCallBack);
             int failedCallBackId = CreateCallBackID(failedCallBack);
@@ -277,7 +277,7 @@ namespace BelteLio.Ads
             });
         }
 
-        public void PayLevel_4(System.Action sucessCallBack, System.Action failedCallBack)
+        public void PayLevel_4(System.Action sucessCallBack, System.Action failedCallBack = null)
         {
             int sucessCallBackId = CreateCallBackID(sucessCallBack);
             int failedCallBackId = CreateCallBackID(failedCallBack);
@@ -292,7 +292,7 @@ namespace BelteLio.Ads
             });
         }
 
-        public void PayLevel_5(System.Action sucessCallBack, System.Action failedCallBack)
+        public void PayLevel_5(System.Action sucessCallBack, System.Action failedCallBack = null)
         {
             int sucessCallBackId = CreateCallBackID(sucessCallBack);
             int failedCallBackId = CreateCallBackID(failedCallBack);
@@ -307,7 +307,7 @@ namespace BelteLio.Ads
             });
         }
 
-        public void PayLevel_6(System.Action sucessCallBack, System.Action failedCallBack)
+        public void PayLevel_6(System.Action sucessCallBack, System.Action failedCallBack = null)
         {
             int sucessCallBackId = CreateCallBackID(sucessCallBack);
             int failedCallBackId = CreateCallBackID(failedCallBack);

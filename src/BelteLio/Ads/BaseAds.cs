@@ -43,7 +43,7 @@ namespace BelteLio.Ads
 
         public void JumpLeisureSubject()
         {
-
+            activy.Call("JumpLeisureSubject");
         }
 
 

@@ -44,7 +44,7 @@ namespace MiniGames.PuzzleBall
 
         private void ButtonGetHint_OnClick()
         {
-
+            BelteLio.Ads.AdsManager.Instance.ShowVideo(OnLoadADFinished);
         }
         private void Update()
         {

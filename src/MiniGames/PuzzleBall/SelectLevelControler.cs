@@ -13,6 +13,8 @@ namespace MiniGames.PuzzleBall
         public RectTransform scrollRect;                        //scrollview自身大小  
 
         public Transform tipUI;
+        public UnityEngine.UI.Button giftButton;
+        public UnityEngine.UI.Text giftTimeText;
         public static SelectLevelControler instance;
 
         protected override void Start()
@@ -90,6 +92,20 @@ namespace MiniGames.PuzzleBall
             set
             {
                 PlayerPrefs.SetString("PuzzleBall_LastBonusTime", value.ToFileTime() + string.Empty);
+            }
+        }
+
+        /// <summary>
+        /// 礼物状态：可领取时按钮可点、倒计时隐藏，否则按钮不可点并显示剩余时间
+        /// </summary>
+        void updateGiftStatus()
+        {
+            bool avalible = GiftAvalible;
+            giftButton.interactable = avalible;
+            giftTimeText.gameObject.SetActive(!avalible);
+            if (!avalible)
+            {
+                giftTimeText.text = RemendingTimeSpanForGift.ToString(@"hh\:mm\:ss");
             }
         }
 

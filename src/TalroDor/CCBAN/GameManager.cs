@@ -98,6 +98,10 @@ namespace TalroDor.CCBAN
         [SerializeField]
         public  int numberOfPlayToShowInterstitial = 3;
 
+        public static GameManager instance;
+
+        public Transform tipUI;
+
         private Rect screenRect;
 
         private float stepX;
@@ -135,6 +139,7 @@ namespace TalroDor.CCBAN
 
         private void Start()
         {
+            instance = this;
             // CreateCell indexes both arrays with the same i, so a length mismatch has to stop
             // startup.
             if (brickPrefabs.Length != brickProbabilities.Length)
@@ -246,6 +251,7 @@ namespace TalroDor.CCBAN
         {
             ManageBricks();
             ManageLevelUp();
+            ManageAddCoin();
             ManageDifficulty();
         }
 

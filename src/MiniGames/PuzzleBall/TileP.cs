@@ -1,0 +1,10 @@
+namespace MiniGames.PuzzleBall
+{
+    /// <summary>
+    /// 关卡数据里的一格
+    /// </summary>
+    [System.Serializable]
+    public class TileP
+    {
+    }
+}

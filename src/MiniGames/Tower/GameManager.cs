@@ -1,0 +1,33 @@
+using UnityEngine;
+
+namespace MiniGames.Tower
+{
+    /// <summary>
+    /// 塔的游戏管理（游戏本身不在此处，只有复活按钮用到的部分）
+    /// </summary>
+    public class GameManager : MonoBehaviour
+    {
+        public static GameManager Instance { get; private set; }
+
+        public Transform tipUI;
+
+        /// <summary>
+        /// Set by the game when the tower falls; play resumes once it is cleared.
+        /// </summary>
+        public bool IsGameOver;
+
+        void Awake()
+        {
+            Instance = this;
+        }
+
+        /// <summary>
+        /// 复活：回到游戏中
+        /// </summary>
+        public void OnReliveButton()
+        {
+            IsGameOver = false;
+            Time.timeScale = 1;
+        }
+    }
+}

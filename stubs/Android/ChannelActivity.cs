@@ -1,0 +1,249 @@
+// Stand-in for the channel's Android SDK activity (UnityPlayer.currentActivity): ads, pay and exit, answered through the listener proxies.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace AndroidSdk
+{
+    /// <summary>
+    /// The activity behind currentActivity. Create* keep the listener proxy of each ad kind,
+    /// Load* make the ad ready, Show* use it up and answer through the proxy's
+    /// onListenerEvent(adtype, eventName, param). Pay answers "Failed" unless a test set
+    /// PayAnswersPaid. Every call is recorded in Calls.
+    /// </summary>
+    public sealed class ChannelActivity
+    {
+        public const string Banner = "BANNER";
+        public const string Interstitial = "INTERSTITIAL";
+        public const string Video = "VIDEO";
+        public const string FullVideo = "FULLVIDEO";
+        public const string PayType = "PAY";
+
+        /// <summary>Event name of a completed payment, as the game's pay listener expects it.</summary>
+        public const string PaidEvent = "Sucess";
+
+        private static readonly Dictionary<string, AndroidJavaProxy> _listeners = new Dictionary<string, AndroidJavaProxy>();
+        private static readonly HashSet<string> _loaded = new HashSet<string>();
+        private static readonly List<Action> _pending = new List<Action>();
+        private static PendingRunner _runner;
+
+        public static readonly ChannelActivity Instance = new ChannelActivity();
+
+        /// <summary>Every call the game made, e.g. "ShowVideo", "CreateBanner YOUR_BANNER_ID", "doPay 0.01".</summary>
+        public static readonly List<string> Calls = new List<string>();
+
+        /// <summary>When true, doPay answers paid. False by default; set only by tests.</summary>
+        public static bool PayAnswersPaid;
+
+        private ChannelActivity()
+        {
+        }
+
+        /// <summary>Forgets proxies, loaded ads, pending answers, calls, and sets pay back to unpaid.</summary>
+        public static void Reset()
+        {
+            _listeners.Clear();
+            _loaded.Clear();
+            _pending.Clear();
+            Calls.Clear();
+            PayAnswersPaid = false;
+        }
+
+        public void CreateBanner(AndroidJavaProxy listener, string id)
+        {
+            Create(Banner, listener, "CreateBanner " + id);
+        }
+
+        public void CreateInterstitial(AndroidJavaProxy listener, string id)
+        {
+            Create(Interstitial, listener, "CreateInterstitial " + id);
+        }
+
+        public void CreateVideo(AndroidJavaProxy listener, string id)
+        {
+            Create(Video, listener, "CreateVideo " + id);
+        }
+
+        public void CreateFullVideo(AndroidJavaProxy listener)
+        {
+            Create(FullVideo, listener, "CreateFullVideo");
+        }
+
+        public void CreatePay(AndroidJavaProxy listener)
+        {
+            Create(PayType, listener, "CreatePay");
+        }
+
+        public void LoadBanner()
+        {
+            Load(Banner, "LoadBanner");
+        }
+
+        public void LoadInterstitial()
+        {
+            Load(Interstitial, "LoadInterstitial");
+        }
+
+        public void LoadVideo()
+        {
+            Load(Video, "LoadVideo");
+        }
+
+        public void LoadFullVideo()
+        {
+            Load(FullVideo, "LoadFullVideo");
+        }
+
+        public bool IsInterstitialLoaded()
+        {
+            return _loaded.Contains(Interstitial);
+        }
+
+        public bool IsVideoLoaded()
+        {
+            return _loaded.Contains(Video);
+        }
+
+        public bool IsFullVideoLoaded()
+        {
+            return _loaded.Contains(FullVideo);
+        }
+
+        public void ShowBanner()
+        {
+            Calls.Add("ShowBanner");
+        }
+
+        public void CloseBanner()
+        {
+            Calls.Add("CloseBanner");
+        }
+
+        /// <summary>Plays the video to its end: "Reward" "true", then "Close".</summary>
+        public void ShowVideo()
+        {
+            Calls.Add("ShowVideo");
+            if (UseUp(Video))
+            {
+                Send(Video, "Reward", "true");
+                Send(Video, "Close", string.Empty);
+            }
+        }
+
+        public void ShowInterstitial()
+        {
+            Calls.Add("ShowInterstitial");
+            if (UseUp(Interstitial))
+            {
+                Send(Interstitial, "Finished", string.Empty);
+                Send(Interstitial, "Close", string.Empty);
+            }
+        }
+
+        public void ShowFullVideo()
+        {
+            Calls.Add("ShowFullVideo");
+            if (UseUp(FullVideo))
+            {
+                Send(FullVideo, "Finished", string.Empty);
+                Send(FullVideo, "Close", string.Empty);
+            }
+        }
+
+        public void CloseInterstitial()
+        {
+            Calls.Add("CloseInterstitial");
+        }
+
+        public void CloseVideo()
+        {
+            Calls.Add("CloseVideo");
+        }
+
+        public void CloseFullVideo()
+        {
+            Calls.Add("CloseFullVideo");
+        }
+
+        /// <summary>
+        /// Starts a payment. The answer comes on the next frame (the pay page is the user's),
+        /// "Failed" unless PayAnswersPaid.
+        /// </summary>
+        public void doPay(string amount, string desc, string title)
+        {
+            Calls.Add("doPay " + amount);
+            string answer = PayAnswersPaid ? PaidEvent : "Failed";
+            EnsureRunner();
+            _pending.Add(() => Send(PayType, answer, amount));
+        }
+
+        public void exitGame()
+        {
+            Calls.Add("exitGame");
+            Application.Quit();
+        }
+
+        public void JumpLeisureSubject()
+        {
+            Calls.Add("JumpLeisureSubject");
+        }
+
+        private static void Create(string adType, AndroidJavaProxy listener, string call)
+        {
+            Calls.Add(call);
+            _listeners[adType] = listener;
+        }
+
+        private static void Load(string adType, string call)
+        {
+            Calls.Add(call);
+            _loaded.Add(adType);
+        }
+
+        /// <summary>Marks a ready ad as shown; an ad not ready answers "Error" instead.</summary>
+        private static bool UseUp(string adType)
+        {
+            if (_loaded.Remove(adType))
+            {
+                return true;
+            }
+            Send(adType, "Error", "not loaded");
+            return false;
+        }
+
+        private static void Send(string adType, string eventName, string param)
+        {
+            AndroidJavaProxy listener;
+            if (_listeners.TryGetValue(adType, out listener) && listener != null)
+            {
+                listener.Invoke("onListenerEvent", new object[] { adType, eventName, param });
+            }
+        }
+
+        /// <summary>Hidden runner for answers due on the next frame; remade when destroyed.</summary>
+        private static void EnsureRunner()
+        {
+            if (_runner != null)
+            {
+                return;
+            }
+            _pending.Clear();
+            GameObject go = new GameObject("[AndroidSdk]");
+            UnityEngine.Object.DontDestroyOnLoad(go);
+            _runner = go.AddComponent<PendingRunner>();
+        }
+
+        private sealed class PendingRunner : MonoBehaviour
+        {
+            private void Update()
+            {
+                Action[] due = _pending.ToArray();
+                _pending.Clear();
+                foreach (Action action in due)
+                {
+                    action();
+                }
+            }
+        }
+    }
+}
