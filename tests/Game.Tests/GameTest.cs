@@ -9,8 +9,8 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Base of every test: a fresh engine, empty PlayerPrefs and event router, ReliveData at its
-    /// defaults, and the Debug messages of the test collected in <see cref="Logs"/>.
+    /// Base of every test: a fresh engine, the Android SDK stand-in unpaid and empty, empty PlayerPrefs
+    /// and event router, ReliveData at its defaults, and the test's Debug messages in <see cref="Logs"/>.
     /// </summary>
     public abstract class GameTest : IDisposable
     {
@@ -19,6 +19,7 @@ namespace Game.Tests
         protected GameTest()
         {
             EngineHost.Reset();
+            AndroidSdk.ChannelActivity.Reset();
             EventDispatcher.Cleanup();
             ReliveData.reliveTime = 1;
             ReliveData.reliveCoin = 20;
