@@ -22,6 +22,8 @@ public class ScreenFader : MonoBehaviour
     /// </summary>
     public float fadeTime = 0.3f;
 
+    bool _isFading;
+
     void Awake()
     {
         instance = this;
@@ -29,18 +31,25 @@ public class ScreenFader : MonoBehaviour
     }
 
     /// <summary>
-    /// Fades out, loads the scene named after sceneType, then fades in.
+    /// Fades out, loads the scene named after sceneType, then fades in. A request made while a fade
+    /// runs is ignored, so two listeners of one button load the scene once.
     /// </summary>
     public void GotoScene(E_SceneType sceneType)
     {
+        if (_isFading)
+        {
+            return;
+        }
         StartCoroutine(FadeAndLoad(sceneType));
     }
 
     IEnumerator FadeAndLoad(E_SceneType sceneType)
     {
+        _isFading = true;
         yield return Fade(0f, 1f);
         SceneManager.LoadScene(sceneType.ToString());
         yield return Fade(1f, 0f);
+        _isFading = false;
     }
 
     IEnumerator Fade(float from, float to)

@@ -129,12 +129,14 @@ public class SettingUI : MonoBehaviour
             ReliveData.isLogin = true;
             ReliveData.playerName = playerName;
             // Grants 20 coins when the date check says it is a new day. The check runs again on
-            // every enable, so the bonus depends on that check moving the stored date on.
+            // every enable, so the date is moved on once the bonus is granted.
             if (DateInfo.Instance.CheckLoginGameDateTime())
             {
+                DateInfo.Instance.loginGameDate = System.DateTime.Now.ToString();
                 UIHall.tipUI.gameObject.SetActive(true);
                 // The 20 here must match the 20 in the dialog text below.
-                CoinEntity.Instance.coin += 20;
+                CoinSystem.instance.AddCoin(20);
+                EventDispatcher.TriggerEvent(EMessageType.InitCoin);
                 textCoin.gameObject.SetActive(false);
                 imageCoin.gameObject.SetActive(false);
                 ReliveData.isLoginDaily = 1;
