@@ -55,7 +55,8 @@ namespace DG.Tweening
 
         /// <summary>
         /// startup runs on the first update: it reads the start value and returns the setter
-        /// taking the eased fraction 0..1. targetAlive false stops the tween without OnComplete.
+        /// taking the eased fraction 0..1 (no startup: the tween only waits its duration).
+        /// targetAlive false stops the tween without OnComplete.
         /// </summary>
         internal Tweener(float duration, Func<bool> targetAlive, Func<Action<float>> startup)
         {
@@ -159,35 +160,4 @@ namespace DG.Tweening
         }
     }
 
-    /// <summary>A tween that only waits its duration, then completes (used for timed stand-ins).</summary>
-    internal sealed class DelayTween : Tween
-    {
-        private readonly Func<bool> _targetAlive;
-
-        internal DelayTween(float duration, Func<bool> targetAlive)
-        {
-            this.duration = duration;
-            _targetAlive = targetAlive;
-        }
-
-        internal override float Advance(float dt)
-        {
-            if (!active)
-            {
-                return 0f;
-            }
-            if (_targetAlive != null && !_targetAlive())
-            {
-                active = false;
-                return 0f;
-            }
-            elapsed += dt;
-            if (elapsed < duration)
-            {
-                return -1f;
-            }
-            Complete();
-            return elapsed - duration;
-        }
-    }
 }

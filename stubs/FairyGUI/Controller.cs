@@ -78,7 +78,7 @@ namespace FairyGUI
         {
             Stop();
             playing = true;
-            DelayTween timer = new DelayTween(totalDuration, () => !_owner.isDisposed);
+            Tweener timer = new Tweener(totalDuration, () => !_owner.isDisposed, null);
             timer.unscaledTime = true;
             timer.onComplete = () =>
             {
