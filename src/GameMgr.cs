@@ -109,7 +109,7 @@ public class GameMgr : MonoBehaviour
     private void Start()
     {
         UIMgr.Instance.PreLoadUI(); // 放在Awake里面，音效会不播放 and 用户可能点击了主界面的按钮
-        
+        InitAds();
     }
 
     void Update()

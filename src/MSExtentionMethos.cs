@@ -51,8 +51,8 @@ public static class MSExtentionMethos
         foreach (string s in words)
         {
             // The length includes the trailing space. Width 10 turns "aa bbb cccc" into "aa bbb "
-            // and "cccc ". Long words are never split.
-            if ((currentString + s).Length > columnWidth)
+            // and "cccc ". Long words are never split, and a long first word starts no empty line.
+            if (currentString.Length > 0 && (currentString + s).Length > columnWidth)
             {
                 stringBuilder.AppendLine(currentString);
                 currentString = string.Empty;

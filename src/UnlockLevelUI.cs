@@ -64,7 +64,7 @@ public class UnlockLevelUI : MonoBehaviour
         SelectLevelControler.instance.tipUI.gameObject.SetActive(true);
         if (CoinEntity.Instance.coin >= (Prefs.currentLevel / 10) * ReliveData.reliveCoin)
         {
-            CoinEntity.Instance.coin -= (Prefs.currentLevel / 10) * ReliveData.reliveCoin; 
+            CoinSystem.instance.SubCoin((Prefs.currentLevel / 10) * ReliveData.reliveCoin);
             // Saving currentLevel under "PuzzleBallLevel" records the unlocked level before the
             // scene reloads.
             PlayerPrefs.SetInt("PuzzleBallLevel", Prefs.currentLevel);

@@ -1,0 +1,90 @@
+using AndroidSdk;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class Job15FreeReviveTests : AdsSceneTest
+    {
+        [Theory]
+        [InlineData("Game2048")]
+        [InlineData("JumpNew")]
+        [InlineData("Snake")]
+        [InlineData("Tower")]
+        [InlineData("BallTQWZ")]
+        [InlineData("BallTYT")]
+        public void RewardedVideoRevivesWithoutCoins(string game)
+        {
+            Boot(coins: 50);
+            var rig = ReviveRig.Build(game, free: true);
+            Assert.True(rig.AdIcon.activeSelf);
+
+            Assert.True(EngineHost.Click(rig.Button));
+            Assert.Contains("ShowVideo", ChannelActivity.Calls);
+            Assert.False(ReliveData.isRelive); // the reward comes in AdsManager's next Update
+            EngineHost.RunSeconds(1);
+
+            Assert.True(ReliveData.isRelive);
+            Assert.True(rig.Resumed());
+            Assert.Equal(50, PlayerPrefs.GetInt("Coin"));
+            Assert.Equal(1, ReliveData.reliveTime);
+        }
+
+        [Theory]
+        [InlineData("Game2048")]
+        [InlineData("JumpNew")]
+        [InlineData("Snake")]
+        [InlineData("Tower")]
+        [InlineData("BallTQWZ")]
+        [InlineData("BallTYT")]
+        public void SpentFreeReviveLeavesTheButtonOff(string game)
+        {
+            ReliveData.isRelive = true;
+            Boot();
+            var rig = ReviveRig.Build(game, free: true);
+
+            Assert.False(rig.AdIcon.activeSelf);
+            Assert.False(EngineHost.Click(rig.Button));
+            Assert.DoesNotContain("ShowVideo", ChannelActivity.Calls);
+        }
+
+        [Fact]
+        public void SecondVideoInTheSameRunDoesNotReviveAgain()
+        {
+            Boot();
+            var rig = ReviveRig.Build("BallTYT", free: true);
+            Assert.True(EngineHost.Click(rig.Button));
+            EngineHost.RunFrames(2);
+            var mgr = MiniGamesBall.GameMgrBall.Instance;
+            Assert.False(mgr.IsGameOver);
+
+            mgr.IsGameOver = true; // lost again; the panel and its button stay up
+            Assert.True(EngineHost.Click(rig.Button));
+            EngineHost.RunFrames(2);
+            Assert.Equal(2, ChannelActivity.Calls.FindAll(c => c == "ShowVideo").Count);
+            Assert.True(mgr.IsGameOver);
+        }
+
+        [Theory]
+        [InlineData("Game2048")]
+        [InlineData("JumpNew")]
+        [InlineData("Snake")]
+        [InlineData("Tower")]
+        [InlineData("BallTQWZ")]
+        [InlineData("BallTYT")]
+        public void SpinnerGivesUpAfterTheLimitWithNoVideo(string game)
+        {
+            ReliveData.loadAdLimitTime = 2f;
+            Boot();
+            var rig = ReviveRig.Build(game, free: true, spinning: true);
+
+            EngineHost.RunSeconds(1.9f);
+            Assert.True(rig.Spinner.gameObject.activeSelf);
+            Assert.True(rig.Interactable);
+            EngineHost.RunSeconds(0.2f);
+            Assert.Equal("No Video", rig.Label.text);
+            Assert.False(rig.Spinner.gameObject.activeSelf);
+            Assert.False(EngineHost.Click(rig.Button));
+        }
+    }
+}

@@ -1,0 +1,128 @@
+using System.Collections.Generic;
+using SeldeNex;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>A pooled object as a game would write one: it counts the pool's calls.</summary>
+    public class Job23PoolItem : MonoBehaviour, IPool
+    {
+        public int Created;
+        public int Used;
+        public int Deleted;
+
+        public void OnCreate(SimplePool simplePool, PrefabPool prefabPool) => Created++;
+
+        public void OnUse() => Used++;
+
+        public void OnDelete() => Deleted++;
+    }
+
+    /// <summary>The manager whose coroutines fill the pools.</summary>
+    public class Job23PoolOwner : MonoBehaviour
+    {
+    }
+
+    /// <summary>Job 23: SimplePool/PrefabPool create over frames, get with a reserve, return, delete, destroy.</summary>
+    public class Job23PoolTests : GameTest
+    {
+        private readonly Transform _parent;
+        private readonly SimplePool _pool;
+        private readonly Job23PoolItem _prefab;
+        private bool _filled;
+
+        public Job23PoolTests()
+        {
+            _parent = new GameObject("BallPool").transform;
+            _pool = new SimplePool(new GameObject("Mgr").AddComponent<Job23PoolOwner>(), _parent);
+            _prefab = EngineHost.NewPrefab("Ball").AddComponent<Job23PoolItem>();
+        }
+
+        private void Fill(int count, int minCount)
+        {
+            _pool.CreatePool(_prefab, () => _filled = true, count, minCount, 0.1f);
+        }
+
+        [Fact]
+        public void PoolFillsOverFramesAndHandsOutKeepingItsReserve()
+        {
+            Fill(3, 1);
+            EngineHost.RunFrame();
+            Assert.False(_filled);
+            Assert.True(_parent.childCount < 3);
+
+            EngineHost.RunSeconds(0.5f);
+            Assert.True(_filled);
+            Assert.Equal(3, _parent.childCount);
+
+            var got = new List<Job23PoolItem>();
+            for (int i = 0; i < 3; i++)
+            {
+                got.Add(_pool.GetGo<Job23PoolItem>());
+            }
+
+            // The third Get found only the reserve: a new one was made to keep it.
+            Assert.Equal(4, _parent.childCount);
+            Assert.Equal(3, new HashSet<Job23PoolItem>(got).Count);
+            Assert.All(got, g => Assert.Equal(1, g.Used));
+            var reserve = _parent.GetChild(3).GetComponent<Job23PoolItem>();
+            Assert.DoesNotContain(reserve, got);
+            Assert.All(got, g => Assert.Equal(1, g.Created));
+        }
+
+        [Fact]
+        public void ReturnedObjectIsResetAndHandedOutAfterOlderIdleOnes()
+        {
+            Fill(2, 1);
+            EngineHost.RunSeconds(0.5f);
+            var first = _pool.GetGo<Job23PoolItem>();
+            first.transform.SetParent(null);
+            first.gameObject.SetActive(true);
+
+            _pool.ReturnGo(first);
+
+            Assert.Equal(1, first.Deleted);
+            Assert.False(first.gameObject.activeSelf);
+            Assert.Same(_parent, first.transform.parent);
+            var next = _pool.GetGo<Job23PoolItem>();
+            Assert.NotSame(first, next);
+            Assert.Same(first, _pool.GetGo<Job23PoolItem>());
+        }
+
+        [Fact]
+        public void DeleteTakesOnlyIdleObjectsOut()
+        {
+            Fill(3, 1);
+            EngineHost.RunSeconds(0.5f);
+            var inUse = _pool.GetGo<Job23PoolItem>();
+            var idle = _parent.GetChild(1).GetComponent<Job23PoolItem>();
+
+            _pool.Delete(inUse);
+            _pool.Delete(idle);
+
+            Assert.Equal(0, inUse.Deleted);
+            Assert.Equal(1, idle.Deleted);
+            // Only one idle object is left, the reserve: the next Get makes a new one.
+            _pool.GetGo<Job23PoolItem>();
+            Assert.Equal(4, _parent.childCount);
+        }
+
+        [Fact]
+        public void SecondPoolForATypeIsRefusedAndDestroyPoolEndsIt()
+        {
+            Fill(1, 0);
+            _pool.CreatePool(EngineHost.NewPrefab("Other").AddComponent<Job23PoolItem>(), null, 5);
+            Assert.Contains(Logs, l => l.StartsWith("Error") && l.Contains("Job23PoolItem"));
+            EngineHost.RunSeconds(0.5f);
+            Assert.Equal(1, _parent.childCount);
+            Assert.Equal("Ball(Clone)", _parent.GetChild(0).name);
+
+            _pool.DestroyPool<Job23PoolItem>();
+            EngineHost.RunFrame();
+
+            Assert.True(_parent == null);
+            Assert.Null(_pool.GetGo<Job23PoolItem>());
+        }
+    }
+}
