@@ -58,10 +58,10 @@ public class TipUI : MonoBehaviour
 
     void InitTipButtontext(string posBtnText, string navBtnText)
     {
-        buttonPositive.GetComponentInChildren<Text>().text = posBtnText;
+        buttonPositive.GetComponentInChildren<Text>(true).text = posBtnText;
         // Confirm shares the positive label, so both single and two-button layouts read the same.
-        buttonConfirm.GetComponentInChildren<Text>().text = posBtnText;
-        buttonNegative.GetComponentInChildren<Text>().text = navBtnText;
+        buttonConfirm.GetComponentInChildren<Text>(true).text = posBtnText;
+        buttonNegative.GetComponentInChildren<Text>(true).text = navBtnText;
     }
 
     /// <summary>

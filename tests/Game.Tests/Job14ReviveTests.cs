@@ -13,6 +13,12 @@ namespace Game.Tests
     /// </summary>
     public sealed class ReviveRig
     {
+        /// <summary> The six games with revive buttons. </summary>
+        public static readonly TheoryData<string> Games = new TheoryData<string>
+        {
+            "Game2048", "JumpNew", "Snake", "Tower", "BallTQWZ", "BallTYT",
+        };
+
         public GameObject Button;
         public GameObject Panel;
         public GameObject Tip;
@@ -176,12 +182,7 @@ namespace Game.Tests
     public class Job14ReviveTests : AdsSceneTest
     {
         [Theory]
-        [InlineData("Game2048")]
-        [InlineData("JumpNew")]
-        [InlineData("Snake")]
-        [InlineData("Tower")]
-        [InlineData("BallTQWZ")]
-        [InlineData("BallTYT")]
+        [MemberData(nameof(ReviveRig.Games), MemberType = typeof(ReviveRig))]
         public void ConfirmedReviveTakesCoinsDoublesThePriceAndResumes(string game)
         {
             Boot(coins: 50);
@@ -202,12 +203,7 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData("Game2048")]
-        [InlineData("JumpNew")]
-        [InlineData("Snake")]
-        [InlineData("Tower")]
-        [InlineData("BallTQWZ")]
-        [InlineData("BallTYT")]
+        [MemberData(nameof(ReviveRig.Games), MemberType = typeof(ReviveRig))]
         public void ButtonIsOnOnlyWithCoinsForThePriceEachTimeItShows(string game)
         {
             ReliveData.reliveTime = 2;
@@ -224,12 +220,7 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData("Game2048")]
-        [InlineData("JumpNew")]
-        [InlineData("Snake")]
-        [InlineData("Tower")]
-        [InlineData("BallTQWZ")]
-        [InlineData("BallTYT")]
+        [MemberData(nameof(ReviveRig.Games), MemberType = typeof(ReviveRig))]
         public void ConfirmWithTooFewCoinsShowsTheLackDialogAndKeepsTheGameOver(string game)
         {
             Boot(coins: 30);

@@ -7,12 +7,7 @@ namespace Game.Tests
     public class Job15FreeReviveTests : AdsSceneTest
     {
         [Theory]
-        [InlineData("Game2048")]
-        [InlineData("JumpNew")]
-        [InlineData("Snake")]
-        [InlineData("Tower")]
-        [InlineData("BallTQWZ")]
-        [InlineData("BallTYT")]
+        [MemberData(nameof(ReviveRig.Games), MemberType = typeof(ReviveRig))]
         public void RewardedVideoRevivesWithoutCoins(string game)
         {
             Boot(coins: 50);
@@ -31,12 +26,7 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData("Game2048")]
-        [InlineData("JumpNew")]
-        [InlineData("Snake")]
-        [InlineData("Tower")]
-        [InlineData("BallTQWZ")]
-        [InlineData("BallTYT")]
+        [MemberData(nameof(ReviveRig.Games), MemberType = typeof(ReviveRig))]
         public void SpentFreeReviveLeavesTheButtonOff(string game)
         {
             ReliveData.isRelive = true;
@@ -66,12 +56,7 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData("Game2048")]
-        [InlineData("JumpNew")]
-        [InlineData("Snake")]
-        [InlineData("Tower")]
-        [InlineData("BallTQWZ")]
-        [InlineData("BallTYT")]
+        [MemberData(nameof(ReviveRig.Games), MemberType = typeof(ReviveRig))]
         public void SpinnerGivesUpAfterTheLimitWithNoVideo(string game)
         {
             ReliveData.loadAdLimitTime = 2f;
