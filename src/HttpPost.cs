@@ -5,8 +5,14 @@ using UnityEngine;
 
 public class HttpPost : MonoBehaviour
 {
-    /// <summary> 版本开关服务器地址：环境变量 VERSION_SERVER_URL，未设置时为原地址 </summary>
-    static string ip = (System.Environment.GetEnvironmentVariable("VERSION_SERVER_URL") ?? "http://203.0.113.10:8080") + "/Game/game?";
+    /// <summary> 版本开关服务器地址：每次请求时读环境变量 VERSION_SERVER_URL，未设置时为原地址 </summary>
+    static string ip
+    {
+        get
+        {
+            return (System.Environment.GetEnvironmentVariable("VERSION_SERVER_URL") ?? "http://203.0.113.10:8080") + "/Game/game?";
+        }
+    }
 
     static string gameName = "name=fengkuangtiaoyitiao";
 

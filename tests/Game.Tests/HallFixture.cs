@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using I2.Loc;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -43,7 +42,6 @@ namespace Game.Tests
 
         /// <summary>
         /// Starts the version server with reply, loads "_Init" and runs until the hall has started.
-        /// HttpPost reads VERSION_SERVER_URL once per process, so its address is pointed here too;
         /// serverDown stops the server first (the request fails).
         /// </summary>
         protected void StartGame(string reply = "1", bool serverDown = false)
@@ -54,8 +52,6 @@ namespace Game.Tests
                 Server.Stop();
             }
             System.Environment.SetEnvironmentVariable("VERSION_SERVER_URL", Server.Url);
-            typeof(HttpPost).GetField("ip", BindingFlags.NonPublic | BindingFlags.Static)
-                .SetValue(null, Server.Url + "/Game/game?");
             SceneManager.LoadScene("_Init");
             Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "Hall"), "the hall did not load");
             EngineHost.RunSeconds(0.5f);
