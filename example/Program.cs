@@ -110,11 +110,7 @@ internal static class Program
         EngineHost.RunFrame();
         Thread.Sleep(1);
         NoteScene();
-        if (EngineHost.QuitRequested && !_done)
-        {
-            Console.WriteLine("[host] the game quit (Application.Quit)");
-            Quit();
-        }
+        CheckQuit();
     }
 
     private static void RunSeconds(float seconds)
@@ -133,6 +129,16 @@ internal static class Program
         {
             _scene = name;
             Console.WriteLine("[host] scene loaded: " + name);
+        }
+    }
+
+    /// <summary>Ends the loop once the game has called Application.Quit.</summary>
+    private static void CheckQuit()
+    {
+        if (EngineHost.QuitRequested && !_done)
+        {
+            Console.WriteLine("[host] the game quit (Application.Quit)");
+            Quit();
         }
     }
 
@@ -202,11 +208,7 @@ internal static class Program
                 Console.WriteLine("[host] " + Help);
                 break;
         }
-        if (EngineHost.QuitRequested && !_done)
-        {
-            Console.WriteLine("[host] the game quit (Application.Quit)");
-            Quit();
-        }
+        CheckQuit();
     }
 
     /// <summary>The object at "Root/child/..." (inactive ones too), or null.</summary>

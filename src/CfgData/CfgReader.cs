@@ -1,5 +1,5 @@
+using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 
 namespace CfgData
@@ -12,41 +12,21 @@ namespace CfgData
         /// <summary>
         /// Reads the CSV TextAsset name from Resources. The first line names the columns; every
         /// later non-empty line is a row keyed by its first cell, holding column name → cell.
-        /// Cells are split on commas and trimmed. A missing file gives an empty table.
         /// </summary>
         public static Dictionary<string, Dictionary<string, string>> LoadCfgDataFormCSV(string name)
         {
             var table = new Dictionary<string, Dictionary<string, string>>();
-            TextAsset textAsset = Resources.Load<TextAsset>(name);
-            if (textAsset == null)
+            string[] lines = Resources.Load<TextAsset>(name).text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] columns = lines[0].Split(',');
+            for (int i = 1; i < lines.Length; i++)
             {
-                DebugUtil.Error("配置表不存在：" + name);
-                return table;
-            }
-
-            using (var reader = new StringReader(textAsset.text))
-            {
-                string line = reader.ReadLine();
-                if (line == null)
+                string[] cells = lines[i].Split(',');
+                var row = new Dictionary<string, string>();
+                for (int j = 0; j < columns.Length && j < cells.Length; j++)
                 {
-                    return table;
+                    row[columns[j]] = cells[j];
                 }
-                string[] columns = SplitLine(line);
-
-                while ((line = reader.ReadLine()) != null)
-                {
-                    if (line.Trim().Length == 0)
-                    {
-                        continue;
-                    }
-                    string[] cells = SplitLine(line);
-                    var row = new Dictionary<string, string>();
-                    for (int i = 0; i < columns.Length && i < cells.Length; i++)
-                    {
-                        row[columns[i]] = cells[i];
-                    }
-                    table[cells[0]] = row;
-                }
+                table[cells[0]] = row;
             }
             return table;
         }
@@ -64,16 +44,6 @@ namespace CfgData
             }
             DebugUtil.Error(string.Format("配置不存在：行 {0} 列 {1}", row, column));
             return null;
-        }
-
-        private static string[] SplitLine(string line)
-        {
-            string[] cells = line.Split(',');
-            for (int i = 0; i < cells.Length; i++)
-            {
-                cells[i] = cells[i].Trim();
-            }
-            return cells;
         }
     }
 }

@@ -136,47 +136,27 @@ namespace GameCore
 
         public void TriggerEvent(EMessageType eventType)
         {
-            Action handler = GetHandler<Action>(eventType);
-            if (handler != null)
-            {
-                handler();
-            }
+            GetHandler<Action>(eventType)?.Invoke();
         }
 
         public void TriggerEvent<T>(EMessageType eventType, T arg1)
         {
-            Action<T> handler = GetHandler<Action<T>>(eventType);
-            if (handler != null)
-            {
-                handler(arg1);
-            }
+            GetHandler<Action<T>>(eventType)?.Invoke(arg1);
         }
 
         public void TriggerEvent<T, U>(EMessageType eventType, T arg1, U arg2)
         {
-            Action<T, U> handler = GetHandler<Action<T, U>>(eventType);
-            if (handler != null)
-            {
-                handler(arg1, arg2);
-            }
+            GetHandler<Action<T, U>>(eventType)?.Invoke(arg1, arg2);
         }
 
         public void TriggerEvent<T, U, V>(EMessageType eventType, T arg1, U arg2, V arg3)
         {
-            Action<T, U, V> handler = GetHandler<Action<T, U, V>>(eventType);
-            if (handler != null)
-            {
-                handler(arg1, arg2, arg3);
-            }
+            GetHandler<Action<T, U, V>>(eventType)?.Invoke(arg1, arg2, arg3);
         }
 
         public void TriggerEvent<T, U, V, W>(EMessageType eventType, T arg1, U arg2, V arg3, W arg4)
         {
-            Action<T, U, V, W> handler = GetHandler<Action<T, U, V, W>>(eventType);
-            if (handler != null)
-            {
-                handler(arg1, arg2, arg3, arg4);
-            }
+            GetHandler<Action<T, U, V, W>>(eventType)?.Invoke(arg1, arg2, arg3, arg4);
         }
     }
 }

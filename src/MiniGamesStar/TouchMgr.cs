@@ -1,5 +1,4 @@
 using SeldeNex;
-using UnityEngine;
 
 namespace MiniGamesStar
 {
@@ -9,13 +8,10 @@ namespace MiniGamesStar
     public class TouchMgr : Singleton<TouchMgr>
     {
         /// <summary>
-        /// 点两次模式下第一次点中的星星，第二次点击才消除
+        /// 清掉点两次模式下第一次点中的星星（星星的对局不在此处，没有选中可清）
         /// </summary>
-        public Transform FirstSelected;
-
         public void ClearSelectTwoMode()
         {
-            FirstSelected = null;
         }
     }
 }

@@ -22,14 +22,13 @@ namespace SeldeNex
         /// <summary>
         /// Runs action once, delay seconds of game time from now, while owner lives.
         /// </summary>
-        public static Timer Schedule(Object owner, float delay, Action action)
+        public static void Schedule(Object owner, float delay, Action action)
         {
             Timer timer = new Timer();
             timer.Owner = owner;
             timer.Action = action;
             timer.DueTime = Time.time + delay;
             Singleton<TimerManager>.Instance.Add(timer);
-            return timer;
         }
     }
 }

@@ -22,32 +22,12 @@ namespace SeldeNex
         public void Update()
         {
             float now = Time.time;
-            List<Timer> due = new List<Timer>();
-            for (int i = _timers.Count - 1; i >= 0; i--)
-            {
-                Timer timer = _timers[i];
-                if (timer.Owner == null)
-                {
-                    _timers.RemoveAt(i);
-                }
-                else if (timer.DueTime <= now)
-                {
-                    _timers.RemoveAt(i);
-                    due.Insert(0, timer);
-                }
-            }
+            List<Timer> due = _timers.FindAll(timer => timer.Owner != null && timer.DueTime <= now);
+            _timers.RemoveAll(timer => timer.Owner == null || timer.DueTime <= now);
             foreach (Timer timer in due)
             {
-                if (timer.Action != null)
-                {
-                    timer.Action();
-                }
+                timer.Action();
             }
-        }
-
-        public override void ResetVal()
-        {
-            _timers.Clear();
         }
     }
 }

@@ -21,15 +21,11 @@ namespace AdmobSDK.Ads
 
 namespace AdmobSDK.UMeng
 {
-    /// <summary>UMeng analytics: scene changes are logged and recorded.</summary>
+    /// <summary>UMeng analytics: scene changes are logged.</summary>
     public class UMengSdk
     {
-        /// <summary>Every reported change as "old -> new".</summary>
-        public static readonly List<string> Calls = new List<string>();
-
         public void ChangeScene(string newScene, string oldScene)
         {
-            Calls.Add(oldScene + " -> " + newScene);
             Debug.Log("UMeng ChangeScene " + oldScene + " -> " + newScene);
         }
     }

@@ -122,32 +122,17 @@ namespace AndroidSdk
         /// <summary>Plays the video to its end: "Reward" "true", then "Close".</summary>
         public void ShowVideo()
         {
-            Calls.Add("ShowVideo");
-            if (UseUp(Video))
-            {
-                Send(Video, "Reward", "true");
-                Send(Video, "Close", string.Empty);
-            }
+            Show(Video, "ShowVideo", "Reward", "true");
         }
 
         public void ShowInterstitial()
         {
-            Calls.Add("ShowInterstitial");
-            if (UseUp(Interstitial))
-            {
-                Send(Interstitial, "Finished", string.Empty);
-                Send(Interstitial, "Close", string.Empty);
-            }
+            Show(Interstitial, "ShowInterstitial", "Finished", string.Empty);
         }
 
         public void ShowFullVideo()
         {
-            Calls.Add("ShowFullVideo");
-            if (UseUp(FullVideo))
-            {
-                Send(FullVideo, "Finished", string.Empty);
-                Send(FullVideo, "Close", string.Empty);
-            }
+            Show(FullVideo, "ShowFullVideo", "Finished", string.Empty);
         }
 
         public void CloseInterstitial()
@@ -200,15 +185,17 @@ namespace AndroidSdk
             _loaded.Add(adType);
         }
 
-        /// <summary>Marks a ready ad as shown; an ad not ready answers "Error" instead.</summary>
-        private static bool UseUp(string adType)
+        /// <summary>Shows a ready ad: eventName with param, then "Close"; an ad not ready answers "Error" instead.</summary>
+        private static void Show(string adType, string call, string eventName, string param)
         {
-            if (_loaded.Remove(adType))
+            Calls.Add(call);
+            if (!_loaded.Remove(adType))
             {
-                return true;
+                Send(adType, "Error", "not loaded");
+                return;
             }
-            Send(adType, "Error", "not loaded");
-            return false;
+            Send(adType, eventName, param);
+            Send(adType, "Close", string.Empty);
         }
 
         private static void Send(string adType, string eventName, string param)

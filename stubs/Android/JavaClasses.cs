@@ -28,18 +28,6 @@ namespace AndroidSdk
             return old;
         }
 
-        public object get(object key)
-        {
-            object value;
-            _map.TryGetValue(key, out value);
-            return value;
-        }
-
-        public int size()
-        {
-            return _map.Count;
-        }
-
         public void clear()
         {
             _map.Clear();

@@ -44,16 +44,11 @@ namespace DG.Tweening.Core
             }
         }
 
-        internal static void Add(Tween tween)
+        internal static T Add<T>(T tween) where T : Tween
         {
             EnsureRunner();
             _tweens.Add(tween);
-        }
-
-        internal static Tweener AddTweener(Tweener tweener)
-        {
-            Add(tweener);
-            return tweener;
+            return tween;
         }
 
         internal static void Update(float deltaTime, float unscaledDeltaTime)
@@ -88,8 +83,6 @@ namespace DG.Tweening.Core.Easing
             }
             switch (ease)
             {
-                case Ease.Linear:
-                    return t;
                 case Ease.InOutExpo:
                     return t < 0.5f
                         ? (float)Math.Pow(2, 20 * t - 10) / 2f

@@ -11,7 +11,6 @@ namespace DG.Tweening
     /// <summary>Easing curves. OutQuad is the default of every tween.</summary>
     public enum Ease
     {
-        Linear,
         OutQuad,
         InOutExpo
     }
@@ -34,18 +33,16 @@ namespace DG.Tweening
         /// <summary>Creates an empty sequence that starts playing on the next update.</summary>
         public static Sequence Sequence()
         {
-            Sequence sequence = new Sequence();
-            TweenManager.Add(sequence);
-            return sequence;
+            return TweenManager.Add(new Sequence());
         }
     }
 
     /// <summary>Transform shortcuts: DOMove (world position) and DOScale (local scale).</summary>
     public static class ShortcutExtensions
     {
-        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
         {
-            return TweenManager.AddTweener(new Tweener(duration, () => target != null, () =>
+            return TweenManager.Add(new Tweener(duration, () => target != null, () =>
             {
                 Vector3 start = target.position;
                 return t => target.position = VectorLerp.Lerp(start, endValue, t);
@@ -54,7 +51,7 @@ namespace DG.Tweening
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
         {
-            return TweenManager.AddTweener(new Tweener(duration, () => target != null, () =>
+            return TweenManager.Add(new Tweener(duration, () => target != null, () =>
             {
                 Vector3 start = target.localScale;
                 return t => target.localScale = VectorLerp.Lerp(start, endValue, t);

@@ -16,17 +16,9 @@ namespace DG.Tweening
         internal bool unscaledTime;
         internal Sequence owner;
 
-        /// <summary>Stops the tween; with complete it jumps to its end and calls OnComplete.</summary>
-        public void Kill(bool complete = false)
+        /// <summary>Stops the tween without OnComplete.</summary>
+        public void Kill()
         {
-            if (!active)
-            {
-                return;
-            }
-            if (complete)
-            {
-                Advance(float.MaxValue);
-            }
             active = false;
         }
 
@@ -67,11 +59,7 @@ namespace DG.Tweening
 
         internal override float Advance(float dt)
         {
-            if (!active)
-            {
-                return 0f;
-            }
-            if (_targetAlive != null && !_targetAlive())
+            if (!_targetAlive())
             {
                 active = false;
                 return 0f;
@@ -102,10 +90,6 @@ namespace DG.Tweening
         private readonly List<object> _items = new List<object>();
         private int _index;
 
-        internal Sequence()
-        {
-        }
-
         /// <summary>Adds a tween to the end; it now plays only as part of this sequence.</summary>
         public Sequence Append(Tween t)
         {
@@ -129,10 +113,6 @@ namespace DG.Tweening
 
         internal override float Advance(float dt)
         {
-            if (!active)
-            {
-                return 0f;
-            }
             while (_index < _items.Count)
             {
                 object item = _items[_index];
@@ -141,10 +121,6 @@ namespace DG.Tweening
                 {
                     _index++;
                     callback();
-                    if (!active)
-                    {
-                        return 0f;
-                    }
                     continue;
                 }
                 float left = ((Tween)item).Advance(dt);

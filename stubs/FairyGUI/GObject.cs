@@ -14,34 +14,9 @@ namespace FairyGUI
     {
         private readonly List<EventCallback0> _callbacks = new List<EventCallback0>();
 
-        public bool isEmpty
-        {
-            get { return _callbacks.Count == 0; }
-        }
-
         public void Add(EventCallback0 callback)
         {
-            if (callback != null && !_callbacks.Contains(callback))
-            {
-                _callbacks.Add(callback);
-            }
-        }
-
-        public void Remove(EventCallback0 callback)
-        {
-            _callbacks.Remove(callback);
-        }
-
-        /// <summary>Replaces every callback with this one.</summary>
-        public void Set(EventCallback0 callback)
-        {
-            _callbacks.Clear();
-            Add(callback);
-        }
-
-        public void Clear()
-        {
-            _callbacks.Clear();
+            _callbacks.Add(callback);
         }
 
         /// <summary>Fires the event, as a click of the object does.</summary>
@@ -54,20 +29,16 @@ namespace FairyGUI
         }
     }
 
-    /// <summary>Base UI object: name, visibility, geometry, scale, click event.</summary>
+    /// <summary>
+    /// Base UI object: name, visibility, scale, click event. Nothing is drawn, so position, size and
+    /// pivot are not kept.
+    /// </summary>
     public class GObject
     {
         public string name = string.Empty;
         public bool visible = true;
-        public float x;
-        public float y;
-        public float pivotX;
-        public float pivotY;
         public float scaleX = 1f;
         public float scaleY = 1f;
-        private float _width;
-        private float _height;
-        private readonly EventListener _onClick = new EventListener();
 
         /// <summary>True for a child the stand-in made on first ask, whose kind the first as* conversion decides.</summary>
         internal bool madeOnAsk;
@@ -76,24 +47,9 @@ namespace FairyGUI
 
         public bool isDisposed { get; private set; }
 
-        public EventListener onClick
-        {
-            get { return _onClick; }
-        }
+        public EventListener onClick { get; } = new EventListener();
 
-        public virtual string text { get; set; }
-
-        public virtual float width
-        {
-            get { return _width; }
-            set { _width = value; }
-        }
-
-        public virtual float height
-        {
-            get { return _height; }
-            set { _height = value; }
-        }
+        public string text { get; set; }
 
         public Vector2 scale
         {
@@ -103,20 +59,14 @@ namespace FairyGUI
 
         public void SetPosition(float xv, float yv, float zv)
         {
-            x = xv;
-            y = yv;
         }
 
         public void SetSize(float wv, float hv)
         {
-            width = wv;
-            height = hv;
         }
 
         public void SetPivot(float xv, float yv)
         {
-            pivotX = xv;
-            pivotY = yv;
         }
 
         public void SetScale(float xv, float yv)
@@ -125,16 +75,14 @@ namespace FairyGUI
             scaleY = yv;
         }
 
-        /// <summary>Sizes the object to the whole UI root.</summary>
         public void MakeFullScreen()
         {
-            SetSize(GRoot.inst.width, GRoot.inst.height);
         }
 
         /// <summary>Tweens the scale to endValue over duration seconds of game time; stops if disposed.</summary>
         public Tweener TweenScale(Vector2 endValue, float duration)
         {
-            return TweenManager.AddTweener(new Tweener(duration, () => !isDisposed, () =>
+            return TweenManager.Add(new Tweener(duration, () => !isDisposed, () =>
             {
                 Vector2 start = scale;
                 return t => scale = VectorLerp.Lerp(start, endValue, t);
@@ -178,10 +126,6 @@ namespace FairyGUI
             }
             T other = new T();
             other.name = name;
-            other.visible = visible;
-            other.x = x;
-            other.y = y;
-            other.text = text;
             parent.ReplaceChild(this, other);
             return other;
         }
@@ -193,11 +137,6 @@ namespace FairyGUI
         private readonly List<GObject> _children = new List<GObject>();
         private readonly Dictionary<string, Controller> _controllers = new Dictionary<string, Controller>();
         private readonly Dictionary<string, Transition> _transitions = new Dictionary<string, Transition>();
-
-        public int numChildren
-        {
-            get { return _children.Count; }
-        }
 
         /// <summary>The child of that name; made (as a button) when it does not exist yet.</summary>
         public GObject GetChild(string childName)
@@ -245,24 +184,23 @@ namespace FairyGUI
 
         public Controller GetController(string controllerName)
         {
-            Controller controller;
-            if (!_controllers.TryGetValue(controllerName, out controller))
-            {
-                controller = new Controller(controllerName);
-                _controllers.Add(controllerName, controller);
-            }
-            return controller;
+            return MadeOnAsk(_controllers, controllerName);
         }
 
         public Transition GetTransition(string transitionName)
         {
-            Transition transition;
-            if (!_transitions.TryGetValue(transitionName, out transition))
+            return MadeOnAsk(_transitions, transitionName);
+        }
+
+        private static T MadeOnAsk<T>(Dictionary<string, T> made, string key) where T : new()
+        {
+            T value;
+            if (!made.TryGetValue(key, out value))
             {
-                transition = new Transition(transitionName, this);
-                _transitions.Add(transitionName, transition);
+                value = new T();
+                made.Add(key, value);
             }
-            return transition;
+            return value;
         }
 
         public override void Dispose()

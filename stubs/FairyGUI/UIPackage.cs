@@ -10,10 +10,6 @@ namespace FairyGUI
     {
         private static readonly Dictionary<string, UIPackage> _packages = new Dictionary<string, UIPackage>();
 
-        public string name { get; private set; }
-
-        public string assetPath { get; private set; }
-
         /// <summary>The strings source last set (a translation XML).</summary>
         public static XML stringsSource { get; private set; }
 
@@ -24,8 +20,6 @@ namespace FairyGUI
             if (!_packages.TryGetValue(packageName, out package))
             {
                 package = new UIPackage();
-                package.name = packageName;
-                package.assetPath = assetPath;
                 _packages.Add(packageName, package);
             }
             return package;
@@ -33,10 +27,7 @@ namespace FairyGUI
 
         public static void RemovePackage(string packageName)
         {
-            if (!_packages.Remove(packageName))
-            {
-                Debug.LogError("FairyGUI: unknown package: " + packageName);
-            }
+            _packages.Remove(packageName);
         }
 
         public static UIPackage GetByName(string packageName)
@@ -107,13 +98,11 @@ namespace FairyGUI
         }
     }
 
-    /// <summary>Holder of the screen match modes used by GRoot.SetContentScaleFactor.</summary>
+    /// <summary>Holder of the screen match mode used by GRoot.SetContentScaleFactor.</summary>
     public static class UIContentScaler
     {
         public enum ScreenMatchMode
         {
-            MatchWidthOrHeight,
-            MatchWidth,
             MatchHeight
         }
     }

@@ -103,33 +103,20 @@ namespace FairyGUI
             }
         }
 
-        public override float width
+        public float width
         {
             get { return Screen.width / contentScaleFactor; }
         }
 
-        public override float height
+        public float height
         {
             get { return Screen.height / contentScaleFactor; }
         }
 
-        /// <summary>Sets the scale so the design resolution fits the screen by the match mode.</summary>
+        /// <summary>Sets the scale so the design height fits the screen (the one match mode).</summary>
         public void SetContentScaleFactor(int designResolutionX, int designResolutionY, UIContentScaler.ScreenMatchMode screenMatchMode)
         {
-            float byWidth = (float)Screen.width / designResolutionX;
-            float byHeight = (float)Screen.height / designResolutionY;
-            switch (screenMatchMode)
-            {
-                case UIContentScaler.ScreenMatchMode.MatchWidth:
-                    contentScaleFactor = byWidth;
-                    break;
-                case UIContentScaler.ScreenMatchMode.MatchHeight:
-                    contentScaleFactor = byHeight;
-                    break;
-                default:
-                    contentScaleFactor = Mathf.Min(byWidth, byHeight);
-                    break;
-            }
+            contentScaleFactor = (float)Screen.height / designResolutionY;
         }
 
         /// <summary>Puts the window on top of the root; a window not yet shown runs its show steps.</summary>

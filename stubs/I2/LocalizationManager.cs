@@ -1,18 +1,18 @@
 // Stand-in for I2 Localization (I2.Loc): languages and terms read from the CSV TextAsset "I2Languages" in Resources.
+using System;
 using System.Collections.Generic;
-using System.Text;
 using UnityEngine;
 
 namespace I2.Loc
 {
     /// <summary>
-    /// Languages are the CSV's header columns after the first (Key); each further row is a term
-    /// and its translations. The current language starts as the first one.
+    /// Languages are the CSV's header columns after the first (Key); each further line is a term
+    /// and its translations (cells hold no commas). The current language starts as the first one.
     /// </summary>
     public static class LocalizationManager
     {
         private static List<string> _languages;
-        private static Dictionary<string, List<string>> _terms;
+        private static Dictionary<string, string[]> _terms;
         private static string _currentLanguage;
 
         /// <summary>The language translations come from; setting a language not in the CSV is ignored.</summary>
@@ -39,34 +39,15 @@ namespace I2.Loc
         public static bool HasLanguage(string language)
         {
             Load();
-            return _languages != null && _languages.Contains(language);
+            return _languages.Contains(language);
         }
 
-        /// <summary>
-        /// The term in the current language; an empty cell falls back to the first language that
-        /// has one. Null for an unknown term.
-        /// </summary>
+        /// <summary>The term in the current language; null for an unknown term.</summary>
         public static string GetTranslation(string term)
         {
             Load();
-            List<string> row;
-            if (_terms == null || term == null || !_terms.TryGetValue(term, out row))
-            {
-                return null;
-            }
-            int index = _languages.IndexOf(_currentLanguage);
-            if (index >= 0 && index + 1 < row.Count && row[index + 1].Length > 0)
-            {
-                return row[index + 1];
-            }
-            for (int i = 1; i < row.Count; i++)
-            {
-                if (row[i].Length > 0)
-                {
-                    return row[i];
-                }
-            }
-            return null;
+            string[] row;
+            return _terms.TryGetValue(term, out row) ? row[_languages.IndexOf(_currentLanguage) + 1] : null;
         }
 
         private static void Load()
@@ -75,91 +56,17 @@ namespace I2.Loc
             {
                 return;
             }
-            TextAsset asset = Resources.Load<TextAsset>("I2Languages");
-            if (asset == null)
+            string text = Resources.Load<TextAsset>("I2Languages").text;
+            string[] lines = text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+            _terms = new Dictionary<string, string[]>();
+            for (int i = 1; i < lines.Length; i++)
             {
-                Debug.LogError("I2: Resources/I2Languages not found");
-                return;
+                string[] row = lines[i].Split(',');
+                _terms[row[0]] = row;
             }
-            List<List<string>> rows = ParseCsv(asset.text);
-            if (rows.Count == 0)
-            {
-                return;
-            }
-            _languages = rows[0].GetRange(1, rows[0].Count - 1);
-            _terms = new Dictionary<string, List<string>>();
-            for (int i = 1; i < rows.Count; i++)
-            {
-                if (rows[i][0].Length > 0)
-                {
-                    _terms[rows[i][0]] = rows[i];
-                }
-            }
-            _currentLanguage = _languages.Count > 0 ? _languages[0] : null;
-        }
-
-        /// <summary>RFC 4180 CSV: quoted fields may hold commas, line breaks and doubled quotes.</summary>
-        private static List<List<string>> ParseCsv(string text)
-        {
-            List<List<string>> rows = new List<List<string>>();
-            List<string> row = new List<string>();
-            StringBuilder field = new StringBuilder();
-            bool quoted = false;
-            int i = text.Length > 0 && text[0] == '\uFEFF' ? 1 : 0;
-            for (; i < text.Length; i++)
-            {
-                char c = text[i];
-                if (quoted)
-                {
-                    if (c != '"')
-                    {
-                        field.Append(c);
-                    }
-                    else if (i + 1 < text.Length && text[i + 1] == '"')
-                    {
-                        field.Append('"');
-                        i++;
-                    }
-                    else
-                    {
-                        quoted = false;
-                    }
-                }
-                else if (c == '"')
-                {
-                    quoted = true;
-                }
-                else if (c == ',')
-                {
-                    row.Add(field.ToString());
-                    field.Clear();
-                }
-                else if (c == '\n' || c == '\r')
-                {
-                    if (c == '\r' && i + 1 < text.Length && text[i + 1] == '\n')
-                    {
-                        i++;
-                    }
-                    EndRow(rows, row, field);
-                    row = new List<string>();
-                }
-                else
-                {
-                    field.Append(c);
-                }
-            }
-            EndRow(rows, row, field);
-            return rows;
-        }
-
-        private static void EndRow(List<List<string>> rows, List<string> row, StringBuilder field)
-        {
-            row.Add(field.ToString());
-            field.Clear();
-            if (row.Count > 1 || row[0].Length > 0)
-            {
-                rows.Add(row);
-            }
+            string[] header = lines[0].Split(',');
+            _languages = new List<string>(header).GetRange(1, header.Length - 1);
+            _currentLanguage = _languages[0];
         }
     }
 }

@@ -18,26 +18,12 @@ namespace UnityEngine
             name = assetName;
         }
 
-        public byte[] bytes => (byte[])_bytes.Clone();
-
         /// <summary>The bytes as UTF-8, without a byte order mark.</summary>
-        public string text
-        {
-            get
-            {
-                bool bom = _bytes.Length >= 3 && _bytes[0] == 0xEF && _bytes[1] == 0xBB && _bytes[2] == 0xBF;
-                return bom ? Encoding.UTF8.GetString(_bytes, 3, _bytes.Length - 3) : Encoding.UTF8.GetString(_bytes);
-            }
-        }
-    }
-
-    /// <summary>Base of textures.</summary>
-    public class Texture : Object
-    {
+        public string text => WebResult.Decode(_bytes);
     }
 
     /// <summary>A CPU-side pixel grid, rows from the bottom.</summary>
-    public class Texture2D : Texture
+    public class Texture2D : Object
     {
         private Color[] _pixels;
 
@@ -78,14 +64,16 @@ namespace UnityEngine
     {
     }
 
-    /// <summary>Plays clips; there is no audio device, so nothing is heard, but isPlaying follows Play/Stop.</summary>
+    /// <summary>Plays clips; there is no audio device, so nothing is heard.</summary>
     public class AudioSource : Behaviour
     {
-        public bool isPlaying { get; private set; }
+        public void Play()
+        {
+        }
 
-        public void Play() => isPlaying = true;
-
-        public void Stop() => isPlaying = false;
+        public void Stop()
+        {
+        }
 
         public void PlayOneShot(AudioClip clip)
         {

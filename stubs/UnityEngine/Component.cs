@@ -114,10 +114,6 @@ namespace UnityEngine
         /// <summary>Calls the method named methodName after time seconds, then every repeatRate seconds (game time).</summary>
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
-            if (repeatRate <= 0.00001f)
-            {
-                throw new System.ArgumentException("Invoke repeat rate has to be larger than 0.00001F");
-            }
             Engine.Timers.Add(new InvokeTimer
             {
                 Owner = this,
@@ -128,7 +124,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>A running coroutine; yielding it waits until it ends.</summary>
+    /// <summary>A running coroutine.</summary>
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour Owner;
@@ -157,8 +153,6 @@ namespace UnityEngine
                 {
                     case WaitForSeconds _:
                         return Time.GameTime >= WaitUntil - 1e-6;
-                    case Coroutine other:
-                        return other.Done;
                     case AsyncOperation op:
                         return op.isDone;
                     default:

@@ -1,13 +1,12 @@
 // Stand-in for Unity's engine: Camera, Animator, Collider2D/BoxCollider2D (no physics is simulated), SpriteRenderer.
 namespace UnityEngine
 {
-    /// <summary>An orthographic camera looking along +z.</summary>
+    /// <summary>An orthographic camera looking along +z, 5 units high each way from its centre.</summary>
     public sealed class Camera : Behaviour
     {
-        public float orthographicSize { get; set; } = 5f;
-        public Color backgroundColor { get; set; }
+        private const float OrthographicSize = 5f;
 
-        public float aspect => (float)Screen.width / Screen.height;
+        public Color backgroundColor { get; set; }
 
         /// <summary>The first enabled camera on an active object tagged "MainCamera".</summary>
         public static Camera main
@@ -29,11 +28,10 @@ namespace UnityEngine
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
             Vector3 origin = transform.position;
-            float halfHeight = orthographicSize;
-            float halfWidth = orthographicSize * aspect;
+            float halfWidth = OrthographicSize * ((float)Screen.width / Screen.height);
             return new Vector3(
                 origin.x + (position.x / Screen.width * 2f - 1f) * halfWidth,
-                origin.y + (position.y / Screen.height * 2f - 1f) * halfHeight,
+                origin.y + (position.y / Screen.height * 2f - 1f) * OrthographicSize,
                 origin.z + position.z);
         }
     }

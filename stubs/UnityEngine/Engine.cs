@@ -13,15 +13,15 @@ namespace UnityEngine
         internal static readonly List<Component> Components = new List<Component>();
         internal static readonly List<Coroutine> Coroutines = new List<Coroutine>();
         internal static readonly List<InvokeTimer> Timers = new List<InvokeTimer>();
-        internal static readonly List<(Object obj, double due)> PendingDestroys = new List<(Object, double)>();
+        internal static readonly List<Object> PendingDestroys = new List<Object>();
         internal static readonly Dictionary<string, Action> Builders = new Dictionary<string, Action>();
         internal static string ActiveScene = string.Empty;
         internal static bool InFrame;
 
-        private const BindingFlags AllInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        internal const BindingFlags AllInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         private static readonly Dictionary<(Type, string, bool), MethodInfo> _methods = new Dictionary<(Type, string, bool), MethodInfo>();
         private static readonly HashSet<Component> _deferred = new HashSet<Component>();
-        private static int _deferDepth;
+        private static bool _deferring;
         private static string _pendingScene;
         private static bool _loading;
 
@@ -88,7 +88,7 @@ namespace UnityEngine
                 foreach (MethodInfo m in t.GetMethods(AllInstance))
                 {
                     int count = m.GetParameters().Length;
-                    if (m.Name == name && !m.IsGenericMethodDefinition && (count == 0 || (withArg && count == 1)))
+                    if (m.Name == name && (count == 0 || (withArg && count == 1)))
                     {
                         found = m;
                         break;
@@ -159,7 +159,7 @@ namespace UnityEngine
             {
                 return;
             }
-            if (_deferDepth > 0)
+            if (_deferring)
             {
                 _deferred.Add(c);
                 return;
@@ -285,11 +285,6 @@ namespace UnityEngine
                 }
                 go._transform._parent?._children.Remove(go._transform);
             }
-            else if (obj is Transform)
-            {
-                Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");
-                return;
-            }
             else if (obj is Component c)
             {
                 Sleep(c);
@@ -299,10 +294,6 @@ namespace UnityEngine
                 }
                 c._destroyed = true;
                 c._gameObject._components.Remove(c);
-            }
-            else
-            {
-                obj._destroyed = true;
             }
             Objects.RemoveAll(o => o._destroyed);
             Components.RemoveAll(o => o._destroyed);
@@ -364,7 +355,7 @@ namespace UnityEngine
         /// </summary>
         private static void Build(Action build)
         {
-            _deferDepth++;
+            _deferring = true;
             try
             {
                 build();
@@ -373,14 +364,7 @@ namespace UnityEngine
             {
                 Debug.LogException(e);
             }
-            finally
-            {
-                _deferDepth--;
-            }
-            if (_deferDepth > 0)
-            {
-                return;
-            }
+            _deferring = false;
             Component[] waiting = Components.FindAll(_deferred.Contains).ToArray();
             _deferred.Clear();
             foreach (Component c in waiting)
@@ -431,15 +415,12 @@ namespace UnityEngine
                     }
                 }
                 Coroutines.RemoveAll(co => co.Done);
-                foreach ((Object obj, double due) entry in PendingDestroys.ToArray())
+                foreach (Object obj in PendingDestroys.ToArray())
                 {
-                    if (entry.due <= Time.GameTime + 1e-6)
-                    {
-                        PendingDestroys.Remove(entry);
-                        DestroyNow(entry.obj);
-                    }
+                    PendingDestroys.Remove(obj);
+                    DestroyNow(obj);
                 }
-                PendingDestroys.RemoveAll(e => e.obj._destroyed);
+                PendingDestroys.RemoveAll(o => o._destroyed);
             }
             finally
             {
@@ -482,7 +463,7 @@ namespace UnityEngine
         {
             InFrame = false;
             _pendingScene = null;
-            _deferDepth = 0;
+            _deferring = false;
             _deferred.Clear();
             foreach (GameObject go in Objects.ToArray())
             {
@@ -503,8 +484,6 @@ namespace UnityEngine
     /// <summary>Instantiate: a deep copy of a GameObject tree.</summary>
     internal static class Cloner
     {
-        private const BindingFlags AllInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-
         /// <summary>
         /// Copies the tree with its components. Field values are copied; references to objects of
         /// the copied tree point at their copies; arrays and lists are new; delegates are not copied;
@@ -512,11 +491,7 @@ namespace UnityEngine
         /// </summary>
         internal static Object Instantiate(Object original)
         {
-            GameObject src = original as GameObject ?? (original as Component)?._gameObject;
-            if (src is null)
-            {
-                throw new ArgumentException("Only GameObjects and components can be instantiated.");
-            }
+            GameObject src = original as GameObject ?? ((Component)original)._gameObject;
             var map = new Dictionary<Object, Object>();
             var pairs = new List<(Component, Component)>();
             GameObject root = CloneTree(src, null, map, pairs);
@@ -527,7 +502,7 @@ namespace UnityEngine
             {
                 for (Type t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                 {
-                    foreach (FieldInfo f in t.GetFields(AllInstance))
+                    foreach (FieldInfo f in t.GetFields(Engine.AllInstance))
                     {
                         CopyField(f, from, to, map);
                     }

@@ -9,7 +9,6 @@ namespace UnityEngine
         /// <summary>File PlayerPrefs.Save writes; setting it loads the file when it exists.</summary>
         public static string PrefsFile
         {
-            get => PlayerPrefs.FilePath;
             set => PlayerPrefs.FilePath = value;
         }
 
@@ -49,7 +48,7 @@ namespace UnityEngine
 
         private static Selectable Pressable(GameObject go)
         {
-            if (go == null || !go.activeInHierarchy)
+            if (go == null)
             {
                 return null;
             }

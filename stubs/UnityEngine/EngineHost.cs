@@ -1,7 +1,6 @@
 // Stand-in for Unity's engine: the host side (the Unity player's part) that runs frames, scenes and input.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Reflection;
 
 namespace UnityEngine
@@ -10,27 +9,24 @@ namespace UnityEngine
     public static partial class EngineHost
     {
         /// <summary>Unscaled seconds per frame (Time.deltaTime is this times Time.timeScale).</summary>
-        public static float FixedStep { get; set; } = 1f / 30f;
+        public static float FixedStep { get; } = 1f / 30f;
 
         /// <summary>Set by Application.Quit.</summary>
         public static bool QuitRequested { get; set; }
 
         public static int ScreenWidth
         {
-            get { return Screen.Width; }
             set { Screen.Width = value; }
         }
 
         public static int ScreenHeight
         {
-            get { return Screen.Height; }
             set { Screen.Height = value; }
         }
 
         /// <summary>What Application.internetReachability answers.</summary>
         public static NetworkReachability InternetReachability
         {
-            get { return Application.Reachability; }
             set { Application.Reachability = value; }
         }
 
@@ -126,36 +122,14 @@ namespace UnityEngine
         {
             for (Type t = target.GetType(); t != null; t = t.BaseType)
             {
-                FieldInfo f = t.GetField(fieldName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                FieldInfo f = t.GetField(fieldName, Engine.AllInstance);
                 if (f != null)
                 {
-                    f.SetValue(target, Coerce(value, f.FieldType));
+                    f.SetValue(target, value);
                     return;
                 }
             }
             throw new ArgumentException("No field '" + fieldName + "' on " + target.GetType().FullName);
-        }
-
-        private static object Coerce(object value, Type type)
-        {
-            if (value == null || type.IsInstanceOfType(value))
-            {
-                return value;
-            }
-            if (type.IsEnum)
-            {
-                return value is string s ? Enum.Parse(type, s) : Enum.ToObject(type, value);
-            }
-            if (type.IsArray && value is Array array)
-            {
-                Array copy = Array.CreateInstance(type.GetElementType(), array.Length);
-                for (int i = 0; i < array.Length; i++)
-                {
-                    copy.SetValue(Coerce(array.GetValue(i), type.GetElementType()), i);
-                }
-                return copy;
-            }
-            return value is IConvertible ? Convert.ChangeType(value, type, CultureInfo.InvariantCulture) : value;
         }
 
         /// <summary>

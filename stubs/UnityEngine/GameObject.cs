@@ -1,5 +1,4 @@
 // Stand-in for Unity's engine: GameObject (components, activation, tags, Find).
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -11,11 +10,6 @@ namespace UnityEngine
         internal bool _activeSelf = true;
         internal bool _keep;
         internal bool _isAsset;
-        private string _tag = "Untagged";
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name)
         {
@@ -23,14 +17,6 @@ namespace UnityEngine
             _transform = new Transform { _gameObject = this };
             _components.Add(_transform);
             Engine.Objects.Add(this);
-        }
-
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type type in components)
-            {
-                AddComponent(type);
-            }
         }
 
         public Transform transform => _transform;
@@ -56,15 +42,11 @@ namespace UnityEngine
             }
         }
 
-        public string tag
-        {
-            get { return _tag; }
-            set { _tag = value; }
-        }
+        public string tag { get; set; } = "Untagged";
 
         public bool CompareTag(string tag)
         {
-            return _tag == tag;
+            return this.tag == tag;
         }
 
         /// <summary>Activates or deactivates; OnEnable/OnDisable run on the subtree whose state changes.</summary>
@@ -82,15 +64,10 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Adds a component; on an active object its Awake and OnEnable run at once.</summary>
         public T AddComponent<T>() where T : Component
         {
-            return (T)AddComponent(typeof(T));
-        }
-
-        /// <summary>Adds a component; on an active object its Awake and OnEnable run at once.</summary>
-        public Component AddComponent(Type type)
-        {
-            return Engine.AddComponent(this, type);
+            return (T)Engine.AddComponent(this, typeof(T));
         }
 
         public T GetComponent<T>()
@@ -135,30 +112,12 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        /// <summary>
-        /// An active object by name, in creation order; a name with '/' is a path of parent names
-        /// ending in the object's name (a leading '/' anchors it at a root).
-        /// </summary>
+        /// <summary>An active object by name, in creation order.</summary>
         public static GameObject Find(string name)
         {
-            string[] parts = name.Trim('/').Split('/');
             foreach (GameObject go in Engine.Objects)
             {
-                if (go._destroyed || !go.activeInHierarchy || go._name != parts[parts.Length - 1])
-                {
-                    continue;
-                }
-                Transform t = go._transform;
-                int i = parts.Length - 2;
-                for (; i >= 0; i--)
-                {
-                    t = t._parent;
-                    if (t is null || t._gameObject._name != parts[i])
-                    {
-                        break;
-                    }
-                }
-                if (i < 0 && (!name.StartsWith("/") || t._parent is null))
+                if (go._name == name && go.activeInHierarchy)
                 {
                     return go;
                 }

@@ -45,19 +45,14 @@ namespace UnityEngine
             return !(a == b);
         }
 
-        public static implicit operator bool(Object o)
-        {
-            return o is not null && !o._destroyed;
-        }
-
-        /// <summary>Destroys a GameObject (with its children) or a component at the end of the frame, or t seconds later.</summary>
-        public static void Destroy(Object obj, float t = 0f)
+        /// <summary>Destroys a GameObject (with its children) or a component at the end of the frame.</summary>
+        public static void Destroy(Object obj)
         {
             if (obj is null || obj._destroyed)
             {
                 return;
             }
-            Engine.PendingDestroys.Add((obj, Time.GameTime + t));
+            Engine.PendingDestroys.Add(obj);
         }
 
         /// <summary>Clones a GameObject tree (or the tree of a component's GameObject) with its components.</summary>

@@ -54,7 +54,6 @@ namespace UnityEngine
         /// <summary>Sets the file Save writes; an existing file replaces the values in memory.</summary>
         internal static string FilePath
         {
-            get => _file;
             set
             {
                 _file = value;

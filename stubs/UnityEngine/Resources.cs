@@ -34,16 +34,14 @@ namespace UnityEngine
         /// <summary>Nothing is held apart from what callers reference, so this finishes at once.</summary>
         public static AsyncOperation UnloadUnusedAssets()
         {
-            var op = new AsyncOperation();
-            op.SetDone();
-            return op;
+            return new AsyncOperation();
         }
     }
 
     /// <summary>An asset load that is done from the frame after it was asked.</summary>
     public class ResourceRequest : AsyncOperation
     {
-        private readonly int _frame = Time.frameCount;
+        private readonly int _frame = Time.Frame;
         private readonly Object _asset;
 
         internal ResourceRequest(Object asset)
@@ -51,7 +49,7 @@ namespace UnityEngine
             _asset = asset;
         }
 
-        public override bool isDone => Time.frameCount > _frame;
+        public override bool isDone => Time.Frame > _frame;
 
         /// <summary>The loaded asset (null when none was found).</summary>
         public Object asset => _asset;
@@ -76,7 +74,7 @@ namespace UnityEngine
             name = Path.GetFileName(folder);
         }
 
-        /// <summary>The file named by its path in the bundle or its file name, with or without extension.</summary>
+        /// <summary>The file named by its path in the bundle, with extension.</summary>
         public Object LoadAsset(string name)
         {
             return _folder == null ? null : AssetFiles.Load(_folder, name, true);
@@ -94,30 +92,24 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Finds an asset file in a folder by its path without extension (bundles: also with it, or by file name), ignoring case.</summary>
+    /// <summary>Finds an asset file in a folder by its path without extension (bundles: with it), ignoring case.</summary>
     internal static class AssetFiles
     {
-        internal static TextAsset Load(string folder, string name, bool byFileName)
+        internal static TextAsset Load(string folder, string name, bool withExtension)
         {
-            if (string.IsNullOrEmpty(name) || !Directory.Exists(folder))
+            if (!Directory.Exists(folder))
             {
                 return null;
             }
-            string wanted = name.Replace('\\', '/').Trim('/');
             foreach (string file in Directory.GetFiles(folder, "*", SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal))
             {
                 string rel = Path.GetRelativePath(folder, file).Replace('\\', '/');
-                string relNoExt = Path.ChangeExtension(rel, null);
-                bool match = Same(relNoExt, wanted) || (byFileName && (Same(rel, wanted)
-                    || Same(Path.GetFileName(rel), wanted) || Same(Path.GetFileNameWithoutExtension(rel), wanted)));
-                if (match)
+                if (string.Equals(withExtension ? rel : Path.ChangeExtension(rel, null), name, StringComparison.OrdinalIgnoreCase))
                 {
                     return new TextAsset(File.ReadAllBytes(file), Path.GetFileNameWithoutExtension(file));
                 }
             }
             return null;
         }
-
-        private static bool Same(string a, string b) => string.Equals(a, b, StringComparison.OrdinalIgnoreCase);
     }
 }

@@ -16,10 +16,7 @@ namespace UnityEngine
 
         public static float time => (float)GameTime;
         public static float deltaTime => Delta;
-        public static float unscaledTime => (float)RealTime;
         public static float unscaledDeltaTime => UnscaledDelta;
-        public static float realtimeSinceStartup => (float)RealTime;
-        public static int frameCount => Frame;
 
         public static float timeScale
         {
@@ -50,14 +47,12 @@ namespace UnityEngine
     public enum NetworkReachability
     {
         NotReachable,
-        ReachableViaCarrierDataNetwork,
         ReachableViaLocalAreaNetwork,
     }
 
     public enum LogType
     {
         Error,
-        Assert,
         Warning,
         Log,
         Exception,
@@ -125,22 +120,22 @@ namespace UnityEngine
 
         public static void Log(object message)
         {
-            Write(LogType.Log, message == null ? "Null" : message.ToString(), string.Empty);
+            Write(LogType.Log, message);
         }
 
         public static void LogFormat(string format, params object[] args)
         {
-            Write(LogType.Log, string.Format(format, args), string.Empty);
+            Write(LogType.Log, string.Format(format, args));
         }
 
         public static void LogWarning(object message)
         {
-            Write(LogType.Warning, message == null ? "Null" : message.ToString(), string.Empty);
+            Write(LogType.Warning, message);
         }
 
         public static void LogError(object message)
         {
-            Write(LogType.Error, message == null ? "Null" : message.ToString(), string.Empty);
+            Write(LogType.Error, message);
         }
 
         public static void LogException(Exception exception)
@@ -148,24 +143,24 @@ namespace UnityEngine
             Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? string.Empty);
         }
 
-        private static void Write(LogType type, string message, string stackTrace)
+        private static void Write(LogType type, object message, string stackTrace = "")
         {
+            string text = message == null ? "Null" : message.ToString();
             lock (_lock)
             {
                 string prefix = type == LogType.Log ? string.Empty : "[" + type + "] ";
-                Console.WriteLine(prefix + message);
+                Console.WriteLine(prefix + text);
                 if (stackTrace.Length > 0)
                 {
                     Console.WriteLine(stackTrace);
                 }
             }
-            Application.RaiseLog(message, stackTrace, type);
+            Application.RaiseLog(text, stackTrace, type);
         }
     }
 
     public enum KeyCode
     {
-        None = 0,
         Escape = 27,
     }
 

@@ -7,56 +7,45 @@ namespace UnityEngine.UI
     /// <summary>Base of drawn UI elements: colour and material.</summary>
     public abstract class Graphic : MonoBehaviour
     {
-        private Material _material;
-
         /// <summary>The material used when none is set.</summary>
-        public static Material defaultGraphicMaterial { get; } = new Material { name = "Default UI Material" };
+        private static readonly Material _default = new Material { name = "Default UI Material" };
+        private Material _material;
 
         public Color color { get; set; } = Color.white;
 
         /// <summary>The set material, or the default one when none (null) is set.</summary>
         public Material material
         {
-            get => _material != null ? _material : defaultGraphicMaterial;
+            get => _material != null ? _material : _default;
             set => _material = value;
         }
     }
 
-    public abstract class MaskableGraphic : Graphic
-    {
-    }
-
     /// <summary>A text label.</summary>
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         public string text { get; set; } = "";
     }
 
     /// <summary>An image; fillAmount is kept in [0, 1].</summary>
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         private float _fillAmount = 1f;
 
         public float fillAmount
         {
             get => _fillAmount;
-            set => _fillAmount = Mathf.Clamp01(value);
+            set => _fillAmount = Mathf.Clamp(value, 0f, 1f);
         }
     }
 
     /// <summary>Base of controls the user can press; ignored when not interactable.</summary>
     public class Selectable : MonoBehaviour
     {
-        private Image _image;
-
         public bool interactable { get; set; } = true;
 
-        /// <summary>The target image: the one set, else the Image on the same object.</summary>
-        public Image image
-        {
-            get => _image != null ? _image : GetComponent<Image>();
-            set => _image = value;
-        }
+        /// <summary>The target image: the Image on the same object.</summary>
+        public Image image => GetComponent<Image>();
 
         /// <summary>True when active, enabled and interactable, as the EventSystem requires.</summary>
         internal bool CanPress => gameObject.activeInHierarchy && enabled && interactable;
@@ -65,23 +54,15 @@ namespace UnityEngine.UI
     /// <summary>A push button raising onClick.</summary>
     public class Button : Selectable
     {
-        public class ButtonClickedEvent : UnityEvent
-        {
-        }
-
-        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+        public UnityEvent onClick { get; } = new UnityEvent();
     }
 
     /// <summary>An on/off switch raising onValueChanged when isOn changes.</summary>
     public class Toggle : Selectable
     {
-        public class ToggleEvent : UnityEvent<bool>
-        {
-        }
-
         private bool _isOn;
 
-        public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
+        public UnityEvent<bool> onValueChanged { get; } = new UnityEvent<bool>();
 
         public bool isOn
         {
@@ -101,10 +82,6 @@ namespace UnityEngine.UI
     /// <summary>A choice among options raising onValueChanged when value changes.</summary>
     public class Dropdown : Selectable
     {
-        public class DropdownEvent : UnityEvent<int>
-        {
-        }
-
         public class OptionData
         {
             public OptionData(string text)
@@ -112,15 +89,15 @@ namespace UnityEngine.UI
                 this.text = text;
             }
 
-            public string text { get; set; }
+            public string text { get; }
         }
 
         private int _value;
 
-        public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
+        public UnityEvent<int> onValueChanged { get; } = new UnityEvent<int>();
 
         /// <summary>The options (the scene gives them).</summary>
-        public List<OptionData> options { get; set; } = new List<OptionData>();
+        public List<OptionData> options { get; } = new List<OptionData>();
 
         /// <summary>Index of the chosen option; ignored with no options, clamped to them otherwise.</summary>
         public int value

@@ -6,23 +6,22 @@ namespace UnityEngine.Networking
     /// <summary>One web request; SendWebRequest starts it in the background.</summary>
     public class UnityWebRequest
     {
+        private readonly string _url;
         private Task<WebResult> _task;
         private WebResult _result;
 
         private UnityWebRequest(string url)
         {
-            this.url = url;
+            _url = url;
         }
 
         public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri);
-
-        public string url { get; }
 
         public DownloadHandler downloadHandler { get; } = new DownloadHandler();
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
-            _task = WebResult.Fetch(url, null);
+            _task = WebResult.Fetch(_url, null);
             return new UnityWebRequestAsyncOperation(this);
         }
 

@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine: WWW, WWWForm and the shared fetch of http(s), file and jar URLs.
+// Stand-in for Unity's engine: WWW, WWWForm and the shared fetch of http(s) URLs and jar:// bundle folders.
 using System;
 using System.IO;
 using System.Net.Http;
@@ -13,11 +13,10 @@ namespace UnityEngine
     }
 
     /// <summary>A download running in the background; yield it to wait until isDone.</summary>
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW : CustomYieldInstruction
     {
         private readonly Task<WebResult> _task;
         private WebResult _result;
-        private AssetBundle _bundle;
 
         public WWW(string url)
         {
@@ -61,22 +60,10 @@ namespace UnityEngine
             }
         }
 
-        public byte[] bytes => isDone ? _result.Data : Array.Empty<byte>();
-
-        public string text => WebResult.Decode(bytes);
+        public string text => isDone ? WebResult.Decode(_result.Data) : "";
 
         /// <summary>The bundle when the URL names a bundle folder, else null.</summary>
-        public AssetBundle assetBundle
-        {
-            get
-            {
-                if (_bundle == null && isDone && _result.Folder != null)
-                {
-                    _bundle = new AssetBundle(_result.Folder);
-                }
-                return _bundle;
-            }
-        }
+        public AssetBundle assetBundle => isDone && _result.Folder != null ? new AssetBundle(_result.Folder) : null;
 
         /// <summary>Nothing native is held; a bundle taken from it stays usable.</summary>
         public void Dispose()
@@ -95,14 +82,14 @@ namespace UnityEngine
         internal string Error;
         internal string Folder;
 
-        /// <summary>Starts a GET (or a POST when body is given) for http(s); reads files for other URLs.</summary>
+        /// <summary>Starts a GET (or a POST when body is given) for http(s); a jar:// URL names a local bundle folder.</summary>
         internal static Task<WebResult> Fetch(string url, byte[] body)
         {
             if (url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
             {
                 return Task.Run(() => Http(url, body));
             }
-            string path = LocalPath(url);
+            string path = url.StartsWith("jar://", StringComparison.Ordinal) ? url.Substring("jar://".Length) : url;
             return Task.Run(() => Local(path));
         }
 
@@ -112,35 +99,12 @@ namespace UnityEngine
             return bom ? Encoding.UTF8.GetString(data, 3, data.Length - 3) : Encoding.UTF8.GetString(data);
         }
 
-        /// <summary>file:// and jar:// drop their scheme; "jar:file://…!/assets/x" is x in the streaming assets folder.</summary>
-        private static string LocalPath(string url)
-        {
-            int assets = url.IndexOf("!/assets/", StringComparison.Ordinal);
-            if (url.StartsWith("jar:file://", StringComparison.Ordinal) && assets >= 0)
-            {
-                return Path.Combine(Application.streamingAssetsPath, url.Substring(assets + "!/assets/".Length));
-            }
-            if (url.StartsWith("jar://", StringComparison.Ordinal))
-            {
-                return url.Substring("jar://".Length);
-            }
-            if (url.StartsWith("file://", StringComparison.Ordinal))
-            {
-                return Uri.UnescapeDataString(url.Substring("file://".Length));
-            }
-            return url;
-        }
-
         private static WebResult Local(string path)
         {
             var r = new WebResult();
             if (Directory.Exists(path))
             {
                 r.Folder = path;
-            }
-            else if (File.Exists(path))
-            {
-                r.Data = File.ReadAllBytes(path);
             }
             else
             {

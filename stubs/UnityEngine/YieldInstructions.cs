@@ -66,49 +66,11 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// An operation that finishes later; yielding it waits until isDone. Derived classes either
-    /// call SetDone() or override isDone.
+    /// An operation that finishes later; yielding it waits until isDone. The base one is done at
+    /// once; derived classes override isDone.
     /// </summary>
     public class AsyncOperation : YieldInstruction
     {
-        private bool _isDone;
-        private System.Action<AsyncOperation> _completed;
-
-        public virtual bool isDone => _isDone;
-
-        public virtual float progress => isDone ? 1f : 0f;
-
-        /// <summary>Raised when the operation finishes (at once when added after it finished).</summary>
-        public event System.Action<AsyncOperation> completed
-        {
-            add
-            {
-                if (isDone)
-                {
-                    value?.Invoke(this);
-                }
-                else
-                {
-                    _completed += value;
-                }
-            }
-            remove
-            {
-                _completed -= value;
-            }
-        }
-
-        /// <summary>Marks the operation finished and raises completed.</summary>
-        protected internal void SetDone()
-        {
-            if (_isDone)
-            {
-                return;
-            }
-            _isDone = true;
-            var handlers = _completed;
-            _completed = null;
-            handlers?.Invoke(this);
-        }
+        public virtual bool isDone => true;
     }
 }

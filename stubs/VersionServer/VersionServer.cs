@@ -14,21 +14,18 @@ public sealed class VersionServer
 {
     private readonly HttpListener _listener = new HttpListener();
     private readonly List<string> _requests = new List<string>();
+    private readonly string _reply;
+    private readonly int _port = FreePort();
 
     private VersionServer(string reply)
     {
-        Reply = reply;
+        _reply = reply;
     }
-
-    /// <summary>The text every /Game/game request is answered with.</summary>
-    public string Reply { get; private set; }
-
-    public int Port { get; private set; }
 
     /// <summary>The server's base address, "http://127.0.0.1:PORT" (no trailing slash).</summary>
     public string Url
     {
-        get { return "http://127.0.0.1:" + Port; }
+        get { return "http://127.0.0.1:" + _port; }
     }
 
     /// <summary>Path and query of every request answered with the reply, in order.</summary>
@@ -47,20 +44,8 @@ public sealed class VersionServer
     public static VersionServer Start(string reply)
     {
         VersionServer server = new VersionServer(reply);
-        for (int attempt = 0; ; attempt++)
-        {
-            server.Port = FreePort();
-            server._listener.Prefixes.Clear();
-            server._listener.Prefixes.Add(server.Url + "/");
-            try
-            {
-                server._listener.Start();
-                break;
-            }
-            catch (HttpListenerException) when (attempt < 5)
-            {
-            }
-        }
+        server._listener.Prefixes.Add(server.Url + "/");
+        server._listener.Start();
         Task.Run(server.Serve);
         return server;
     }
@@ -104,7 +89,7 @@ public sealed class VersionServer
                 {
                     _requests.Add(context.Request.Url.PathAndQuery);
                 }
-                body = Encoding.UTF8.GetBytes(Reply);
+                body = Encoding.UTF8.GetBytes(_reply);
                 response.ContentType = "text/plain; charset=utf-8";
             }
             else
