@@ -47,7 +47,7 @@ internal static class Program
             EngineHost.PrefsFile = prefs;
         }
         VersionServer server = VersionServer.Start(reply);
-        // HttpPost reads the server address from here when it is first used.
+        // HttpPost reads the server address from here at each request.
         Environment.SetEnvironmentVariable("VERSION_SERVER_URL", server.Url);
         Console.WriteLine("[host] version server " + server.Url + " replies \"" + reply + "\"");
 
