@@ -20,11 +20,25 @@ public static class Scenes
         { "ButtonTQWZ", "Ball King" },
     };
 
-    /// <summary>Registers the builders of "_Init" and "Hall"; other scene names load empty.</summary>
+    /// <summary>
+    /// Registers the builders of "_Init", "Hall" and the games' scenes (E_SceneType); other scene
+    /// names load empty.
+    /// </summary>
     public static void Register()
     {
+        foreach (string game in System.Enum.GetNames(typeof(E_SceneType)))
+        {
+            EngineHost.RegisterScene(game, BuildGame);
+        }
         EngineHost.RegisterScene("_Init", BuildInit);
         EngineHost.RegisterScene("Hall", BuildHall);
+    }
+
+    /// <summary>A game's scene: only its home button (HomeBtn), the game itself is not here.</summary>
+    public static void BuildGame()
+    {
+        Button home = Btn(new GameObject("Game"), "HomeBtn", "Home");
+        home.onClick.AddListener(home.gameObject.AddComponent<HomeBtn>().OnBtnHomeClick);
     }
 
     /// <summary>
@@ -49,10 +63,11 @@ public static class Scenes
         Image fadeImage = Child(manager, "Fader").AddComponent<Image>();
         fadeImage.color = new Color(0f, 0f, 0f, 0f);
         Text adsLog = Label(manager, "AdsLog", "");
-        manager.AddComponent<GameMgr>().GoEventMgr = eventMgr;
+        // AdsManager comes first: its Start makes the ads that GameMgr's Start shows the banner with.
         AdsManager ads = manager.AddComponent<AdsManager>();
         ads.text = adsLog;
         ads.text2 = adsLog;
+        manager.AddComponent<GameMgr>().GoEventMgr = eventMgr;
         manager.AddComponent<ScreenFader>().fadeImage = fadeImage;
         manager.AddComponent<LoadAdsFinished>();
         manager.AddComponent<AdmobIntAds>();
@@ -160,7 +175,7 @@ public static class Scenes
         Btn(store, "Head/BtnHome", "Home");
         Label(store, "Head/TextCoin", "0");
         Btn(store, "Content/ButtonMoveAds", "Remove ads");
-        Label(store, "Content/HasMoveAds", "Ads removed");
+        Label(store, "Content/HasMoveAds", "Ads removed").gameObject.SetActive(false);
         Btn(store, "Content/ButtonClickAds", "Click ads");
         foreach (int price in new[] { 2, 6, 10, 18, 30, 50 })
         {

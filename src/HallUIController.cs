@@ -55,6 +55,11 @@ public class HallUIController : MonoBehaviour
     {
         InitCoin();
     }
+    void OnDestroy()
+    {
+        EventDispatcher.RemoveListener(EMessageType.InitCoin, InitCoin);
+        EventDispatcher.RemoveListener<EGameId>(EMessageType.UnLockedGame, UnLockedGame);
+    }
     void InitCoin()
     {
         // Concatenating with string.Empty turns the coin count into text.

@@ -145,8 +145,10 @@ public class TipUI : MonoBehaviour
 
     void OnDestroy()
     {
-        // Only ShowTip is unsubscribed here; the other three listeners stay registered after
-        // destroy.
+        // All four listeners go, so a destroyed window receives no more events.
+        EventDispatcher.RemoveListener<string, string>(EMessageType.InitTipButtonText, InitTipButtontext);
         EventDispatcher.RemoveListener<string, string, DelPositive, DelNegative>(EMessageType.ShowTip, ShowTip);
+        EventDispatcher.RemoveListener<string, string, DelPositive>(EMessageType.ShowDialog, ShowDialog);
+        EventDispatcher.RemoveListener(EMessageType.CloseTip, CloseTip);
     }
 }

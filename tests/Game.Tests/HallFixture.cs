@@ -57,6 +57,23 @@ namespace Game.Tests
             EngineHost.RunSeconds(0.5f);
         }
 
+        /// <summary> Opens a game from the hall list, then goes back through its home button (HomeBtn). </summary>
+        protected static void VisitGame(string button)
+        {
+            Click("UIHall/Scroll View/Viewport/Content/" + button);
+            EngineHost.RunSeconds(1f);
+            Assert.NotEqual("Hall", SceneManager.GetActiveScene().name);
+            GoHome();
+        }
+
+        /// <summary> The game's home button (HomeBtn), then runs until the hall is back. </summary>
+        protected static void GoHome()
+        {
+            Click("Game/HomeBtn");
+            EngineHost.RunSeconds(1f);
+            Assert.Equal("Hall", SceneManager.GetActiveScene().name);
+        }
+
         /// <summary> The object at "Root/child/..." (inactive ones too), as the example's commands name it. </summary>
         protected static GameObject Find(string path)
         {

@@ -71,6 +71,21 @@ namespace Game.Tests
             Assert.Equal(coins.ToString(), HallCoins);
         }
 
+        [Fact]
+        public void ADayThreeSignInInTheHallEnteredAgainUnlocksItsGame()
+        {
+            Signed(2, false);
+            StartGame();
+            Click(Panel + "ButtonClose");
+            VisitGame("ButtonTower");
+
+            Click(Panel + "ButtonSign");
+
+            Assert.Equal((int)EGameId.PuzzleBall, PlayerPrefs.GetInt("GameId"));
+            Assert.Equal("提示|签到成功，成功解锁游戏-拼图", Tip);
+            Assert.DoesNotContain(Logs, l => l.StartsWith("Exception"));
+        }
+
         [Theory]
         [InlineData(0, 40)]
         [InlineData(9, 200)]
