@@ -368,7 +368,8 @@ namespace MiniGamesHall
             switch (itemName)
             {
                 case "Star":
-                    // The Star UI is preloaded before its scene load begins.
+                    // The Star UI is preloaded before its scene load begins, after the last visit's is disposed.
+                    UIMgr.Instance.DisposeUI_Star();
                     UIMgr.Instance.PreLoadUI_Star();
                     SceneMgr.Instance.LoadSceneAsync(E_SceneType.Star);
                     break;

@@ -40,23 +40,20 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void StarPreloadsItsWindowsBeforeLoading()
+        public void StarPreloadsItsWindowsBeforeLoadingOnEveryVisit()
         {
             StartGame();
             var before = MiniGamesStar.UIGame.Instance;
-            try
-            {
-                EngineHost.Click(Find("UIHall/Scroll View/Viewport/Content/ButtonStar"));
-            }
-            catch (System.ArgumentException)
-            {
-                // The button's second listener preloads again; the EventSystem logs this.
-            }
+            EngineHost.Click(Find("UIHall/Scroll View/Viewport/Content/ButtonStar"));
             Assert.NotNull(MiniGamesStar.UIGame.Instance);
             Assert.NotSame(before, MiniGamesStar.UIGame.Instance);
             Assert.Equal("Hall", SceneManager.GetActiveScene().name);
             EngineHost.RunSeconds(1f);
             Assert.Equal("Star", SceneManager.GetActiveScene().name);
+
+            GoHome();
+            VisitGame("ButtonStar");
+            Assert.DoesNotContain(Logs, l => l.StartsWith("Exception"));
         }
 
         [Fact]
