@@ -1,7 +1,7 @@
 namespace SeldeNex
 {
     /// <summary>
-    /// 全局事件节点，GameMgr 启动时添加
+    /// 全局事件节点，GameMgr 启动时添加，跨场景保留
     /// </summary>
     public class EventMgr : EventNode
     {
@@ -10,6 +10,7 @@ namespace SeldeNex
         void Awake()
         {
             Instance = this;
+            DontDestroyOnLoad(gameObject);
         }
     }
 }

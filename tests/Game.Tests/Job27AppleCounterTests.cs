@@ -32,20 +32,26 @@ namespace Game.Tests
         {
             // GameMgr makes the event manager from its GoEventMgr prefab.
             Object.Instantiate(EngineHost.NewPrefab("EventMgr")).AddComponent<EventMgr>();
-            GameManager.Apple = 7;
+            _counter = BuildCounter(out _label);
+        }
 
+        /// <summary>The knife scene's canvas with its apple counter, showing 7 apples.</summary>
+        internal static GeneralFunction BuildCounter(out Text label)
+        {
+            GameManager.Apple = 7;
             var canvas = new GameObject("Canvas");
             canvas.SetActive(false);
             var corner = new GameObject("TopRightCorner");
             corner.transform.SetParent(canvas.transform);
             var text = new GameObject("Text");
             text.transform.SetParent(corner.transform);
-            _label = text.AddComponent<Text>();
+            label = text.AddComponent<Text>();
             var tip = new GameObject("TipUI");
             tip.transform.SetParent(canvas.transform);
-            _counter = canvas.AddComponent<GeneralFunction>();
-            _counter.tipUI = tip.transform;
+            var counter = canvas.AddComponent<GeneralFunction>();
+            counter.tipUI = tip.transform;
             canvas.SetActive(true);
+            return counter;
         }
 
         [Fact]
@@ -89,6 +95,24 @@ namespace Game.Tests
             EventMgr.Instance.SendEvent(EventDefine.Knife_SetAppleCnt, (ObscuredInt)5);
             Assert.Equal(1, low.Heard);
             Assert.Equal("5", _label.text);
+        }
+    }
+
+    /// <summary>Job 27 as the game joins it: the counter in the knife scene, left for the hall.</summary>
+    public class Job27KnifeVisitTests : HallTest
+    {
+        [Fact]
+        public void ACounterLeftBehindNoLongerHearsTheEvent()
+        {
+            StartGame();
+            Click("UIHall/Scroll View/Viewport/Content/ButtonKnife");
+            EngineHost.RunSeconds(1f);
+            Job27AppleCounterTests.BuildCounter(out Text label);
+            GoHome();
+
+            EventMgr.Instance.SendEvent(EventDefine.Knife_SetAppleCnt, (ObscuredInt)3);
+
+            Assert.Equal("7", label.text);
         }
     }
 }
