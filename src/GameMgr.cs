@@ -75,6 +75,7 @@ public class GameMgr : MonoBehaviour
             IsShowBanner = false;
         }
         SDKConroller.Instance.InitAd();
+        StartCoroutine(ShowAdBanner());
     }
 
     void SetFGUI()

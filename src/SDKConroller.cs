@@ -59,6 +59,17 @@ public class SdkForAndroid: SdkBase
 
     public SdkForAndroid()
     {
+        _jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        _activity = _jc.GetStatic<AndroidJavaObject>("currentActivity");
+    }
+
+    public override void RecordEventCnt(string eventName)
+    {
+        _activity.Call("RecordEventCnt", eventName);
+    }
+    public override void RecordEventData(string eventName, AndroidJavaObject mapData)
+    {
+        _activity.Call("RecordEventData", eventName, mapData);
     }
 
     public override void ShowBanner()

@@ -168,6 +168,22 @@ namespace AndroidSdk
             Application.Quit();
         }
 
+        public void RecordEventCnt(string eventName)
+        {
+            Calls.Add("RecordEventCnt " + eventName);
+        }
+
+        /// <summary>Records the event name and the map's entries, e.g. "RecordEventData Level a=1,b=2".</summary>
+        public void RecordEventData(string eventName, JavaHashMap mapData)
+        {
+            List<string> entries = new List<string>();
+            foreach (KeyValuePair<object, object> entry in mapData.Entries)
+            {
+                entries.Add(entry.Key + "=" + entry.Value);
+            }
+            Calls.Add("RecordEventData " + eventName + " " + string.Join(",", entries));
+        }
+
         public void JumpLeisureSubject()
         {
             Calls.Add("JumpLeisureSubject");

@@ -32,5 +32,10 @@ namespace AndroidSdk
         {
             _map.Clear();
         }
+
+        internal IEnumerable<KeyValuePair<object, object>> Entries
+        {
+            get { return _map; }
+        }
     }
 }

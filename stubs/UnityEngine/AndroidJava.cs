@@ -83,11 +83,20 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Runs type's method of that name and argument count; an exception it throws comes out as
-        /// itself; a missing one is Java's NoSuchMethodError.
+        /// Runs type's method of that name and argument count, a Java object argument passed as the
+        /// object it wraps; an exception it throws comes out as itself; a missing one is Java's
+        /// NoSuchMethodError.
         /// </summary>
         internal static object Invoke(Type type, object target, string methodName, object[] args, BindingFlags flags)
         {
+            for (int i = 0; i < args.Length; i++)
+            {
+                AndroidJavaObject javaObject = args[i] as AndroidJavaObject;
+                if (javaObject != null)
+                {
+                    args[i] = javaObject._instance;
+                }
+            }
             foreach (MethodInfo method in type.GetMethods(flags))
             {
                 if (method.Name == methodName && method.GetParameters().Length == args.Length)

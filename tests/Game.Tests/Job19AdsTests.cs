@@ -43,8 +43,8 @@ namespace Game.Tests
             PlayerPrefs.SetInt("Coin", coins);
             var gm = new GameObject("GameManager");
             gm.SetActive(false);
-            gm.AddComponent<GameMgr>().GoEventMgr = EngineHost.NewPrefab("GoEventMgr");
             gm.AddComponent<AdsManager>();
+            gm.AddComponent<GameMgr>().GoEventMgr = EngineHost.NewPrefab("GoEventMgr");
             gm.AddComponent<ScreenFader>();
             gm.AddComponent<LoadAdsFinished>();
             gm.AddComponent<AdmobIntAds>();

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using AndroidSdk;
@@ -92,6 +93,31 @@ namespace Game.Tests
             SDKConroller.Instance.ShowPopupAd();
             Assert.Equal(channel, string.Join(",", ChannelActivity.Calls));
             Assert.Equal(polyCalls, string.Join(",", PolyAdsHelper.Calls));
+        }
+
+        [Theory]
+        [InlineData(720, 1280, 1, 2)]
+        [InlineData(768, 1024, 0, 0)]
+        public void TheBannerIsAskedEveryThirtySecondsOnTallScreens(int width, int height, int first, int second)
+        {
+            EngineHost.ScreenWidth = width;
+            EngineHost.ScreenHeight = height;
+            Boot();
+            EngineHost.RunSeconds(29f);
+            Assert.Equal(first, CallCount("ShowBanner"));
+            EngineHost.RunSeconds(30f);
+            Assert.Equal(second, CallCount("ShowBanner"));
+        }
+
+        [Fact]
+        public void AnalyticsEventsReachTheChannelSdk()
+        {
+            SDKConroller.Instance.RecordEventCnt(DefineSdkEvent.PassLevel_BallSW);
+            SDKConroller.Instance.RecordEventValue(DefineSdkEvent.PassLevel_BallSW,
+                new Dictionary<string, string> { { "level", "3" }, { "score", "120" } });
+
+            Assert.Equal(new[] { "RecordEventCnt PassLevel_BallSW", "RecordEventData PassLevel_BallSW level=3,score=120" },
+                ChannelActivity.Calls.Where(c => c.StartsWith("RecordEvent")));
         }
 
         [Fact]
