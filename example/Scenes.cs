@@ -175,7 +175,7 @@ public static class Scenes
         Btn(store, "Head/BtnHome", "Home");
         Label(store, "Head/TextCoin", "0");
         Btn(store, "Content/ButtonMoveAds", "Remove ads");
-        Label(store, "Content/HasMoveAds", "Ads removed").gameObject.SetActive(false);
+        Label(store, "Content/HasMoveAds", "Ads removed");
         Btn(store, "Content/ButtonClickAds", "Click ads");
         foreach (int price in new[] { 2, 6, 10, 18, 30, 50 })
         {

@@ -56,7 +56,7 @@ public class StoreUI : MonoBehaviour
         textCoins = this.FindChild("TextCoin").GetComponent<Text>();
         targetTrans = textCoins.transform;
 
-        if (GameMgr.Instance.isPayForAds)
+        if (!GameMgr.Instance.isPayForAds)
         {
             mask.SetActive(false);
         }

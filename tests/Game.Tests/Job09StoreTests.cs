@@ -25,9 +25,25 @@ namespace Game.Tests
             Assert.Equal(40, PlayerPrefs.GetInt("Coin"));
             Assert.Equal("40", HallCoins);
             Assert.False(GameMgr.Instance.isPayForAds);
+            Assert.False(Shown(Store + "Content/HasMoveAds"));
             Assert.False(Shown("UIHall/TipUI"));
             Click(Store + "Head/BtnHome");
             Assert.False(Shown("UIHall/StoreUI"));
+        }
+
+        [Fact]
+        public void APaidRemoveAdsShowsTheAdsRemovedMark()
+        {
+            StartGame();
+            Click("UIHall/ButtonStoreUI");
+            ChannelActivity.PayAnswersPaid = true;
+
+            Click(Store + "Content/ButtonMoveAds");
+            EngineHost.RunSeconds(4f);
+
+            Assert.True(GameMgr.Instance.isPayForAds);
+            Assert.True(Shown(Store + "Content/HasMoveAds"));
+            Assert.DoesNotContain(Logs, l => l.StartsWith("Exception"));
         }
 
         [Theory]
