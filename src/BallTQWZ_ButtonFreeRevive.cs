@@ -31,8 +31,8 @@ public class BallTQWZ_ButtonFreeRevive : MonoBehaviour
         buttonFreeRevive.image.material = null;
         buttonFreeRevive.onClick.AddListener(ButtonFreeRevive_OnClick);
 
-        // Checked only once, on wake: if the revive is already used, the button starts disabled
-        // and the ad icon is hidden.
+        // Checked on wake and again on each enable: if the revive is already used, the button is
+        // disabled and the ad icon is hidden.
         if (ReliveData.isRelive)
         {
             buttonFreeRevive.interactable = false;
@@ -81,6 +81,8 @@ public class BallTQWZ_ButtonFreeRevive : MonoBehaviour
 
         {
             buttonFreeRevive.image.material = null;
+            buttonFreeRevive.interactable = false;
+            imageLoadAd.gameObject.SetActive(false);
         }
     }
     void Relive()

@@ -59,6 +59,8 @@ public class BallTYT_ButtonFreeRevive : MonoBehaviour
             if (!ReliveData.isRelive)
             {
                 ReliveData.isRelive = true;
+                this.buttonFreeRevive.interactable = false;
+                imageLoadAd.gameObject.SetActive(false);
                 GameMgrBall.Instance.Relive();
 
             }
@@ -72,7 +74,7 @@ public class BallTYT_ButtonFreeRevive : MonoBehaviour
     {
 
 
-        // Unlike the video path, this one disables the button instead of leaving it clickable.
+        // Like the video path, this one disables the button.
         LoadAdsFinished.instance.InitAd(()=> {
             this.buttonFreeRevive.interactable = false;
             ReliveData.isRelive = true;

@@ -82,6 +82,8 @@ public class Snake_ButtonFreeRevive : MonoBehaviour
         if (ReliveData.isRelive)
         {
             buttonFreeRevive.image.material = null;
+            buttonFreeRevive.interactable = false;
+            imageLoadAd.gameObject.SetActive(false);
         }
     }
     private void OnDestroy()

@@ -21,8 +21,8 @@ public class Tower_ButtonFreeRevive : MonoBehaviour
         buttonFreeRevive = GetComponent<Button>();
         buttonVideoMaterial = buttonFreeRevive.image.material;
         buttonFreeRevive.image.material = null;
-        // The button is set once in Awake; if isRelive is already true the button stays disabled
-        // and the ad hint is hidden.
+        // The button is set in Awake and again in OnEnable; if isRelive is already true the button
+        // stays disabled and the ad hint is hidden.
         if (ReliveData.isRelive)
         {
             buttonFreeRevive.interactable = false;
@@ -75,6 +75,8 @@ public class Tower_ButtonFreeRevive : MonoBehaviour
         if (ReliveData.isRelive)
         {
             buttonFreeRevive.image.material = null;
+            buttonFreeRevive.interactable = false;
+            imageLoadAd.gameObject.SetActive(false);
         }
     }
 

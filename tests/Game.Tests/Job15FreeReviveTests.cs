@@ -38,21 +38,22 @@ namespace Game.Tests
             Assert.DoesNotContain("ShowVideo", ChannelActivity.Calls);
         }
 
-        [Fact]
-        public void SecondVideoInTheSameRunDoesNotReviveAgain()
+        [Theory]
+        [InlineData("JumpNew"), InlineData("Snake"), InlineData("Tower"), InlineData("BallTQWZ"), InlineData("BallTYT")]
+        public void SecondVideoInTheSameRunDoesNotReviveAgain(string game)
         {
             Boot();
-            var rig = ReviveRig.Build("BallTYT", free: true);
+            var rig = ReviveRig.Build(game, free: true);
             Assert.True(EngineHost.Click(rig.Button));
             EngineHost.RunFrames(2);
-            var mgr = MiniGamesBall.GameMgrBall.Instance;
-            Assert.False(mgr.IsGameOver);
+            Assert.True(rig.Resumed());
 
-            mgr.IsGameOver = true; // lost again; the panel and its button stay up
-            Assert.True(EngineHost.Click(rig.Button));
-            EngineHost.RunFrames(2);
-            Assert.Equal(2, ChannelActivity.Calls.FindAll(c => c == "ShowVideo").Count);
-            Assert.True(mgr.IsGameOver);
+            // lost again: the game-over panel shows again (BallTYT's stays up)
+            rig.Panel.SetActive(false);
+            rig.Panel.SetActive(true);
+            Assert.False(rig.AdIcon.activeSelf);
+            Assert.False(EngineHost.Click(rig.Button));
+            Assert.Single(ChannelActivity.Calls.FindAll(c => c == "ShowVideo"));
         }
 
         [Theory]
