@@ -210,6 +210,7 @@ namespace TalroDor.CCBAN
             nCellDestroyed = 0;
             nLevel = 1;
             levelUpTimes = 4;
+            levelUpTimer = addCoinTimer = minCellTimer = maxCellTimer = 0;
             uiManager.SetHUDCurrentScore(nCellDestroyed);
 
             // The timer starts at the current interval, so the first brick spawns on the first

@@ -202,7 +202,7 @@ namespace TalroDor.CCBAN
                 Vector3 pos = new Vector3(posStart.x + dx, posStart.y + dy, 0);
                 dot.position = pos;
                 dot.gameObject.SetActive(true);
-                dot.eulerAngles = new Vector3(0, 0, Mathf.Atan2(direction.y, direction.x));
+                dot.eulerAngles = new Vector3(0, 0, angle);
                 fTime += 0.1f;
             }
         }
