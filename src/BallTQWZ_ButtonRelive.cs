@@ -38,7 +38,7 @@ public class BallTQWZ_ButtonRelive : MonoBehaviour
             if (CoinEntity.Instance.coin >= (ReliveData.reliveCoin * ReliveData.reliveTime))
             {
                 CoinSystem.instance.SubCoin(ReliveData.reliveCoin * ReliveData.reliveTime);
-                GameManager.instance.tipUI.gameObject.SetActive(false);
+                EventDispatcher.TriggerEvent(EMessageType.CloseTip);
                 Relive();
 
             }

@@ -34,7 +34,7 @@ public class BallTYT_ButtonRelive : MonoBehaviour
                 // Doubled only after a successful payment, so a declined or unaffordable revive
                 // leaves the price unchanged.
                 ReliveData.reliveTime = ReliveData.reliveTime * 2;
-                GameMgrBall.Instance.tipUI.gameObject.SetActive(false);
+                EventDispatcher.TriggerEvent(EMessageType.CloseTip);
                 GameMgrBall.Instance.Relive();
 
             }

@@ -31,7 +31,7 @@ public class Game2048_ButtonRelive : MonoBehaviour
             if (CoinEntity.Instance.coin >= ReliveData.reliveCoin * ReliveData.reliveTime)
             {
                 CoinSystem.instance.SubCoin(ReliveData.reliveCoin * ReliveData.reliveTime);
-                GameMgr2048.instance.tipUI.gameObject.SetActive(false);
+                EventDispatcher.TriggerEvent(EMessageType.CloseTip);
                 Relive();
             }
             else

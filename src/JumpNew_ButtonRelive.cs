@@ -30,7 +30,7 @@ public class JumpNew_ButtonRelive : MonoBehaviour
             if (CoinEntity.Instance.coin >= ReliveData.reliveCoin * ReliveData.reliveTime)
             {
                 CoinSystem.instance.SubCoin(ReliveData.reliveCoin * ReliveData.reliveTime);
-                MiniGamesJump.GameMgr.Instance.tipUI.gameObject.SetActive(false);
+                EventDispatcher.TriggerEvent(EMessageType.CloseTip);
                 Relive();
             }
             else

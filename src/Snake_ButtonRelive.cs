@@ -30,9 +30,9 @@ public class Snake_ButtonRelive : MonoBehaviour
             if (CoinEntity.Instance.coin >= ReliveData.reliveCoin * ReliveData.reliveTime)
             {
                 CoinSystem.instance.SubCoin(ReliveData.reliveCoin * ReliveData.reliveTime, null);
-                // The tip window is hidden here since a non-null positive callback replaces the
+                // The tip window is closed here since a non-null positive callback replaces the
                 // default close.
-                GameController.Instance.tipUI.gameObject.SetActive(false);
+                EventDispatcher.TriggerEvent(EMessageType.CloseTip);
                 Relive();
             }
             else

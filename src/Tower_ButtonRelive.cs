@@ -29,7 +29,7 @@ public class Tower_ButtonRelive : MonoBehaviour
             if (CoinEntity.Instance.coin >= ReliveData.reliveCoin * ReliveData.reliveTime)
             {
                 CoinSystem.instance.SubCoin(ReliveData.reliveCoin * ReliveData.reliveTime, null);
-                MiniGames.Tower.GameManager.Instance.tipUI.gameObject.SetActive(false);
+                EventDispatcher.TriggerEvent(EMessageType.CloseTip);
                 Relive();
             }
             else
