@@ -20,10 +20,10 @@ public class BaseListener : IListener
     public virtual void onEvent(string adtype, string eventName, string paramString)
     {
         Debug.Log(adtype + "       eventName == " + eventName + "paramString=" + paramString);
-        if (adtype =="VIDEO"&&eventName == "Close" && SucessCallBack != null)
+        if (adtype =="VIDEO"&&eventName == "Close" && FailedCallBack != null)
         {
-            SucessCallBack();
-            SucessCallBack = null;
+            FailedCallBack();
+            FailedCallBack = null;
         }
         if (eventName == "Close")
         {

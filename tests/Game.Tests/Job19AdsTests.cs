@@ -159,6 +159,26 @@ namespace Game.Tests
         }
 
         [Theory]
+        [InlineData("Close", 0)]
+        [InlineData("Reward,Close", 1)]
+        public void AVideoRewardsOnlyAfterItsRewardEventThoughClosedBeforeTheNextUpdate(string events, int rewards)
+        {
+            var gm = Boot();
+            var ads = (BaseAds)typeof(AdsManager).GetField("ads", BindingFlags.NonPublic | BindingFlags.Instance)
+                .GetValue(gm.GetComponent<AdsManager>());
+            ChannelActivity.Instance.CreateVideo(null, ""); // the stand-in stays silent: the test sends the events
+            int rewarded = 0;
+
+            gm.GetComponent<AdsManager>().ShowVideo(() => rewarded++);
+            foreach (string e in events.Split(','))
+            {
+                ads.VideoListener.onEvent("VIDEO", e, "true");
+            }
+            EngineHost.RunFrame();
+            Assert.Equal(rewards, rewarded);
+        }
+
+        [Theory]
         [InlineData(1, "doPay 0.01")]
         [InlineData(2, "doPay 1")]
         [InlineData(3, "doPay 1")]

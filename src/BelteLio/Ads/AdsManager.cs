@@ -591,7 +591,11 @@ namespace BelteLio.Ads
                     AddCommond(id);
                 }, () =>
                 {
-                    callBackEvents.Remove(id);
+                    // A reward already queued for the next Update is kept when the close comes first.
+                    if (!commonds.Contains(id))
+                    {
+                        callBackEvents.Remove(id);
+                    }
                 });
             }
 
