@@ -78,9 +78,9 @@ public class SettingUI : MonoBehaviour
             UIHall.tipUI.gameObject.SetActive(true);
             EventDispatcher.TriggerEvent(EMessageType.ShowTip, LanguageDefine.Get(LanguageKey.Tips), LanguageDefine.Get(LanguageKey.QuitLanding), new DelPositive(() =>
             {
-                // Only the in-memory flag is cleared here. The "IsLogin" key stays in PlayerPrefs,
-                // so the next OnEnable logs the player back in.
+                // "IsLogin" is cleared in PlayerPrefs too, so the next OnEnable keeps the player logged out.
                 ReliveData.isLogin = false;
+                PlayerPrefs.SetInt("IsLogin", 0);
                 buttonLogin.GetComponentInChildren<Text>().text = LanguageDefine.Get(LanguageKey.LandingToGet);
                 buttonLogin.transform.Find("Text").GetComponent<Text>().text = LanguageDefine.Get(LanguageKey.Landing);
 

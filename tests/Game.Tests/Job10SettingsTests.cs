@@ -88,6 +88,9 @@ namespace Game.Tests
             Assert.Equal("登陆", Text(Login + "Text"));
             Assert.True(Shown(Login + "Content/TextCoin"));
             Assert.False(Shown("UIHall/TipUI"));
+            Click("UIHall/SettingUI/Head/ButtonReturn");
+            Click("UIHall/ButtonSetting");
+            Assert.Equal("登陆", Text(Login + "Text"));
         }
     }
 }
