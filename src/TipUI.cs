@@ -69,10 +69,10 @@ public class TipUI : MonoBehaviour
     /// </summary>
     void ShowDialog(string title, string content, DelPositive positive = null)
     {
-        // Only positive and negative are cleared here, so confirm listeners from an earlier
-        // ShowDialog stay attached until the window is disabled.
+        // Confirm is cleared too, so a click runs only this dialog's callback.
         buttonPositive.onClick.RemoveAllListeners();
         buttonNegative.onClick.RemoveAllListeners();
+        buttonConfirm.onClick.RemoveAllListeners();
 
         buttonPositive.gameObject.SetActive(false);
         buttonNegative.gameObject.SetActive(false);
@@ -132,15 +132,15 @@ public class TipUI : MonoBehaviour
             }
         });
 
-        // Only ShowTip adds to WindowLists; CloseTip removes in both cases, and List.Remove of a
-        // missing item is a no-op.
+        // Only ShowTip adds to WindowLists; CloseTip removes every copy in both cases, and
+        // removing a missing item is a no-op.
         GameMgr.Instance.WindowLists.Add(gameObject);
     }
 
     void CloseTip()
     {
         gameObject.SetActive(false);
-        GameMgr.Instance.WindowLists.Remove(gameObject);
+        GameMgr.Instance.WindowLists.RemoveAll(window => window == gameObject);
     }
 
     void OnDestroy()

@@ -61,6 +61,9 @@ namespace Game.Tests
             Click(Panel + "ButtonConfirm");
             Assert.Equal(1, confirmed);
             Assert.True(Shown("UIHall/TipUI"));
+            EventDispatcher.TriggerEvent(EMessageType.ShowDialog, "标题", "又一个", (DelPositive)(() => confirmed += 10));
+            Click(Panel + "ButtonConfirm");
+            Assert.Equal(11, confirmed);
 
             EventDispatcher.TriggerEvent(EMessageType.CloseTip);
             Assert.False(Shown("UIHall/TipUI"));
@@ -68,7 +71,7 @@ namespace Game.Tests
             EventDispatcher.TriggerEvent(EMessageType.ShowDialog, "标题", "关闭", (DelPositive)null);
             Click(Panel + "ButtonConfirm");
             Assert.False(Shown("UIHall/TipUI"));
-            Assert.Equal(1, confirmed);
+            Assert.Equal(11, confirmed);
         }
 
         [Fact]
