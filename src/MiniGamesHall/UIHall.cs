@@ -14,7 +14,7 @@ namespace MiniGamesHall
         /// Static, so it keeps its value across reloads of this scene; once MoreBtn clears it,
         /// FirstPanel stays hidden when the hall is entered again.
         /// </summary>
-        private static bool IsFirstPanel = false;
+        private static bool IsFirstPanel = true;
 
         private Dictionary<int, string> _dicIndexLang;
         private Dropdown _dpList;

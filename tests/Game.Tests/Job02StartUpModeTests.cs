@@ -20,7 +20,7 @@ namespace Game.Tests
             Assert.Equal(mode, SDKManager.Instance.StartUp);
             Assert.Equal(jumpHall, Shown("UIHall/JumpHall"));
             Assert.Equal(image, Shown("UIHall/Image"));
-            Assert.False(Shown("UIHall/FirstPanel"));
+            Assert.Equal(mode != E_StartUpType.FirstUI, Shown("UIHall/FirstPanel"));
             // A new day: the sign-in panel opens unless the mode keeps it shut.
             Assert.Equal(!signShut, Shown("UIHall/SignUI"));
             bool hidden = reply == "1,6,7";
