@@ -287,16 +287,13 @@ public class SDKConroller : MonoBehaviour
     }
     private Action AfterLoginSuccess;
     /// <summary>
-    /// The callback is kept for a later LoginSuccess message and is also invoked right away.
+    /// The callback is kept for the LoginSuccess message that the SDK login sends.
     /// Passing null clears any callback stored earlier.
     /// </summary>
     public void Login(Action afterLoginSuccess)
     {
         AfterLoginSuccess = afterLoginSuccess;
-        if (afterLoginSuccess != null)
-        {
-            afterLoginSuccess();
-        }
+        _sdkApi.Login();
     }
 
 

@@ -60,8 +60,9 @@ namespace Game.Tests
         {
             Boot();
             int called = 0;
-            GameMgr.IsLogining = true;
             SDKConroller.Instance.Login(() => called++);
+            GameMgr.IsLogining = true;
+            GameMgr.IsLoginSuccess = false;
 
             SDKConroller.Instance.OnResponseClient(msg);
             Assert.Equal(loggedIn, GameMgr.IsLoginSuccess);
