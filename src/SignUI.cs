@@ -248,12 +248,11 @@ public class SignUI : MonoBehaviour
 
     void Update()
     {
-        // Hides the loaded marker and re-enables the video button on every frame. Any interactable
-        // = false set elsewhere therefore lasts at most one frame. The date check inside
-        // VideoSigned is what stops a second video check-in on the same day.
+        // Hides the loaded marker and re-enables the video button on every frame while today's
+        // check-in is still open; once it is taken the button stays off.
         if (imageLoadAd != null && imageLoadAd.gameObject.activeSelf)
             imageLoadAd.gameObject.SetActive(false);
-        if (buttonVideoSign != null && !buttonVideoSign.interactable)
+        if (buttonVideoSign != null && !buttonVideoSign.interactable && DateInfo.Instance.CheckDateTime())
         {
             buttonVideoSign.interactable = true;
         }

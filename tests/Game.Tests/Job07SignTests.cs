@@ -108,8 +108,8 @@ namespace Game.Tests
             StartGame();
             Click(Panel + "ButtonSign");
 
-            Click(Panel + "ButtonVideoSign");
             EngineHost.RunFrames(2);
+            Assert.False(Interactable(Panel + "ButtonVideoSign"));
             SignSystem.instance.Signed(null, null);
 
             Assert.Equal(20, CoinEntity.Instance.coin);
