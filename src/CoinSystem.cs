@@ -55,9 +55,9 @@ public class CoinSystem : MonoBehaviour
 
         if (PlayerPrefs.HasKey("data"))
         {
-            // Year, month and day are joined without separators. Any difference from the stored
-            // string resets the ad-click count to zero.
-            string today = DateTime.Now.Year + "" + DateTime.Now.Month + "" + DateTime.Now.Day;
+            // Year, month and day are joined with separators, so 1/11 and 11/1 differ. Any
+            // difference from the stored string resets the ad-click count to zero.
+            string today = DateTime.Now.Year + "-" + DateTime.Now.Month + "-" + DateTime.Now.Day;
 
             if (today != PlayerPrefs.GetString("data"))
             {
@@ -70,7 +70,7 @@ public class CoinSystem : MonoBehaviour
         {
             PlayerPrefs.SetInt("AdsClickTimes", 0);
 
-            PlayerPrefs.SetString("data", DateTime.Now.Year + "" + DateTime.Now.Month + "" + DateTime.Now.Day);
+            PlayerPrefs.SetString("data", DateTime.Now.Year + "-" + DateTime.Now.Month + "-" + DateTime.Now.Day);
         }
 
         CoinEntity.Instance.times = PlayerPrefs.GetInt("AdsClickTimes");

@@ -7,7 +7,7 @@ namespace Game.Tests
 {
     public class Job06CoinTests : HallTest
     {
-        static string Today => DateTime.Now.Year + "" + DateTime.Now.Month + "" + DateTime.Now.Day;
+        static string Today => DateTime.Now.Year + "-" + DateTime.Now.Month + "-" + DateTime.Now.Day;
 
         [Fact]
         public void AddedCoinsAreKeptAndTheHallLabelFollows()
