@@ -176,8 +176,12 @@ namespace SeldeNex
         {
             if (_transParent != null)
             {
-                // Destroys the shared parent transform and with it every idle object under it.
-                UnityEngine.Object.Destroy(_transParent.gameObject);
+                // The parent is shared with the manager's other pools: only this pool's idle
+                // objects under it are destroyed.
+                foreach (var idle in _stackPrefabPools)
+                {
+                    UnityEngine.Object.Destroy((idle as Component).gameObject);
+                }
             }
 
             if (_prefab != null)

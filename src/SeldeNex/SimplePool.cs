@@ -10,8 +10,8 @@ namespace SeldeNex
     public class SimplePool
     {
         /// <summary>
-        /// All PrefabPools of this manager share this parent, and each PrefabPool destroys it in
-        /// OnDestroy.
+        /// All PrefabPools of this manager share this parent; each PrefabPool destroys only its own
+        /// idle objects in OnDestroy.
         /// </summary>
         protected Transform _parent;
         public MonoBehaviour Mgr;
@@ -140,8 +140,7 @@ namespace SeldeNex
                     // fill coroutines.
                     Mgr.StopAllCoroutines();
                 }
-                // Each pool destroys the shared parent; after the first one the parent is already
-                // destroyed.
+                // Each pool destroys its own idle objects; the shared parent stays.
                 VARIABLE.OnDestroy();
             }
             _dicPrefab.Clear();

@@ -19,6 +19,11 @@ namespace Game.Tests
         public void OnDelete() => Deleted++;
     }
 
+    /// <summary>A second pooled type, sharing the pools' parent.</summary>
+    public class Job23OtherItem : Job23PoolItem
+    {
+    }
+
     /// <summary>The manager whose coroutines fill the pools.</summary>
     public class Job23PoolOwner : MonoBehaviour
     {
@@ -109,19 +114,22 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SecondPoolForATypeIsRefusedAndDestroyPoolEndsIt()
+        public void SecondPoolForATypeIsRefusedAndDestroyPoolEndsOnlyIt()
         {
             Fill(1, 0);
             _pool.CreatePool(EngineHost.NewPrefab("Other").AddComponent<Job23PoolItem>(), null, 5);
             Assert.Contains(Logs, l => l.StartsWith("Error") && l.Contains("Job23PoolItem"));
+            _pool.CreatePool(EngineHost.NewPrefab("Brick").AddComponent<Job23OtherItem>(), null, 1, 0);
             EngineHost.RunSeconds(0.5f);
-            Assert.Equal(1, _parent.childCount);
+            Assert.Equal(2, _parent.childCount);
             Assert.Equal("Ball(Clone)", _parent.GetChild(0).name);
 
             _pool.DestroyPool<Job23PoolItem>();
             EngineHost.RunFrame();
 
-            Assert.True(_parent == null);
+            // The other type's pool keeps the shared parent and its objects.
+            Assert.Equal("Brick(Clone)", _parent.GetChild(0).name);
+            Assert.Equal(1, _parent.childCount);
             Assert.Null(_pool.GetGo<Job23PoolItem>());
         }
     }
