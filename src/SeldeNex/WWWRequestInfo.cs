@@ -18,6 +18,11 @@ namespace SeldeNex
         /// </summary>
         public Dictionary<string, List<Action<UnityEngine.Object>>> DicFinishListener = new Dictionary<string, List<Action<UnityEngine.Object>>>();
 
+        /// <summary>
+        /// Async asset loads still reading the bundle; the last one to finish unloads it.
+        /// </summary>
+        private int _pendingLoads;
+
         public WWWRequestInfo(string abName, bool isKeepInMemory , bool async = true )
         {
             var PersistantPath = Application.persistentDataPath + "/YF/AbPrefab/" + Utility.GetPlatformName() + "/" + abName;
@@ -93,10 +98,11 @@ namespace SeldeNex
 
             if (_isAsync)
             {
+                _pendingLoads = DicFinishListener.Count;
                 foreach (var listener in DicFinishListener)
                 {
-                    // Each asset loads in its own coroutine, and each one unloads the bundle when
-                    // it finishes.
+                    // Each asset loads in its own coroutine; the last one to finish unloads the
+                    // bundle.
                     ResMgr.Instance.StartCoroutine(LoadAbSync(ab, listener.Key, listener.Value, IsKeepInMemory));
                 }
             }
@@ -151,9 +157,10 @@ namespace SeldeNex
                 }
             }
             abRequest = null;
-            // Every asset coroutine unloads the same bundle, so other coroutines sharing it may
-            // still be reading.
-            ab.Unload(false);
+            if (--_pendingLoads == 0)
+            {
+                ab.Unload(false);
+            }
         }
 
         public override void AddLoadListener(Action<UnityEngine.Object> loadListener, string assetName)
