@@ -320,15 +320,17 @@ namespace SeldeNex
                 return;
             }
 
+            // A request for this asset's bundle, loading or waiting, serves this asset too.
+            var abInfo = GetAbInfo(assetName);
             int max;
             WWWOrResRequestBase req;
             max = _listLoading.Count;
             for (int i = 0; i < max; i++)
             {
                 req = _listLoading[i];
-                if (req.AssetName == assetName)
+                if (req.AssetName == abInfo.AbName)
                 {
-                    req.AddLoadListener(loadListener);
+                    req.AddLoadListener(loadListener, assetName);
                     return;
                 }
             }
@@ -336,17 +338,14 @@ namespace SeldeNex
             for (int i = 0; i < max; i++)
             {
                 req = _listWaiting[i];
-                if (req.AssetName == assetName)
+                if (req.AssetName == abInfo.AbName)
                 {
-                    req.AddLoadListener(loadListener);
+                    req.AddLoadListener(loadListener, assetName);
                     return;
                 }
             }
 
-            // The request is created per asset name, but its AbName field holds the third ver
-            // field.
-            var abInfo = GetAbInfo(assetName);
-
+            // The request is named by its bundle, the third ver field.
             var abReq = new WWWRequestInfo(abInfo.AbName, isKeepInMemory, isAsync);
             
             // Listeners are grouped by asset name so one bundle request can serve several assets.

@@ -117,11 +117,14 @@ namespace Game.Tests
             Directory.CreateDirectory(BundleFolder);
             File.WriteAllText(Path.Combine(BundleFolder, "Notice.txt"), "bundle notice");
 
-            Object got = null;
+            Object got = null, second = null;
             _res.Load("Notice", a => got = a, null, false, isAsync);
+            _res.Load("Notice", a => second = a, null, false, isAsync);
 
-            Assert.True(RunUntil(() => got != null, 5f));
+            // Both calls are served by one load of the bundle.
+            Assert.True(RunUntil(() => got != null && second != null, 5f));
             Assert.Equal("bundle notice", ((TextAsset)got).text);
+            Assert.Same(got, second);
             Assert.Same(got, _res.GetPreLoadAsset("Notice"));
         }
 
