@@ -10,7 +10,7 @@ namespace SeldeNex
         public bool IsKeepInMemory;
         public Object Asset;
         /// <summary>
-        /// Number of pushed asset scopes that still hold this asset; PopAssetStack releases it when
+        /// Number of asset scopes that still hold this asset; PopAssetStack releases it when
         /// this drops below 1.
         /// </summary>
         public int StackCount;

@@ -372,6 +372,12 @@ namespace SeldeNex
             List<string> top = mAssetStack.Peek();
 
             top.Add(assetName);
+            // The scope holds the asset, as a push marks it, so its pop takes only this mark off.
+            AssetPack assetPack;
+            if (_dicLoadedAssets.TryGetValue(assetName, out assetPack))
+            {
+                assetPack.StackCount++;
+            }
         }
 
         public void PushAssetStack()

@@ -93,6 +93,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AssetAddedToAnInnerScopeStaysUntilTheOuterScopesArePopped()
+        {
+            // The load opens the first scope.
+            _res.Load("Chinese", null, typeof(TextAsset));
+            EngineHost.RunFrames(3);
+            _res.PushAssetStack();
+            _res.PushAssetStack();
+            _res.AddAssetToName("Chinese");
+
+            _res.PopAssetStack();
+            Assert.NotNull(_res.GetPreLoadAsset("Chinese"));
+            _res.PopAssetStack();
+            _res.PopAssetStack();
+            Assert.Null(_res.GetPreLoadAsset("Chinese"));
+        }
+
+        [Fact]
         public void DeleteAssetDropsTheCacheSoTheNextLoadReads()
         {
             Object first = null;
