@@ -56,9 +56,11 @@ namespace SeldeNex
         private void OnDestroy()    
         {
             OnClear();
-            // Clears the instance whichever component is destroyed, so destroying a duplicate also
-            // empties Instance.
-            _instance = null;
+            // Only the instance itself clears Instance; a destroyed duplicate leaves it.
+            if (_instance == this)
+            {
+                _instance = null;
+            }
         }
 
 

@@ -6,6 +6,14 @@ using Xunit;
 
 namespace Game.Tests
 {
+    /// <summary>A singleton component as a manager would write one.</summary>
+    public class Job29Single : SeldeNex.SingletonMono<Job29Single>
+    {
+        protected override void OnClear()
+        {
+        }
+    }
+
     /// <summary>Job 29: helpers (MSExtentionMethos, LoadAdsFinished, LoadShowAdmob, HomeBtn, VideoHintUI, LoadingAdUI).</summary>
     public class Job29HelperTests : GameTest
     {
@@ -150,6 +158,19 @@ namespace Game.Tests
         public void WrapTextOfALongFirstWordStartsWithNoEmptyLine()
         {
             Assert.Equal("verylongword |b ".Replace("|", Environment.NewLine), "verylongword b".WrapText(5));
+        }
+
+        [Fact]
+        public void DestroyedDuplicateSingletonKeepsTheInstance()
+        {
+            var first = new GameObject("Mgr").AddComponent<Job29Single>();
+            var copy = new GameObject("Mgr").AddComponent<Job29Single>();
+            Assert.Contains(Logs, l => l.StartsWith("Error") && l.Contains("Job29Single"));
+
+            UnityEngine.Object.Destroy(copy.gameObject);
+            EngineHost.RunFrame();
+
+            Assert.Same(first, Job29Single.Instance);
         }
 
         [Fact]
