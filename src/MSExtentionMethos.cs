@@ -93,7 +93,8 @@ public static class MSExtentionMethos
             float alpha2 = 1.0f - bottompixel.a;
             float alpha = alpha1 + alpha2 * pixel.a;
 
-            Color mix = (bottompixel * alpha1 + pixel * pixel.a * alpha2) / alpha;
+            // Both transparent: nothing is drawn over, so the base pixel stays.
+            Color mix = alpha > 0 ? (bottompixel * alpha1 + pixel * pixel.a * alpha2) / alpha : pixel;
             mix.a = alpha;
             mixedcolor[n] = mix;
         }

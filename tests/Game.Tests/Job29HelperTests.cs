@@ -189,10 +189,10 @@ namespace Game.Tests
         [Fact]
         public void AlphaBlendDrawsLaterTexturesOverTheFirst()
         {
-            var bottom = new Texture2D(2, 1);
-            bottom.SetPixels(new[] { new Color(1, 0, 0, 1), new Color(1, 0, 0, 1) });
-            var top = new Texture2D(2, 1);
-            top.SetPixels(new[] { new Color(0, 0, 1, 0.5f), new Color(0, 1, 0, 0) });
+            var bottom = new Texture2D(3, 1);
+            bottom.SetPixels(new[] { new Color(1, 0, 0, 1), new Color(1, 0, 0, 1), new Color(1, 0, 0, 0) });
+            var top = new Texture2D(3, 1);
+            top.SetPixels(new[] { new Color(0, 0, 1, 0.5f), new Color(0, 1, 0, 0), new Color(0, 1, 0, 0) });
 
             Texture2D result = new[] { bottom, top }.AlphaBlend();
 
@@ -200,6 +200,7 @@ namespace Game.Tests
             Color[] p = result.GetPixels();
             Assert.Equal(new Color(0.5f, 0, 0.5f, 1), p[0]);
             Assert.Equal(new Color(1, 0, 0, 1), p[1]);
+            Assert.Equal(new Color(1, 0, 0, 0), p[2]);
         }
     }
 }
