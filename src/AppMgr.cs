@@ -13,7 +13,8 @@ public class AppMgr : EventNode
     }
 
     public string ExternalResPathUrl {
-        get { return "jar://" + _externalResPath; }
+        // The persistent data folder is a plain folder, not inside the app's archive.
+        get { return "file://" + _externalResPath; }
     }
 
     void Awake()

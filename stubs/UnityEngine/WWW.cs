@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine: WWW, WWWForm and the shared fetch of http(s) URLs and jar:// bundle folders.
+// Stand-in for Unity's engine: WWW, WWWForm and the shared fetch of http(s) URLs and jar:// or file:// bundle folders.
 using System;
 using System.IO;
 using System.Net.Http;
@@ -82,7 +82,7 @@ namespace UnityEngine
         internal string Error;
         internal string Folder;
 
-        /// <summary>Starts a GET (or a POST when body is given) for http(s); a jar:// URL names a local bundle folder.</summary>
+        /// <summary>Starts a GET (or a POST when body is given) for http(s); a jar:// or file:// URL names a local bundle folder.</summary>
         internal static Task<WebResult> Fetch(string url, byte[] body)
         {
             if (url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
@@ -90,6 +90,7 @@ namespace UnityEngine
                 return Task.Run(() => Http(url, body));
             }
             string path = url.StartsWith("jar://", StringComparison.Ordinal) ? url.Substring("jar://".Length) : url;
+            path = path.StartsWith("file://", StringComparison.Ordinal) ? path.Substring("file://".Length) : path;
             return Task.Run(() => Local(path));
         }
 
