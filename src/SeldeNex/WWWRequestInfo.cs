@@ -165,12 +165,8 @@ namespace SeldeNex
 
         public override void AddLoadListener(Action<UnityEngine.Object> loadListener, string assetName)
         {
-            // Null listeners are dropped, so an asset name with no listener is not loaded from the
-            // bundle.
-            if (loadListener == null)
-            {
-                return;
-            }
+            // Null listeners are dropped, but the asset name is still loaded from the bundle and
+            // cached, as a preload.
             List<Action<UnityEngine.Object>> listeners = null;
             if (DicFinishListener.ContainsKey(assetName))
             {//如果这个资源名已经记录个监听列表
@@ -181,7 +177,7 @@ namespace SeldeNex
                 listeners = new List<Action<UnityEngine.Object>>();
                 DicFinishListener.Add(assetName, listeners);
             }
-            if (listeners.Contains(loadListener))
+            if (loadListener == null || listeners.Contains(loadListener))
             {
                 return;
             }

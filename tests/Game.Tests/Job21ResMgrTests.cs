@@ -146,6 +146,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void BundleAssetLoadedWithNoListenerIsPreloaded()
+        {
+            Directory.CreateDirectory(BundleFolder);
+            File.WriteAllText(Path.Combine(BundleFolder, "Notice.txt"), "bundle notice");
+
+            _res.Load("Notice");
+
+            Assert.True(RunUntil(() => _res.GetPreLoadAsset("Notice") != null, 5f));
+        }
+
+        [Fact]
         public void MissingBundleAnswersNull()
         {
             bool called = false;
