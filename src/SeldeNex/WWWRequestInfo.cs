@@ -18,6 +18,11 @@ namespace SeldeNex
         /// </summary>
         public Dictionary<string, List<Action<UnityEngine.Object>>> DicFinishListener = new Dictionary<string, List<Action<UnityEngine.Object>>>();
 
+        /// <summary>
+        /// Async asset loads still reading the bundle; the last one to finish unloads it.
+        /// </summary>
+        private int _pendingLoads;
+
         public WWWRequestInfo(string abName, bool isKeepInMemory , bool async = true )
         {
             var PersistantPath = Application.persistentDataPath + "/YF/AbPrefab/" + Utility.GetPlatformName() + "/" + abName;
@@ -93,10 +98,11 @@ namespace SeldeNex
 
             if (_isAsync)
             {
+                _pendingLoads = DicFinishListener.Count;
                 foreach (var listener in DicFinishListener)
                 {
-                    // Each asset loads in its own coroutine, and each one unloads the bundle when
-                    // it finishes.
+                    // Each asset loads in its own coroutine; the last one to finish unloads the
+                    // bundle.
                     ResMgr.Instance.StartCoroutine(LoadAbSync(ab, listener.Key, listener.Value, IsKeepInMemory));
                 }
             }
@@ -151,19 +157,16 @@ namespace SeldeNex
                 }
             }
             abRequest = null;
-            // Every asset coroutine unloads the same bundle, so other coroutines sharing it may
-            // still be reading.
-            ab.Unload(false);
+            if (--_pendingLoads == 0)
+            {
+                ab.Unload(false);
+            }
         }
 
         public override void AddLoadListener(Action<UnityEngine.Object> loadListener, string assetName)
         {
-            // Null listeners are dropped, so an asset name with no listener is not loaded from the
-            // bundle.
-            if (loadListener == null)
-            {
-                return;
-            }
+            // Null listeners are dropped, but the asset name is still loaded from the bundle and
+            // cached, as a preload.
             List<Action<UnityEngine.Object>> listeners = null;
             if (DicFinishListener.ContainsKey(assetName))
             {//如果这个资源名已经记录个监听列表
@@ -174,7 +177,7 @@ namespace SeldeNex
                 listeners = new List<Action<UnityEngine.Object>>();
                 DicFinishListener.Add(assetName, listeners);
             }
-            if (listeners.Contains(loadListener))
+            if (loadListener == null || listeners.Contains(loadListener))
             {
                 return;
             }

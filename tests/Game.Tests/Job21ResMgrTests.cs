@@ -93,6 +93,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AssetAddedToAnInnerScopeStaysUntilTheOuterScopesArePopped()
+        {
+            // The load opens the first scope.
+            _res.Load("Chinese", null, typeof(TextAsset));
+            EngineHost.RunFrames(3);
+            _res.PushAssetStack();
+            _res.PushAssetStack();
+            _res.AddAssetToName("Chinese");
+
+            _res.PopAssetStack();
+            Assert.NotNull(_res.GetPreLoadAsset("Chinese"));
+            _res.PopAssetStack();
+            _res.PopAssetStack();
+            Assert.Null(_res.GetPreLoadAsset("Chinese"));
+        }
+
+        [Fact]
         public void DeleteAssetDropsTheCacheSoTheNextLoadReads()
         {
             Object first = null;
@@ -117,12 +134,26 @@ namespace Game.Tests
             Directory.CreateDirectory(BundleFolder);
             File.WriteAllText(Path.Combine(BundleFolder, "Notice.txt"), "bundle notice");
 
-            Object got = null;
+            Object got = null, second = null;
             _res.Load("Notice", a => got = a, null, false, isAsync);
+            _res.Load("Notice", a => second = a, null, false, isAsync);
 
-            Assert.True(RunUntil(() => got != null, 5f));
+            // Both calls are served by one load of the bundle.
+            Assert.True(RunUntil(() => got != null && second != null, 5f));
             Assert.Equal("bundle notice", ((TextAsset)got).text);
+            Assert.Same(got, second);
             Assert.Same(got, _res.GetPreLoadAsset("Notice"));
+        }
+
+        [Fact]
+        public void BundleAssetLoadedWithNoListenerIsPreloaded()
+        {
+            Directory.CreateDirectory(BundleFolder);
+            File.WriteAllText(Path.Combine(BundleFolder, "Notice.txt"), "bundle notice");
+
+            _res.Load("Notice");
+
+            Assert.True(RunUntil(() => _res.GetPreLoadAsset("Notice") != null, 5f));
         }
 
         [Fact]

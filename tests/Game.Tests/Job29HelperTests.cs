@@ -6,6 +6,14 @@ using Xunit;
 
 namespace Game.Tests
 {
+    /// <summary>A singleton component as a manager would write one.</summary>
+    public class Job29Single : SeldeNex.SingletonMono<Job29Single>
+    {
+        protected override void OnClear()
+        {
+        }
+    }
+
     /// <summary>Job 29: helpers (MSExtentionMethos, LoadAdsFinished, LoadShowAdmob, HomeBtn, VideoHintUI, LoadingAdUI).</summary>
     public class Job29HelperTests : GameTest
     {
@@ -153,6 +161,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void DestroyedDuplicateSingletonKeepsTheInstance()
+        {
+            var first = new GameObject("Mgr").AddComponent<Job29Single>();
+            var copy = new GameObject("Mgr").AddComponent<Job29Single>();
+            Assert.Contains(Logs, l => l.StartsWith("Error") && l.Contains("Job29Single"));
+
+            UnityEngine.Object.Destroy(copy.gameObject);
+            EngineHost.RunFrame();
+
+            Assert.Same(first, Job29Single.Instance);
+        }
+
+        [Fact]
         public void WorldRectHasItsOriginAtTheScreensTopLeft()
         {
             EngineHost.ScreenHeight = 800;
@@ -168,10 +189,10 @@ namespace Game.Tests
         [Fact]
         public void AlphaBlendDrawsLaterTexturesOverTheFirst()
         {
-            var bottom = new Texture2D(2, 1);
-            bottom.SetPixels(new[] { new Color(1, 0, 0, 1), new Color(1, 0, 0, 1) });
-            var top = new Texture2D(2, 1);
-            top.SetPixels(new[] { new Color(0, 0, 1, 0.5f), new Color(0, 1, 0, 0) });
+            var bottom = new Texture2D(3, 1);
+            bottom.SetPixels(new[] { new Color(1, 0, 0, 1), new Color(1, 0, 0, 1), new Color(1, 0, 0, 0) });
+            var top = new Texture2D(3, 1);
+            top.SetPixels(new[] { new Color(0, 0, 1, 0.5f), new Color(0, 1, 0, 0), new Color(0, 1, 0, 0) });
 
             Texture2D result = new[] { bottom, top }.AlphaBlend();
 
@@ -179,6 +200,7 @@ namespace Game.Tests
             Color[] p = result.GetPixels();
             Assert.Equal(new Color(0.5f, 0, 0.5f, 1), p[0]);
             Assert.Equal(new Color(1, 0, 0, 1), p[1]);
+            Assert.Equal(new Color(1, 0, 0, 0), p[2]);
         }
     }
 }
