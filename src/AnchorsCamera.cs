@@ -12,9 +12,9 @@ public class AnchorsCamera : MonoBehaviour
     {
         if (Self != null)
         {
-            float reatio = (float)Screen.width / (float)Screen.height;
+            float ratio = (float)Screen.width / (float)Screen.height;
 
-            if (reatio > 2.0f)
+            if (ratio > 2.0f)
             {
             }
         }

@@ -55,7 +55,7 @@ public class CoinsEffect : MonoBehaviour
         _end = end;
         _callBack = callBack;
 
-        StartCoroutine(Setp1());
+        StartCoroutine(Step1());
     }
 
     float computingTime(Vector3 start, Vector3 end, float speed)
@@ -70,10 +70,10 @@ public class CoinsEffect : MonoBehaviour
 
     int count = 0;
     /// <summary>
-    /// Coins launch 0.1 s apart. count is reset so Setp2 can tell when every scatter tween has
+    /// Coins launch 0.1 s apart. count is reset so Step2 can tell when every scatter tween has
     /// finished.
     /// </summary>
-    IEnumerator Setp1()
+    IEnumerator Step1()
     {
         count = 0;
 
@@ -85,11 +85,11 @@ public class CoinsEffect : MonoBehaviour
             Vector2 offset = UnityEngine.Random.insideUnitCircle * offsetFactor;
         
             Vector3 endPoint = _start.position + new Vector3(offset.x, offset.y, 0);
-            coins[i].DOMove(endPoint, 1).OnComplete(Setp2);
+            coins[i].DOMove(endPoint, 1).OnComplete(Step2);
         }
     }
 
-    void Setp2()
+    void Step2()
     {
         count += 1;
         if (count >= coins.Length)
@@ -102,14 +102,14 @@ public class CoinsEffect : MonoBehaviour
     IEnumerator wait()
     {
         yield return new WaitForSeconds(1);
-        Setp3();
+        Step3();
     }
 
     /// <summary>
     /// Each flight time comes from distance over moveSpeed, so all coins travel at the same speed.
     /// 750 units at 1500 takes 0.5 s.
     /// </summary>
-    void Setp3()
+    void Step3()
     {
         count = 0;
         for (int i = 0; i < coins.Length; i++)
@@ -118,11 +118,11 @@ public class CoinsEffect : MonoBehaviour
 
             var time = computingTime(coins[i].position, _end.position, moveSpeed);
 
-            coins[i].DOMove(_end.position, time).OnComplete(Setp4);
+            coins[i].DOMove(_end.position, time).OnComplete(Step4);
         }
     }
 
-    void Setp4()
+    void Step4()
     {
         for (int i = 0; i < coins.Length; i++)
         {

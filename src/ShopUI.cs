@@ -36,7 +36,7 @@ public class ShopUI : MonoBehaviour
     void Awake()
     {
         InitUIOnAwake();
-        InitDataOnWake();
+        InitDataOnAwake();
         InitListenerOnAwake();
     }
     private void InitUIOnAwake()
@@ -50,7 +50,7 @@ public class ShopUI : MonoBehaviour
         addCoin_imageCoin = buttonAddCoin.transform.Find("ImageCoin").GetComponent<Image>();
         buttonVideoMaterial = buttonAddCoin.image.material;
     }
-    private void InitDataOnWake()
+    private void InitDataOnAwake()
     {
         // Only the first shop that starts in a session loads or resets the daily counts. After
         // that the date fields are set and this is skipped.

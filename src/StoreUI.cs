@@ -25,7 +25,7 @@ public class StoreUI : MonoBehaviour
 
     private Text textCoins;
 
-    private Transform orginTrans;
+    private Transform originTrans;
     private Transform targetTrans;
 
     private void Awake()
@@ -89,13 +89,13 @@ public class StoreUI : MonoBehaviour
         //点击广告
         buttonClickAds.onClick.AddListener(() =>
         {
-            orginTrans = buttonClickAds.transform;
+            originTrans = buttonClickAds.transform;
             LoadAds();
         });
 
         buttonPay2.onClick.AddListener(() =>
         {
-            orginTrans = buttonPay2.transform;
+            originTrans = buttonPay2.transform;
             AdsManager.Instance.PayLevel_1(()=> {
                 AdsTimeAdd(2);
             });
@@ -103,7 +103,7 @@ public class StoreUI : MonoBehaviour
 
         buttonPay6.onClick.AddListener(() =>
         {
-            orginTrans = buttonPay6.transform;
+            originTrans = buttonPay6.transform;
             AdsManager.Instance.PayLevel_2(() => {
                 AdsTimeAdd(6);
             });
@@ -111,7 +111,7 @@ public class StoreUI : MonoBehaviour
 
         buttonPay10.onClick.AddListener(() =>
         {
-            orginTrans = buttonPay10.transform;
+            originTrans = buttonPay10.transform;
             AdsManager.Instance.PayLevel_3(() => {
                 AdsTimeAdd(10);
             });
@@ -119,7 +119,7 @@ public class StoreUI : MonoBehaviour
 
         buttonPay18.onClick.AddListener(() =>
         {
-            orginTrans = buttonPay18.transform;
+            originTrans = buttonPay18.transform;
             AdsManager.Instance.PayLevel_4(() => {
                 AdsTimeAdd(18);
             });
@@ -127,7 +127,7 @@ public class StoreUI : MonoBehaviour
 
         buttonPay30.onClick.AddListener(() =>
         {
-            orginTrans = buttonPay30.transform;
+            originTrans = buttonPay30.transform;
             AdsManager.Instance.PayLevel_5(() => {
                 AdsTimeAdd(30);
             });
@@ -135,7 +135,7 @@ public class StoreUI : MonoBehaviour
 
         buttonPay50.onClick.AddListener(() =>
         {
-            orginTrans = buttonPay50.transform;
+            originTrans = buttonPay50.transform;
             AdsManager.Instance.PayLevel_6(() => {
                 AdsTimeAdd(50);
             });
@@ -149,8 +149,7 @@ public class StoreUI : MonoBehaviour
     /// <returns></returns>
     GameObject FindChild(string name)
     {
-        Transform[] list = transform.GetComponentsInChildren<Transform>();
-        foreach (Transform child in list)
+        foreach (Transform child in transform.GetComponentsInChildren<Transform>())
         {
             if (child.name == name)
             {
@@ -180,7 +179,7 @@ public class StoreUI : MonoBehaviour
     {
         CoinSystem.instance.AddCoin(count, callback);
 
-        CoinsEffect.instance.Play(orginTrans,targetTrans, () => {
+        CoinsEffect.instance.Play(originTrans,targetTrans, () => {
             EventDispatcher.TriggerEvent(EMessageType.TipSetactive);
             EventDispatcher.TriggerEvent(EMessageType.ShowTip, "任务完成", "获得" + count + "金币", (DelPositive)null, (DelNegative)null);
             EventDispatcher.TriggerEvent(EMessageType.InitCoin);
@@ -202,7 +201,7 @@ public class StoreUI : MonoBehaviour
         {
             CoinSystem.instance.AddCoin(count, callback);
 
-            CoinsEffect.instance.Play(orginTrans, targetTrans, () => {
+            CoinsEffect.instance.Play(originTrans, targetTrans, () => {
                 EventDispatcher.TriggerEvent(EMessageType.TipSetactive);
                 EventDispatcher.TriggerEvent(EMessageType.ShowTip, "任务完成", "获得5金币", (DelPositive)null, (DelNegative)null);
                 EventDispatcher.TriggerEvent(EMessageType.InitCoin);

@@ -36,7 +36,7 @@ public class TipUI : MonoBehaviour
     {
         // Listeners are registered in Awake, so the window must have been awake once before any of
         // these events fire, or the event reaches nobody.
-        EventDispatcher.AddListener<string, string>(EMessageType.InitTipButtonText, InitTipButtontext);
+        EventDispatcher.AddListener<string, string>(EMessageType.InitTipButtonText, InitTipButtonText);
         EventDispatcher.AddListener<string, string, DelPositive, DelNegative>(EMessageType.ShowTip, ShowTip);
         EventDispatcher.AddListener<string, string, DelPositive>(EMessageType.ShowDialog, ShowDialog);
         EventDispatcher.AddListener(EMessageType.CloseTip, CloseTip);
@@ -56,12 +56,12 @@ public class TipUI : MonoBehaviour
         buttonConfirm.onClick.RemoveAllListeners();
     }
 
-    void InitTipButtontext(string posBtnText, string navBtnText)
+    void InitTipButtonText(string posBtnText, string negBtnText)
     {
         buttonPositive.GetComponentInChildren<Text>(true).text = posBtnText;
         // Confirm shares the positive label, so both single and two-button layouts read the same.
         buttonConfirm.GetComponentInChildren<Text>(true).text = posBtnText;
-        buttonNegative.GetComponentInChildren<Text>(true).text = navBtnText;
+        buttonNegative.GetComponentInChildren<Text>(true).text = negBtnText;
     }
 
     /// <summary>
@@ -146,7 +146,7 @@ public class TipUI : MonoBehaviour
     void OnDestroy()
     {
         // All four listeners go, so a destroyed window receives no more events.
-        EventDispatcher.RemoveListener<string, string>(EMessageType.InitTipButtonText, InitTipButtontext);
+        EventDispatcher.RemoveListener<string, string>(EMessageType.InitTipButtonText, InitTipButtonText);
         EventDispatcher.RemoveListener<string, string, DelPositive, DelNegative>(EMessageType.ShowTip, ShowTip);
         EventDispatcher.RemoveListener<string, string, DelPositive>(EMessageType.ShowDialog, ShowDialog);
         EventDispatcher.RemoveListener(EMessageType.CloseTip, CloseTip);

@@ -141,9 +141,9 @@ public class SignSystem : MonoBehaviour {
     /// <summary>
     /// 普通签到
     /// </summary>
-    /// <param name="orginTrans"></param>
+    /// <param name="originTrans"></param>
     /// <param name="targetTrans"></param>
-    public void Signed(Transform orginTrans, Transform targetTrans)
+    public void Signed(Transform originTrans, Transform targetTrans)
     {
         // Checked again here, not only at the button, so a second call on the same day does
         // nothing. The in-memory date is updated before any later call can check again.
@@ -155,7 +155,7 @@ public class SignSystem : MonoBehaviour {
             DateInfo.Instance.dateTime = System.DateTime.Now.ToString();
             PlayerPrefs.SetInt("SignedCount", DateInfo.Instance.signedCount);
             PlayerPrefs.SetString("DateTime", System.DateTime.Now.ToString());
-            SignUnLockedGame(orginTrans , targetTrans);
+            SignUnLockedGame(originTrans , targetTrans);
             // Sent after the count is saved, so the panel redraws its day marks from the new
             // count.
             EventDispatcher.TriggerEvent<int>(EMessageType.InitSignUI, DateInfo.Instance.signedCount);
@@ -164,9 +164,9 @@ public class SignSystem : MonoBehaviour {
     /// <summary>
     /// 视频翻倍签到
     /// </summary>
-    /// <param name="orginTrans"></param>
+    /// <param name="originTrans"></param>
     /// <param name="targetTrans"></param>
-    public void VideoSigned(Transform orginTrans , Transform targetTrans)
+    public void VideoSigned(Transform originTrans , Transform targetTrans)
     {
         // Same flow as Signed, but it pays the doubled reward table.
         if (DateInfo.Instance.CheckDateTime())
@@ -175,14 +175,14 @@ public class SignSystem : MonoBehaviour {
             DateInfo.Instance.dateTime = System.DateTime.Now.ToString();
             PlayerPrefs.SetInt("SignedCount", DateInfo.Instance.signedCount);
             PlayerPrefs.SetString("DateTime", System.DateTime.Now.ToString());
-            VideoSignUnLockedGame(orginTrans, targetTrans);
+            VideoSignUnLockedGame(originTrans, targetTrans);
             EventDispatcher.TriggerEvent<int>(EMessageType.InitSignUI, DateInfo.Instance.signedCount);
         }
     }
     /// <summary>
     /// 普通每日签到
     /// </summary>
-    public void SignUnLockedGame(Transform orginTrans, Transform targetTrans)
+    public void SignUnLockedGame(Transform originTrans, Transform targetTrans)
     {
 
         // Day of the seven-day cycle. Coins by remainder: 1→20, 2→50, 3→100, 4→120, 5→160, 6→200,
@@ -196,7 +196,7 @@ public class SignSystem : MonoBehaviour {
                 if (DateInfo.Instance.signedCount > 7)
                 {
                     CoinSystem.instance.AddCoin(300, null);
-                    CoinsEffect.instance.Play(orginTrans, targetTrans, 
+                    CoinsEffect.instance.Play(originTrans, targetTrans, 
                         delegate ()
                     {
                         EventDispatcher.TriggerEvent(EMessageType.InitCoin);
@@ -209,7 +209,7 @@ public class SignSystem : MonoBehaviour {
                     MiniGamesHall.UIHall.tipUI.gameObject.SetActive(true);
                     CoinSystem.dicUnLockedGame[EGameId.TQWZ] = true;
                     EventDispatcher.TriggerEvent(EMessageType.UnLockedGame, EGameId.TQWZ);
-                    PlayerPrefs.SetInt("GameId", 8);
+                    PlayerPrefs.SetInt("GameId", (int)EGameId.TQWZ);
                     EventDispatcher.TriggerEvent<string, string, DelPositive>(EMessageType.ShowDialog, LanguageDefine.Get(LanguageKey.Tips), string.Format(LanguageDefine.Get(LanguageKey.SignToUnlockGame), LanguageDefine.Get(LanguageKey.BallKing)), () =>
                     {
                         MiniGamesHall.UIHall.tipUI.gameObject.SetActive(false);
@@ -218,14 +218,14 @@ public class SignSystem : MonoBehaviour {
                 break;
             case 1:
                 CoinSystem.instance.AddCoin(20, null);
-                CoinsEffect.instance.Play(orginTrans, targetTrans, delegate ()
+                CoinsEffect.instance.Play(originTrans, targetTrans, delegate ()
                 {
                     EventDispatcher.TriggerEvent(EMessageType.InitCoin);
                 });
                 break;
             case 2:
                 CoinSystem.instance.AddCoin(50, null);
-                CoinsEffect.instance.Play(orginTrans, targetTrans, delegate ()
+                CoinsEffect.instance.Play(originTrans, targetTrans, delegate ()
                 {
                     EventDispatcher.TriggerEvent(EMessageType.InitCoin);
                 });
@@ -237,7 +237,7 @@ public class SignSystem : MonoBehaviour {
                     MiniGamesHall.UIHall.tipUI.gameObject.SetActive(true);
                     CoinSystem.dicUnLockedGame[EGameId.PuzzleBall] = true;
                     EventDispatcher.TriggerEvent(EMessageType.UnLockedGame, EGameId.PuzzleBall);
-                    PlayerPrefs.SetInt("GameId", 6);
+                    PlayerPrefs.SetInt("GameId", (int)EGameId.PuzzleBall);
                     EventDispatcher.TriggerEvent<string, string, DelPositive>(EMessageType.ShowDialog, LanguageDefine.Get(LanguageKey.Tips), string.Format(LanguageDefine.Get(LanguageKey.SignToUnlockGame), LanguageDefine.Get(LanguageKey.StarsTunnel)), () =>
                     {
                         MiniGamesHall.UIHall.tipUI.gameObject.SetActive(false);
@@ -246,7 +246,7 @@ public class SignSystem : MonoBehaviour {
                 else
                 {
                     CoinSystem.instance.AddCoin(100, null);
-                    CoinsEffect.instance.Play(orginTrans, targetTrans, delegate ()
+                    CoinsEffect.instance.Play(originTrans, targetTrans, delegate ()
                     {
                         EventDispatcher.TriggerEvent(EMessageType.InitCoin);
                     });
@@ -256,7 +256,7 @@ public class SignSystem : MonoBehaviour {
                 break;
             case 4:
                 CoinSystem.instance.AddCoin(120, null);
-                CoinsEffect.instance.Play(orginTrans, targetTrans, delegate ()
+                CoinsEffect.instance.Play(originTrans, targetTrans, delegate ()
                 {
                     EventDispatcher.TriggerEvent(EMessageType.InitCoin);
                 });
@@ -267,7 +267,7 @@ public class SignSystem : MonoBehaviour {
                     MiniGamesHall.UIHall.tipUI.gameObject.SetActive(true);
                     CoinSystem.dicUnLockedGame[EGameId.Snake] = true;
                     EventDispatcher.TriggerEvent(EMessageType.UnLockedGame, EGameId.Snake);
-                    PlayerPrefs.SetInt("GameId", 7);
+                    PlayerPrefs.SetInt("GameId", (int)EGameId.Snake);
                     EventDispatcher.TriggerEvent<string, string, DelPositive>(EMessageType.ShowDialog, LanguageDefine.Get(LanguageKey.Tips), string.Format(LanguageDefine.Get(LanguageKey.SignToUnlockGame), LanguageDefine.Get(LanguageKey.Snake)), () =>
                     {
                         MiniGamesHall.UIHall.tipUI.gameObject.SetActive(false);
@@ -276,7 +276,7 @@ public class SignSystem : MonoBehaviour {
                 else
                 {
                     CoinSystem.instance.AddCoin(160, null);
-                    CoinsEffect.instance.Play(orginTrans, targetTrans, delegate ()
+                    CoinsEffect.instance.Play(originTrans, targetTrans, delegate ()
                     {
                         EventDispatcher.TriggerEvent(EMessageType.InitCoin);
                     });
@@ -285,7 +285,7 @@ public class SignSystem : MonoBehaviour {
                 break;
             case 6:
                 CoinSystem.instance.AddCoin(200, null);
-                CoinsEffect.instance.Play(orginTrans, targetTrans, delegate ()
+                CoinsEffect.instance.Play(originTrans, targetTrans, delegate ()
                 {
                     EventDispatcher.TriggerEvent(EMessageType.InitCoin);
                 });
@@ -300,7 +300,7 @@ public class SignSystem : MonoBehaviour {
     /// <summary>
     /// 视频每日签到
     /// </summary>
-    public void VideoSignUnLockedGame(Transform orginTrans, Transform targetTrans)
+    public void VideoSignUnLockedGame(Transform originTrans, Transform targetTrans)
     {
 
         // Same cycle as SignUnLockedGame, with every coin amount doubled: 40, 100, 200, 240, 320,
@@ -312,7 +312,7 @@ public class SignSystem : MonoBehaviour {
                 if (DateInfo.Instance.signedCount > 7)
                 {
                     CoinSystem.instance.AddCoin(600, null);
-                    CoinsEffect.instance.Play(orginTrans, targetTrans, delegate ()
+                    CoinsEffect.instance.Play(originTrans, targetTrans, delegate ()
                     {
                         EventDispatcher.TriggerEvent(EMessageType.InitCoin);
                     });
@@ -322,7 +322,7 @@ public class SignSystem : MonoBehaviour {
                     MiniGamesHall.UIHall.tipUI.gameObject.SetActive(true);
                     CoinSystem.dicUnLockedGame[EGameId.TQWZ] = true;
                     EventDispatcher.TriggerEvent(EMessageType.UnLockedGame, EGameId.TQWZ);
-                    PlayerPrefs.SetInt("GameId", 8);
+                    PlayerPrefs.SetInt("GameId", (int)EGameId.TQWZ);
                     EventDispatcher.TriggerEvent<string, string, DelPositive>(EMessageType.ShowDialog, LanguageDefine.Get(LanguageKey.Tips), string.Format(LanguageDefine.Get(LanguageKey.SignToUnlockGame), LanguageDefine.Get(LanguageKey.BallKing)), () =>
                     {
                         MiniGamesHall.UIHall.tipUI.gameObject.SetActive(false);
@@ -331,14 +331,14 @@ public class SignSystem : MonoBehaviour {
                 break;
             case 1:
                 CoinSystem.instance.AddCoin(40, null);
-                CoinsEffect.instance.Play(orginTrans, targetTrans, delegate ()
+                CoinsEffect.instance.Play(originTrans, targetTrans, delegate ()
                 {
                     EventDispatcher.TriggerEvent(EMessageType.InitCoin);
                 });
                 break;
             case 2:
                 CoinSystem.instance.AddCoin(100, null);
-                CoinsEffect.instance.Play(orginTrans, targetTrans, delegate ()
+                CoinsEffect.instance.Play(originTrans, targetTrans, delegate ()
                 {
                     EventDispatcher.TriggerEvent(EMessageType.InitCoin);
                 });
@@ -349,7 +349,7 @@ public class SignSystem : MonoBehaviour {
                     MiniGamesHall.UIHall.tipUI.gameObject.SetActive(true);
                     CoinSystem.dicUnLockedGame[EGameId.PuzzleBall] = true;
                     EventDispatcher.TriggerEvent(EMessageType.UnLockedGame, EGameId.PuzzleBall);
-                    PlayerPrefs.SetInt("GameId", 6);
+                    PlayerPrefs.SetInt("GameId", (int)EGameId.PuzzleBall);
                     EventDispatcher.TriggerEvent<string, string, DelPositive>(EMessageType.ShowDialog, LanguageDefine.Get(LanguageKey.Tips), string.Format(LanguageDefine.Get(LanguageKey.SignToUnlockGame), LanguageDefine.Get(LanguageKey.StarsTunnel)), () =>
                     {
                         MiniGamesHall.UIHall.tipUI.gameObject.SetActive(false);
@@ -358,7 +358,7 @@ public class SignSystem : MonoBehaviour {
                 else
                 {
                     CoinSystem.instance.AddCoin(200, null);
-                    CoinsEffect.instance.Play(orginTrans, targetTrans, delegate ()
+                    CoinsEffect.instance.Play(originTrans, targetTrans, delegate ()
                     {
                         EventDispatcher.TriggerEvent(EMessageType.InitCoin);
                     });
@@ -366,7 +366,7 @@ public class SignSystem : MonoBehaviour {
                 break;
             case 4:
                 CoinSystem.instance.AddCoin(240, null);
-                CoinsEffect.instance.Play(orginTrans, targetTrans, delegate ()
+                CoinsEffect.instance.Play(originTrans, targetTrans, delegate ()
                 {
                     EventDispatcher.TriggerEvent(EMessageType.InitCoin);
                 });
@@ -377,7 +377,7 @@ public class SignSystem : MonoBehaviour {
                     MiniGamesHall.UIHall.tipUI.gameObject.SetActive(true);
                     CoinSystem.dicUnLockedGame[EGameId.Snake] = true;
                     EventDispatcher.TriggerEvent(EMessageType.UnLockedGame, EGameId.Snake);
-                    PlayerPrefs.SetInt("GameId", 7);
+                    PlayerPrefs.SetInt("GameId", (int)EGameId.Snake);
                     EventDispatcher.TriggerEvent<string, string, DelPositive>(EMessageType.ShowDialog, LanguageDefine.Get(LanguageKey.Tips), string.Format(LanguageDefine.Get(LanguageKey.SignToUnlockGame), LanguageDefine.Get(LanguageKey.Snake)), () =>
                     {
                         MiniGamesHall.UIHall.tipUI.gameObject.SetActive(false);
@@ -386,7 +386,7 @@ public class SignSystem : MonoBehaviour {
                 else
                 {
                     CoinSystem.instance.AddCoin(320, null);
-                    CoinsEffect.instance.Play(orginTrans, targetTrans, delegate ()
+                    CoinsEffect.instance.Play(originTrans, targetTrans, delegate ()
                     {
                         EventDispatcher.TriggerEvent(EMessageType.InitCoin);
                     });
@@ -395,7 +395,7 @@ public class SignSystem : MonoBehaviour {
                 break;
             case 6:
                 CoinSystem.instance.AddCoin(400, null);
-                CoinsEffect.instance.Play(orginTrans, targetTrans, delegate ()
+                CoinsEffect.instance.Play(originTrans, targetTrans, delegate ()
                 {
                     EventDispatcher.TriggerEvent(EMessageType.InitCoin);
                 });
