@@ -24,7 +24,7 @@ public class Game2048_ButtonRelive : MonoBehaviour
         // The cost is reliveCoin * reliveTime, followed by the balance in brackets. With
         // reliveCoin 10 it costs 10, 20, 40, and a 35-coin balance shows "20(35)".
         EventDispatcher.TriggerEvent<string, string, DelPositive, DelNegative>(EMessageType.ShowTip, LanguageDefine.Get(LanguageKey.Tips), string.Format(LanguageDefine.Get(LanguageKey.Revive),
-        ReliveData.reliveCoin * ReliveData.reliveTime + "(" + CoinEntity.Instance.coin + ")"), new DelPositive(() =>
+        ReliveData.reliveCoin * ReliveData.reliveTime + "(" + CoinEntity.Instance.coin + ")"), () =>
         {
             // Checks the balance again on confirm, because it may have changed while the tip was
             // open.
@@ -38,7 +38,7 @@ public class Game2048_ButtonRelive : MonoBehaviour
             {
                 EventDispatcher.TriggerEvent<string, string, DelPositive>(EMessageType.ShowDialog, LanguageDefine.Get(LanguageKey.Tips), LanguageDefine.Get(LanguageKey.LackCoin), null);
             }
-        }), null);
+        }, null);
     }
     /// <summary>
     /// Runs only from OnEnable, so the text and button state reflect the balance when the panel

@@ -54,8 +54,7 @@ public class GeneralFunction : MonoBehaviour, IEventListener
         if(id == EventDefine.Knife_SetAppleCnt)
         {
             // param1 must box an ObscuredInt; a plain int fails the cast.
-            int num = (ObscuredInt)param1;
-            SetAppleCnt(num);   
+            SetAppleCnt((ObscuredInt)param1);   
         }
         return true;
     }

@@ -23,7 +23,7 @@ public class JumpNew_ButtonRelive : MonoBehaviour
         // Costs reliveCoin * reliveTime with the balance in brackets, e.g. 20 and 35 coins show
         // "20(35)".
         EventDispatcher.TriggerEvent<string, string, DelPositive, DelNegative>(EMessageType.ShowTip, LanguageDefine.Get(LanguageKey.Tips), string.Format(LanguageDefine.Get(LanguageKey.Revive),
-        ReliveData.reliveCoin * ReliveData.reliveTime + "(" + CoinEntity.Instance.coin + ")"), new DelPositive(() =>
+        ReliveData.reliveCoin * ReliveData.reliveTime + "(" + CoinEntity.Instance.coin + ")"), () =>
         {
             // Checks the balance again on confirm, because it may have changed while the tip was
             // open.
@@ -37,7 +37,7 @@ public class JumpNew_ButtonRelive : MonoBehaviour
             {
                 EventDispatcher.TriggerEvent<string, string, DelPositive>(EMessageType.ShowDialog, LanguageDefine.Get(LanguageKey.Tips), LanguageDefine.Get(LanguageKey.LackCoin), null);
             }
-        }), null);
+        }, null);
     }
 
     void Relive()

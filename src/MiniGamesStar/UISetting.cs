@@ -20,7 +20,7 @@ namespace MiniGamesStar
 
         public override string PackageResPath
         {
-            get { return "Star/UI"; }
+            get { return DefineGame.PackageResPath_Star; }
         }
 
         protected override void OnShown()
@@ -100,8 +100,7 @@ namespace MiniGamesStar
         {
             // Toggles from the current stored value, then redraws from SoundMgr.Sound, so the
             // button shows what SetOpenAudio stored.
-            var open = !SoundMgr.Sound;
-            ModuleStar.Instance.SetOpenAudio(open);
+            ModuleStar.Instance.SetOpenAudio(!SoundMgr.Sound);
             ShowSoundSetting();
         }
 

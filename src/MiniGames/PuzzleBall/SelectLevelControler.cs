@@ -100,10 +100,10 @@ namespace MiniGames.PuzzleBall
         /// </summary>
         void updateGiftStatus()
         {
-            bool avalible = GiftAvalible;
-            giftButton.interactable = avalible;
-            giftTimeText.gameObject.SetActive(!avalible);
-            if (!avalible)
+            bool available = GiftAvalible;
+            giftButton.interactable = available;
+            giftTimeText.gameObject.SetActive(!available);
+            if (!available)
             {
                 giftTimeText.text = RemendingTimeSpanForGift.ToString(@"hh\:mm\:ss");
             }
