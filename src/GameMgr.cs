@@ -84,7 +84,7 @@ public class GameMgr : MonoBehaviour
 
         UIConfig.defaultFont = "minijz";
         FontManager.RegisterFont(FontManager.GetFont("agencyb"), "Agency FB Bold");
-        GRoot.inst.SetContentScaleFactor(720, 1280, UIContentScaler.ScreenMatchMode.MatchHeight);
+        GRoot.inst.SetContentScaleFactor(DefineGame.DESIGN_WIDTH, DefineGame.DESIGN_HEIGHT, UIContentScaler.ScreenMatchMode.MatchHeight);
         // Read once at startup.
         GRoot.inst.soundVolume = SoundMgr.Sound ? 1 : 0;
     }

@@ -6,18 +6,18 @@ public class IappAds : BaseAds
 {
     class _PayListener : BaseListener
     {
-        System.Action scucesCallBack;
+        System.Action successCallBack;
         System.Action failedCallBack;
-        public void SetCallBack(System.Action scucesCallBack, System.Action failedCallBack)
+        public void SetCallBack(System.Action successCallBack, System.Action failedCallBack)
         {
-            this.scucesCallBack = scucesCallBack;
+            this.successCallBack = successCallBack;
             this.failedCallBack = failedCallBack;
         }
         public override void onEvent(string adtype, string eventName, string paramString)
         {
-            if (eventName == "Sucess" && scucesCallBack != null)
+            if (eventName == "Sucess" && successCallBack != null)
             {
-                scucesCallBack();
+                successCallBack();
             }
             else if (eventName == "Failed" && failedCallBack != null)
             {
@@ -54,8 +54,8 @@ public class IappAds : BaseAds
 
 
 
-    protected override void SetPayCallBack(Action scucesCallBack, Action failedCallBack)
+    protected override void SetPayCallBack(Action successCallBack, Action failedCallBack)
     {
-        (PayListener as _PayListener).SetCallBack(scucesCallBack, failedCallBack);
+        (PayListener as _PayListener).SetCallBack(successCallBack, failedCallBack);
     }
 }

@@ -134,8 +134,7 @@ public class SDKConroller : MonoBehaviour
     public void RecordEventValue( DefineSdkEvent eventName, Dictionary<string,string> dicVal)
     {
 
-        AndroidJavaObject mapData = DicToMap(dicVal);
-        _sdkApi.RecordEventData(eventName.ToString(), mapData);
+        _sdkApi.RecordEventData(eventName.ToString(), DicToMap(dicVal));
     }
 
     /// <summary>

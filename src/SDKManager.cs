@@ -198,7 +198,7 @@ public class SDKManager : MonoBehaviour
     { 
         if (isVideo)
         {
-            preFullIsViedo = true;
+            preFullIsVideo = true;
             ShowRewardedVideo();
             if (callBack != null)
             {
@@ -209,16 +209,16 @@ public class SDKManager : MonoBehaviour
             // Random.Range on ints returns 0 to 99, so values below 30 give a 30 percent chance of
             // forcing a video.
             bool isForce = UnityEngine.Random.Range(0, 100) < 30;
-            // preFullIsViedo blocks two forced videos in a row. Right after any video, the next
+            // preFullIsVideo blocks two forced videos in a row. Right after any video, the next
             // non-video call always shows an interstitial.
-            if (isForce && !preFullIsViedo)
+            if (isForce && !preFullIsVideo)
             {
-                preFullIsViedo = true;
+                preFullIsVideo = true;
                 ShowRewardedVideo();
             }
             else
             {
-                preFullIsViedo = false;
+                preFullIsVideo = false;
                 ShowInterstitial();
             }
         }
@@ -230,7 +230,7 @@ public class SDKManager : MonoBehaviour
     public void RemoveFullBanner()
     {
     }
-    private bool preFullIsViedo;
+    private bool preFullIsVideo;
 
 
     #region 友盟统计

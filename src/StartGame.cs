@@ -12,7 +12,7 @@ public class StartGame : MonoBehaviour
         if (GameManagerPrefab != null)
         {
             // 创建游戏管理器对象
-            GameObject gm = (GameObject)Instantiate(GameManagerPrefab);
+            GameObject gm = Instantiate(GameManagerPrefab);
             // 给游戏管理器对象赋一个名字
             gm.name = GameManagerPrefab.name;
         }

@@ -423,7 +423,7 @@ namespace BelteLio.Ads
             WaitForSeconds(delayLoadBannerTime, LoadBanner);
         }
 
-        private void AddCommond(int id)
+        private void AddCommand(int id)
         {
             commonds.Enqueue(id);
         }
@@ -441,11 +441,11 @@ namespace BelteLio.Ads
             });
             ads.LoadBanner(() =>
             {
-                AddCommond(errorId);
+                AddCommand(errorId);
                 callBackEvents.Remove(closeId);
             }, () =>
             {
-                AddCommond(closeId);
+                AddCommand(closeId);
                 callBackEvents.Remove(errorId);
             });
         }
@@ -486,11 +486,11 @@ namespace BelteLio.Ads
 
             ads.LoadInterstitial(() =>
             {
-                AddCommond(errorId);
+                AddCommand(errorId);
                 callBackEvents.Remove(closeId);
             }, () =>
             {
-                AddCommond(closeId);
+                AddCommand(closeId);
                 callBackEvents.Remove(errorId);
             });
 
@@ -516,7 +516,7 @@ namespace BelteLio.Ads
                 });
                 ads.ShowInterstitial(() =>
                 {
-                    AddCommond(sucessCallBackId);
+                    AddCommand(sucessCallBackId);
                 });
             }
             else
@@ -554,12 +554,12 @@ namespace BelteLio.Ads
             ads.LoadVideo(() =>
             {
 
-                AddCommond(errorId);
+                AddCommand(errorId);
                 callBackEvents.Remove(closeId);
 
             }, () =>
             {
-                AddCommond(closeId);
+                AddCommand(closeId);
                 callBackEvents.Remove(errorId);
             });
         }
@@ -588,7 +588,7 @@ namespace BelteLio.Ads
                 });
                 ads.ShowVideo(() =>
                 {
-                    AddCommond(id);
+                    AddCommand(id);
                 }, () =>
                 {
                     // A reward already queued for the next Update is kept when the close comes first.
@@ -626,11 +626,11 @@ namespace BelteLio.Ads
             });
             ads.LoadFullVideo(() =>
             {
-                AddCommond(errorId);
+                AddCommand(errorId);
                 callBackEvents.Remove(closeId);
             }, () =>
             {
-                AddCommond(closeId);
+                AddCommand(closeId);
                 callBackEvents.Remove(errorId);
             });
         }
@@ -654,7 +654,7 @@ namespace BelteLio.Ads
                 });
                 ads.ShowFullVideo(() =>
                 {
-                    AddCommond(id);
+                    AddCommand(id);
                 });
             }
 

@@ -6,20 +6,19 @@ namespace BelteLio.Ads
     public abstract class BaseAds
     {
         AndroidJavaClass jc;
-        AndroidJavaObject activy;
+        AndroidJavaObject activity;
 
         public BaseAds()
         {
             jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            activy = jc.GetStatic<AndroidJavaObject>("currentActivity");
+            activity = jc.GetStatic<AndroidJavaObject>("currentActivity");
         }
 
         public bool IsInterstitialLoaded
         {
             get
             {
-                bool isloaded = activy.Call<bool>("IsInterstitialLoaded");
-                return isloaded;
+                return activity.Call<bool>("IsInterstitialLoaded");
             }
         }
 
@@ -27,8 +26,7 @@ namespace BelteLio.Ads
         {
             get
             {
-                bool isloaded = activy.Call<bool>("IsVideoLoaded");
-                return isloaded;
+                return activity.Call<bool>("IsVideoLoaded");
             }
         }
 
@@ -36,14 +34,13 @@ namespace BelteLio.Ads
         {
             get
             {
-                bool isloaded = activy.Call<bool>("IsFullVideoLoaded");
-                return isloaded;
+                return activity.Call<bool>("IsFullVideoLoaded");
             }
         }
 
         public void JumpLeisureSubject()
         {
-            activy.Call("JumpLeisureSubject");
+            activity.Call("JumpLeisureSubject");
         }
 
 
@@ -67,7 +64,7 @@ namespace BelteLio.Ads
 
         public void CreatePay()
         {
-            activy.Call("CreatePay", new ListenerProxy(PayListener));
+            activity.Call("CreatePay", new ListenerProxy(PayListener));
         }
 
         public virtual void SetCheckPayOffine(System.Action<string[]> callBack)
@@ -75,74 +72,74 @@ namespace BelteLio.Ads
 
         }
 
-        protected abstract void SetPayCallBack(System.Action scucesCallBack, System.Action failedCallBack);
+        protected abstract void SetPayCallBack(System.Action successCallBack, System.Action failedCallBack);
 
-        protected void Pay(string amount, string desc, string title, System.Action scucesCallBack, System.Action failedCallBack)
+        protected void Pay(string amount, string desc, string title, System.Action successCallBack, System.Action failedCallBack)
         {
-            activy.Call("doPay", amount, desc, title);
+            activity.Call("doPay", amount, desc, title);
 
-            SetPayCallBack(scucesCallBack, failedCallBack);
+            SetPayCallBack(successCallBack, failedCallBack);
         }
 
 
-        public virtual void PayLevel_1(System.Action scucesCallBack, System.Action failedCallBack)
+        public virtual void PayLevel_1(System.Action successCallBack, System.Action failedCallBack)
         {
-            Pay("0.01", "商品描述1", "商品名称1", scucesCallBack, failedCallBack);
+            Pay("0.01", "商品描述1", "商品名称1", successCallBack, failedCallBack);
         }
 
-        public virtual void PayLevel_2(System.Action scucesCallBack, System.Action failedCallBack)
+        public virtual void PayLevel_2(System.Action successCallBack, System.Action failedCallBack)
         {
-            Pay("1", "商品描述2", "商品名称2", scucesCallBack, failedCallBack);
+            Pay("1", "商品描述2", "商品名称2", successCallBack, failedCallBack);
         }
 
-        public virtual void PayLevel_3(System.Action scucesCallBack, System.Action failedCallBack)
+        public virtual void PayLevel_3(System.Action successCallBack, System.Action failedCallBack)
         {
-            Pay("1", "商品描述3", "商品名称3", scucesCallBack, failedCallBack);
+            Pay("1", "商品描述3", "商品名称3", successCallBack, failedCallBack);
         }
 
-        public virtual void PayLevel_4(System.Action scucesCallBack, System.Action failedCallBack)
+        public virtual void PayLevel_4(System.Action successCallBack, System.Action failedCallBack)
         {
-            Pay("1", "商品描述4", "商品名称4", scucesCallBack, failedCallBack);
+            Pay("1", "商品描述4", "商品名称4", successCallBack, failedCallBack);
         }
 
-        public virtual void PayLevel_5(System.Action scucesCallBack, System.Action failedCallBack)
+        public virtual void PayLevel_5(System.Action successCallBack, System.Action failedCallBack)
         {
-            Pay("1", "商品描述5", "商品名称5", scucesCallBack, failedCallBack);
+            Pay("1", "商品描述5", "商品名称5", successCallBack, failedCallBack);
         }
 
-        public virtual void PayLevel_6(System.Action scucesCallBack, System.Action failedCallBack)
+        public virtual void PayLevel_6(System.Action successCallBack, System.Action failedCallBack)
         {
-            Pay("1", "商品描述6", "商品名称6", scucesCallBack, failedCallBack);
+            Pay("1", "商品描述6", "商品名称6", successCallBack, failedCallBack);
         }
 
-        public virtual void PayLevel_7(System.Action scucesCallBack, System.Action failedCallBack)
+        public virtual void PayLevel_7(System.Action successCallBack, System.Action failedCallBack)
         {
-            Pay("1", "商品描述7", "商品名称7", scucesCallBack, failedCallBack);
+            Pay("1", "商品描述7", "商品名称7", successCallBack, failedCallBack);
         }
 
-        public virtual void PayLevel_8(System.Action scucesCallBack, System.Action failedCallBack)
+        public virtual void PayLevel_8(System.Action successCallBack, System.Action failedCallBack)
         {
-            Pay("1", "商品描述8", "商品名称8", scucesCallBack, failedCallBack);
+            Pay("1", "商品描述8", "商品名称8", successCallBack, failedCallBack);
         }
 
-        public virtual void PayLevel_9(System.Action scucesCallBack, System.Action failedCallBack)
+        public virtual void PayLevel_9(System.Action successCallBack, System.Action failedCallBack)
         {
-            Pay("1", "商品描述9", "商品名称9", scucesCallBack, failedCallBack);
+            Pay("1", "商品描述9", "商品名称9", successCallBack, failedCallBack);
         }
 
-        public virtual void PayLevel_10(System.Action scucesCallBack, System.Action failedCallBack)
+        public virtual void PayLevel_10(System.Action successCallBack, System.Action failedCallBack)
         {
-            Pay("1", "商品描述10", "商品名称10", scucesCallBack, failedCallBack);
+            Pay("1", "商品描述10", "商品名称10", successCallBack, failedCallBack);
         }
 
-        public virtual void PayLevel_11(System.Action scucesCallBack, System.Action failedCallBack)
+        public virtual void PayLevel_11(System.Action successCallBack, System.Action failedCallBack)
         {
-            Pay("1", "商品描述11", "商品名称11", scucesCallBack, failedCallBack);
+            Pay("1", "商品描述11", "商品名称11", successCallBack, failedCallBack);
         }
 
-        public virtual void PayLevel_12(System.Action scucesCallBack, System.Action failedCallBack)
+        public virtual void PayLevel_12(System.Action successCallBack, System.Action failedCallBack)
         {
-            Pay("1", "商品描述12", "商品名称12", scucesCallBack, failedCallBack);
+            Pay("1", "商品描述12", "商品名称12", successCallBack, failedCallBack);
         }
         #endregion
 
@@ -169,24 +166,24 @@ namespace BelteLio.Ads
 
         public void CreateBanner(string bannerid)
         {
-            activy.Call("CreateBanner", new ListenerProxy(BannerListener), bannerid);
+            activity.Call("CreateBanner", new ListenerProxy(BannerListener), bannerid);
 
         }
         public virtual void LoadBanner(System.Action errorCloseCallBack, System.Action closeCallBack)
         {
             BannerListener.ErrorCallBack = errorCloseCallBack;
             BannerListener.CloseCallBack = closeCallBack;
-            activy.Call("LoadBanner");
+            activity.Call("LoadBanner");
         }
         public virtual void ShowBanner()
         {
             Debug.LogError(" base ads   ShowBanner");
-            activy.Call("ShowBanner");
+            activity.Call("ShowBanner");
         }
 
         public virtual void CloseBanner()
         {
-            activy.Call("CloseBanner");
+            activity.Call("CloseBanner");
         }
         #endregion
 
@@ -210,25 +207,25 @@ namespace BelteLio.Ads
 
         public virtual void CreateInterstitial(string interid)
         {
-            activy.Call("CreateInterstitial", new ListenerProxy(InterstitialListener), interid);
+            activity.Call("CreateInterstitial", new ListenerProxy(InterstitialListener), interid);
         }
 
         public virtual void LoadInterstitial(System.Action errorCloseCallBack, System.Action closeCallBack)
         {
             InterstitialListener.ErrorCallBack = errorCloseCallBack;
             InterstitialListener.CloseCallBack = closeCallBack;
-            activy.Call("LoadInterstitial");
+            activity.Call("LoadInterstitial");
         }
 
         public virtual void ShowInterstitial(Action callBack)
         {
             Debug.LogError(" ShowInterstitial ");
             InterstitialListener.FinishedCallBack = callBack;
-            activy.Call("ShowInterstitial");
+            activity.Call("ShowInterstitial");
         }
         public virtual void CloseInterstitial()
         {
-            activy.Call("CloseInterstitial");
+            activity.Call("CloseInterstitial");
         }
 
         #endregion
@@ -237,7 +234,7 @@ namespace BelteLio.Ads
 
         public virtual void CreateVideo(string videoid)
         {
-            activy.Call("CreateVideo", new ListenerProxy(VideoListener), videoid);
+            activity.Call("CreateVideo", new ListenerProxy(VideoListener), videoid);
         }
         public BaseListener VideoListener
         {
@@ -259,18 +256,18 @@ namespace BelteLio.Ads
         {
             VideoListener.ErrorCallBack = errorCloseCallBack;
             VideoListener.CloseCallBack = closeCallBack;
-            activy.Call("LoadVideo");
+            activity.Call("LoadVideo");
         }
         public virtual void ShowVideo(System.Action actionReward, System.Action failedReward)
         {
             Debug.LogError(" ShowVideo ");
             VideoListener.SucessCallBack = actionReward;
             VideoListener.FailedCallBack = failedReward;
-            activy.Call("ShowVideo");
+            activity.Call("ShowVideo");
         }
         public virtual void CloseVideo()
         {
-            activy.Call("CloseVideo");
+            activity.Call("CloseVideo");
         }
 
         #endregion
@@ -279,7 +276,7 @@ namespace BelteLio.Ads
 
         public virtual void CreateFullVideo()
         {
-            activy.Call("CreateFullVideo", new ListenerProxy(FullVideoListener));
+            activity.Call("CreateFullVideo", new ListenerProxy(FullVideoListener));
         }
         public BaseListener FullVideoListener
         {
@@ -299,7 +296,7 @@ namespace BelteLio.Ads
         }
         public virtual void LoadFullVideo(System.Action errorCloseCallBack, System.Action closeCallBack)
         {
-            activy.Call("LoadFullVideo");
+            activity.Call("LoadFullVideo");
             FullVideoListener.ErrorCallBack = errorCloseCallBack;
             FullVideoListener.CloseCallBack = closeCallBack;
         }
@@ -307,11 +304,11 @@ namespace BelteLio.Ads
         {
             Debug.LogError(" ShowFullVideo ");
             FullVideoListener.FinishedCallBack = callBack;
-            activy.Call("ShowFullVideo");
+            activity.Call("ShowFullVideo");
         }
         public virtual void CloseFullVideo()
         {
-            activy.Call("CloseFullVideo");
+            activity.Call("CloseFullVideo");
         }
         #endregion
 
@@ -319,7 +316,7 @@ namespace BelteLio.Ads
 
         public virtual void ExitGame()
         {
-            activy.Call("exitGame");
+            activity.Call("exitGame");
         }
         #endregion
     }

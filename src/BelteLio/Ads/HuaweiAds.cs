@@ -8,23 +8,23 @@ namespace BelteLio.Ads
     {
         class _PayListener : BaseListener
         {
-            System.Action scucesCallBack;
+            System.Action successCallBack;
             System.Action failedCallBack;
             System.Action<string[]> checkCallBack;
             public void SetCheckCallBack(System.Action<string[]> checkCallBack)
             {
                 this.checkCallBack = checkCallBack;
             }
-            public void SetCallBack(System.Action scucesCallBack, System.Action failedCallBack)
+            public void SetCallBack(System.Action successCallBack, System.Action failedCallBack)
             {
-                this.scucesCallBack = scucesCallBack;
+                this.successCallBack = successCallBack;
                 this.failedCallBack = failedCallBack;
             }
             public override void onEvent(string adtype, string eventName, string paramString)
             {
-                if (eventName == "Sucess" && scucesCallBack != null)
+                if (eventName == "Sucess" && successCallBack != null)
                 {
-                    scucesCallBack();
+                    successCallBack();
                 }
                 else if (eventName == "Failed" && failedCallBack != null)
                 {
@@ -77,9 +77,9 @@ namespace BelteLio.Ads
             return new _PayListener();
         }
 
-        protected override void SetPayCallBack(Action scucesCallBack, Action failedCallBack)
+        protected override void SetPayCallBack(Action successCallBack, Action failedCallBack)
         {
-            (PayListener as _PayListener).SetCallBack(scucesCallBack, failedCallBack);
+            (PayListener as _PayListener).SetCallBack(successCallBack, failedCallBack);
         }
 
         public override void SetCheckPayOffine(Action<string[]> callBack)
