@@ -130,7 +130,7 @@ namespace TalroDor.CCBAN
         private float currentTimeToSpawnLevelUp;
         private float currentTimeToSpawnBricks = 1;
         private float addCoinTimer;
-        private float currenTimeToSpawnCoin;
+        private float currentTimeToSpawnCoin;
 
         private float minCellTimer;
         private float maxCellTimer;
@@ -227,7 +227,7 @@ namespace TalroDor.CCBAN
 
             currentTimeToSpawnLevelUp = UnityEngine.Random.Range(minTimeToSpawnLevelUp, maxTimeToSpawnLevelUp);
 
-            currenTimeToSpawnCoin = UnityEngine.Random.Range(minTimeToSpawnCoin, maxTimeToSpawnCoin);
+            currentTimeToSpawnCoin = UnityEngine.Random.Range(minTimeToSpawnCoin, maxTimeToSpawnCoin);
 
             StartPlayer();
             SetModeNormal();
@@ -297,12 +297,12 @@ namespace TalroDor.CCBAN
         {
             addCoinTimer += Time.deltaTime;
 
-            if (addCoinTimer < currenTimeToSpawnCoin) return;
+            if (addCoinTimer < currentTimeToSpawnCoin) return;
 
             addCoinTimer = 0;
-            currenTimeToSpawnCoin = UnityEngine.Random.Range(minTimeToSpawnCoin, maxTimeToSpawnCoin);
+            currentTimeToSpawnCoin = UnityEngine.Random.Range(minTimeToSpawnCoin, maxTimeToSpawnCoin);
 
-            CreateAdCoin();
+            CreateAddCoin();
         }
 
 
@@ -362,7 +362,7 @@ namespace TalroDor.CCBAN
             cells.Add(levelUpTransform);
         }
 
-        private void CreateAdCoin()
+        private void CreateAddCoin()
         {
             AddCoin addCoin = Instantiate(addCoinPrefab);
 
@@ -519,8 +519,8 @@ namespace TalroDor.CCBAN
         {
             // The sender is the destroyed cell. It must be a MonoBehaviour for the cast to
             // succeed.
-            MonoBehaviour ball = (MonoBehaviour)sender;
-            cells.Remove(ball.transform);
+            MonoBehaviour cell = (MonoBehaviour)sender;
+            cells.Remove(cell.transform);
             nCellDestroyed++;
             uiManager.SetHUDCurrentScore(nCellDestroyed);
         }
@@ -557,8 +557,6 @@ namespace TalroDor.CCBAN
 
         private void SetUpLevelBounds()
         {
-            Camera camera = Camera.main;
-
             // Spawned objects are placed in world space before SetParent keeps that position, so
             // this move does not shift spawn points.
             gridContainer.position = Vector3.zero;

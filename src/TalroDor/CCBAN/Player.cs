@@ -90,13 +90,13 @@ namespace TalroDor.CCBAN
             playBall.Direction = gfx.right;
             playBall.Speed = Speed;
             playBall.name = string.Format("ball_{0}", index);
-            playBall.OnFinishedUse = OnBallFinised;
+            playBall.OnFinishedUse = OnBallFinished;
 
             return playBall;
         }
 
         //回收缓存的Ball
-        private void OnBallFinised(Ball ball)
+        private void OnBallFinished(Ball ball)
         {
            ball.gameObject.SetActive(false);
           _queueUnusedBall.Enqueue(ball);
@@ -199,8 +199,7 @@ namespace TalroDor.CCBAN
             {
                 float dx = velocity * fTime * Mathf.Cos(angle * Mathf.Deg2Rad);//位移 = 速度 * 时间 * 角度余弦
                 float dy = velocity * fTime * Mathf.Sin(angle * Mathf.Deg2Rad);//位移 = 速度 * 时间 * 角度正弦
-                Vector3 pos = new Vector3(posStart.x + dx, posStart.y + dy, 0);
-                dot.position = pos;
+                dot.position = new Vector3(posStart.x + dx, posStart.y + dy, 0);
                 dot.gameObject.SetActive(true);
                 dot.eulerAngles = new Vector3(0, 0, angle);
                 fTime += 0.1f;
