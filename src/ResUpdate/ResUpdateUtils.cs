@@ -14,9 +14,9 @@ namespace ResUpdate
         /// Directory.CreateDirectory also creates missing parent folders and does nothing if the
         /// folder already exists.
         /// </summary>
-        public static void CreateDirectory(string directioryName)
+        public static void CreateDirectory(string directoryName)
         {
-            Directory.CreateDirectory(directioryName);
+            Directory.CreateDirectory(directoryName);
         }
     }
 }

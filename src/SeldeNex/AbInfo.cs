@@ -8,10 +8,6 @@ namespace SeldeNex
         public string FullName;
         public string AbName;
 
-        /// <summary>
-        /// The constructor's argument order differs from how ResMgr.LoadAbVer passes values, so
-        /// AssetName and AbName are set from its positions as given.
-        /// </summary>
         public AbInfo(string assetName, string fullName, string abName)
         {
             AssetName = assetName;

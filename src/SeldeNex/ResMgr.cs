@@ -165,11 +165,11 @@ namespace SeldeNex
                 // full name; lines with fewer than three fields throw.
                 var strs = line.Split('|');
 
-                var abName = strs[0];
-                var resFullName = abName + strs[1];
-                var assetName = strs[2];
+                var assetName = strs[0];
+                var resFullName = assetName + strs[1];
+                var abName = strs[2];
 
-                _dicAbInfoIni.Add(abName, new AbInfo(abName, resFullName, assetName));
+                _dicAbInfoIni.Add(assetName, new AbInfo(assetName, resFullName, abName));
                 line = textAb.ReadLine();
             }
 
@@ -279,9 +279,9 @@ namespace SeldeNex
 
             // isAsync and isKeepInMemory of a merged call are ignored; the first request's
             // settings win.
-            var resFulName = _dicResInfoIni[assetName];
+            var resFullName = _dicResInfoIni[assetName];
 
-            var resReq = new ResRequestInfo(assetName, resFulName, loadListener, assetType, isKeepInMemory, isAsync);
+            var resReq = new ResRequestInfo(assetName, resFullName, loadListener, assetType, isKeepInMemory, isAsync);
             _listWaiting.Add(resReq);
         }
 

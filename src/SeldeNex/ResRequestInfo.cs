@@ -17,7 +17,7 @@ namespace SeldeNex
             bool isKeepInMemory, bool isAsync)
         {
             AssetName = assetName;
-            _assetFulName = assetFullName;
+            _assetFullName = assetFullName;
             AddLoadListener(loadListener);
 
             AssetType = assetType;
@@ -53,12 +53,12 @@ namespace SeldeNex
         {
             if (_isAsync)
             {
-                _request = Resources.LoadAsync(_assetFulName, AssetType);
+                _request = Resources.LoadAsync(_assetFullName, AssetType);
                 return;
             }
             // Sync loads finish inside DoLoad, and ResMgr picks the result up on its next Update.
             _isDone = true;
-            _assetLoaded = Resources.Load(_assetFulName, AssetType);
+            _assetLoaded = Resources.Load(_assetFullName, AssetType);
         }
 
         public override void AddLoadListener(Action<Object> listener, string assetName = null)

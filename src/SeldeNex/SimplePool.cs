@@ -132,7 +132,7 @@ namespace SeldeNex
         /// </summary>
         public void OnDestroy()
         {
-            foreach (var VARIABLE in _dicPrefab.Values)
+            foreach (var pool in _dicPrefab.Values)
             {
                 if (Mgr != null)
                 {
@@ -141,7 +141,7 @@ namespace SeldeNex
                     Mgr.StopAllCoroutines();
                 }
                 // Each pool destroys its own idle objects; the shared parent stays.
-                VARIABLE.OnDestroy();
+                pool.OnDestroy();
             }
             _dicPrefab.Clear();
         }

@@ -11,7 +11,7 @@ namespace SeldeNex
     public abstract class WWWOrResRequestBase
     {
         public string AssetName;
-        protected string _assetFulName;
+        protected string _assetFullName;
         public Type AssetType;
         public bool IsKeepInMemory;
 

@@ -25,21 +25,21 @@ namespace SeldeNex
 
         public WWWRequestInfo(string abName, bool isKeepInMemory , bool async = true )
         {
-            var PersistantPath = Application.persistentDataPath + "/YF/AbPrefab/" + Utility.GetPlatformName() + "/" + abName;
+            var persistentPath = Application.persistentDataPath + "/YF/AbPrefab/" + Utility.GetPlatformName() + "/" + abName;
 
             // A downloaded copy in persistent data takes priority over the bundle shipped with the
             // app.
-            if (File.Exists(PersistantPath))
+            if (File.Exists(persistentPath))
             {
                 AbPath = AppMgr.Instance.ExternalResPathUrl;
                 AssetName = abName;
-                _assetFulName = AbPath + "/YF/AbPrefab/" + Utility.GetPlatformName() + "/" + abName;
+                _assetFullName = AbPath + "/YF/AbPrefab/" + Utility.GetPlatformName() + "/" + abName;
             }
             else
             {
                 AbPath = AppMgr.Instance.InnerResPathUrl;
                 AssetName = abName;
-                _assetFulName = AbPath + "/AbPrefab/" + Utility.GetPlatformName() + "/" + abName;        
+                _assetFullName = AbPath + "/AbPrefab/" + Utility.GetPlatformName() + "/" + abName;        
             }
 
             IsKeepInMemory = isKeepInMemory;
@@ -62,7 +62,7 @@ namespace SeldeNex
         {
             // The bundle is always downloaded through WWW; the sync flag only changes how assets
             // are read from it.
-            www = new WWW(_assetFulName);
+            www = new WWW(_assetFullName);
         }
 
         public override void OnLoadResfinish()
@@ -103,7 +103,7 @@ namespace SeldeNex
                 {
                     // Each asset loads in its own coroutine; the last one to finish unloads the
                     // bundle.
-                    ResMgr.Instance.StartCoroutine(LoadAbSync(ab, listener.Key, listener.Value, IsKeepInMemory));
+                    ResMgr.Instance.StartCoroutine(LoadAbAsync(ab, listener.Key, listener.Value, IsKeepInMemory));
                 }
             }
             else
@@ -131,7 +131,7 @@ namespace SeldeNex
         }
 
 
-        private System.Collections.IEnumerator LoadAbSync(AssetBundle ab, string assetName, List<Action<UnityEngine.Object>> loadListener, bool isKeepInMemory)
+        private System.Collections.IEnumerator LoadAbAsync(AssetBundle ab, string assetName, List<Action<UnityEngine.Object>> loadListener, bool isKeepInMemory)
         {
             var abInfo = ResMgr.Instance.GetAbInfo(assetName);
             var abRequest = ab.LoadAssetAsync(abInfo.FullName);
