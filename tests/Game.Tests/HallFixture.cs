@@ -8,7 +8,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Base of jobs 1–13: the game started as the example starts it ("_Init", then the hall through
+    /// Base of the hall tests: the game started as the example starts it ("_Init", then the hall through
     /// the version server), with the hall's static state put back through the code's own fields.
     /// </summary>
     public abstract class HallTest : GameTest

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class Job02StartUpModeTests : HallTest
+    public class StartUpModeTests : HallTest
     {
         const string List = "UIHall/Scroll View/Viewport/Content/";
 

@@ -11,9 +11,9 @@ using static Game.Tests.AdsSceneParts;
 namespace Game.Tests
 {
     /// <summary>
-    /// Base of jobs 14–20: the GameManager that StartGame makes in "_Init" (GameMgr, AdsManager,
-    /// ScreenFader, LoadAdsFinished, AdmobIntAds, SDKManager), no Poly ads calls, and the English
-    /// texts. Also resets the revive flags and login state the games keep in statics.
+    /// Base of the revive, PuzzleBall, ads and SDK tests: the GameManager that StartGame makes in
+    /// "_Init" (GameMgr, AdsManager, ScreenFader, LoadAdsFinished, AdmobIntAds, SDKManager), no
+    /// Poly ads calls, and the English texts. Also resets the revive flags and login state the games keep in statics.
     /// </summary>
     public abstract class AdsSceneTest : GameTest
     {
@@ -61,7 +61,7 @@ namespace Game.Tests
         }
     }
 
-    /// <summary> Scene parts the jobs 14–20 tests build. </summary>
+    /// <summary> Scene parts the tests on AdsSceneTest build. </summary>
     public static class AdsSceneParts
     {
         /// <summary> A new child of parent carrying T (added after parenting, so an inactive root defers its Awake). </summary>
@@ -107,7 +107,7 @@ namespace Game.Tests
         }
     }
 
-    public class Job19AdsTests : AdsSceneTest
+    public class AdsTests : AdsSceneTest
     {
         [Theory]
         [InlineData("TestShowInter", "获取插屏", "ShowInterstitial", "LoadInterstitial")]

@@ -7,15 +7,15 @@ using Object = UnityEngine.Object;
 
 namespace Game.Tests
 {
-    /// <summary>Job 21: ResMgr loads by name from Resources (res table) or an asset bundle (ver table).</summary>
-    public class Job21ResMgrTests : GameTest
+    /// <summary>ResMgr loads by name from Resources (res table) or an asset bundle (ver table).</summary>
+    public class ResMgrTests : GameTest
     {
         // ver.txt: "Notice|.txt|notice" → bundle folder "notice" holding "Notice.txt".
         private static readonly string BundleFolder = Path.Combine(Application.streamingAssetsPath, "AbPrefab", "Android", "notice");
 
         private readonly ResMgr _res;
 
-        public Job21ResMgrTests()
+        public ResMgrTests()
         {
             // As GameMgr.StartGame adds them.
             var go = new GameObject("GameManager");

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class Job08ShopTests : HallTest
+    public class ShopTests : HallTest
     {
         const string Shop = "UIHall/ShopUI/";
         const string AddCoin = Shop + "Content/ButtonAddCoin";

@@ -136,7 +136,7 @@ namespace Game.Tests
                     var ui = Add<TalroDor.CCBAN.UIManager>(root.transform, "Canvas");
                     bool replayed = false;
                     ui.ReplayButtonClicked += () => replayed = true;
-                    // The ball game's manager (its round is job 24's) sets instance in its Start;
+                    // The ball game's manager (its round is in BallGameTests) sets instance in its Start;
                     // here it stays asleep and only lends its tip window.
                     var sleeping = new GameObject("GameManager");
                     sleeping.SetActive(false);
@@ -179,7 +179,7 @@ namespace Game.Tests
         }
     }
 
-    public class Job14ReviveTests : AdsSceneTest
+    public class ReviveTests : AdsSceneTest
     {
         [Theory]
         [MemberData(nameof(ReviveRig.Games), MemberType = typeof(ReviveRig))]

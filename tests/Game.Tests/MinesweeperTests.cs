@@ -5,8 +5,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job 26: the minesweeper HUD (GUIManager), floating points text and GameSerializer saves.</summary>
-    public class Job26MinesweeperTests : GameTest
+    /// <summary>The minesweeper HUD (GUIManager), floating points text and GameSerializer saves.</summary>
+    public class MinesweeperTests : GameTest
     {
         private GUIManager _gui;
         private GameObject _flagText, _hud, _gameOver, _win, _flagButton;

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class Job03PrivacyTests : HallTest
+    public class PrivacyTests : HallTest
     {
         const string View = "UIHall/PrivacyProtocolView";
 

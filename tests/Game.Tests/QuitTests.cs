@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class Job13QuitTests : HallTest
+    public class QuitTests : HallTest
     {
         static GameObject QuitPanel => Find("GameManager").GetComponentsInChildren<QuitGamePanel>(true).Single().gameObject;
 

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class Job10SettingsTests : HallTest
+    public class SettingsTests : HallTest
     {
         const string Login = "UIHall/SettingUI/Content/ButtonLogin/";
 

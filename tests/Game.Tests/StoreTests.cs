@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class Job09StoreTests : HallTest
+    public class StoreTests : HallTest
     {
         const string Store = "UIHall/StoreUI/";
 

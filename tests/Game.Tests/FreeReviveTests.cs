@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class Job15FreeReviveTests : AdsSceneTest
+    public class FreeReviveTests : AdsSceneTest
     {
         [Theory]
         [MemberData(nameof(ReviveRig.Games), MemberType = typeof(ReviveRig))]

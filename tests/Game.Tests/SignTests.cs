@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class Job07SignTests : HallTest
+    public class SignTests : HallTest
     {
         const string Panel = "UIHall/SignUI/Panel/";
 

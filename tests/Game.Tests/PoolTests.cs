@@ -6,7 +6,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>A pooled object as a game would write one: it counts the pool's calls.</summary>
-    public class Job23PoolItem : MonoBehaviour, IPool
+    public class PoolItem : MonoBehaviour, IPool
     {
         public int Created;
         public int Used;
@@ -20,28 +20,28 @@ namespace Game.Tests
     }
 
     /// <summary>A second pooled type, sharing the pools' parent.</summary>
-    public class Job23OtherItem : Job23PoolItem
+    public class OtherPoolItem : PoolItem
     {
     }
 
     /// <summary>The manager whose coroutines fill the pools.</summary>
-    public class Job23PoolOwner : MonoBehaviour
+    public class PoolOwner : MonoBehaviour
     {
     }
 
-    /// <summary>Job 23: SimplePool/PrefabPool create over frames, get with a reserve, return, delete, destroy.</summary>
-    public class Job23PoolTests : GameTest
+    /// <summary>SimplePool/PrefabPool create over frames, get with a reserve, return, delete, destroy.</summary>
+    public class PoolTests : GameTest
     {
         private readonly Transform _parent;
         private readonly SimplePool _pool;
-        private readonly Job23PoolItem _prefab;
+        private readonly PoolItem _prefab;
         private bool _filled;
 
-        public Job23PoolTests()
+        public PoolTests()
         {
             _parent = new GameObject("BallPool").transform;
-            _pool = new SimplePool(new GameObject("Mgr").AddComponent<Job23PoolOwner>(), _parent);
-            _prefab = EngineHost.NewPrefab("Ball").AddComponent<Job23PoolItem>();
+            _pool = new SimplePool(new GameObject("Mgr").AddComponent<PoolOwner>(), _parent);
+            _prefab = EngineHost.NewPrefab("Ball").AddComponent<PoolItem>();
         }
 
         private void Fill(int count, int minCount)
@@ -61,17 +61,17 @@ namespace Game.Tests
             Assert.True(_filled);
             Assert.Equal(3, _parent.childCount);
 
-            var got = new List<Job23PoolItem>();
+            var got = new List<PoolItem>();
             for (int i = 0; i < 3; i++)
             {
-                got.Add(_pool.GetGo<Job23PoolItem>());
+                got.Add(_pool.GetGo<PoolItem>());
             }
 
             // The third Get found only the reserve: a new one was made to keep it.
             Assert.Equal(4, _parent.childCount);
-            Assert.Equal(3, new HashSet<Job23PoolItem>(got).Count);
+            Assert.Equal(3, new HashSet<PoolItem>(got).Count);
             Assert.All(got, g => Assert.Equal(1, g.Used));
-            var reserve = _parent.GetChild(3).GetComponent<Job23PoolItem>();
+            var reserve = _parent.GetChild(3).GetComponent<PoolItem>();
             Assert.DoesNotContain(reserve, got);
             Assert.All(got, g => Assert.Equal(1, g.Created));
         }
@@ -81,7 +81,7 @@ namespace Game.Tests
         {
             Fill(2, 1);
             EngineHost.RunSeconds(0.5f);
-            var first = _pool.GetGo<Job23PoolItem>();
+            var first = _pool.GetGo<PoolItem>();
             first.transform.SetParent(null);
             first.gameObject.SetActive(true);
 
@@ -90,9 +90,9 @@ namespace Game.Tests
             Assert.Equal(1, first.Deleted);
             Assert.False(first.gameObject.activeSelf);
             Assert.Same(_parent, first.transform.parent);
-            var next = _pool.GetGo<Job23PoolItem>();
+            var next = _pool.GetGo<PoolItem>();
             Assert.NotSame(first, next);
-            Assert.Same(first, _pool.GetGo<Job23PoolItem>());
+            Assert.Same(first, _pool.GetGo<PoolItem>());
         }
 
         [Fact]
@@ -100,8 +100,8 @@ namespace Game.Tests
         {
             Fill(3, 1);
             EngineHost.RunSeconds(0.5f);
-            var inUse = _pool.GetGo<Job23PoolItem>();
-            var idle = _parent.GetChild(1).GetComponent<Job23PoolItem>();
+            var inUse = _pool.GetGo<PoolItem>();
+            var idle = _parent.GetChild(1).GetComponent<PoolItem>();
 
             _pool.Delete(inUse);
             _pool.Delete(idle);
@@ -109,7 +109,7 @@ namespace Game.Tests
             Assert.Equal(0, inUse.Deleted);
             Assert.Equal(1, idle.Deleted);
             // Only one idle object is left, the reserve: the next Get makes a new one.
-            _pool.GetGo<Job23PoolItem>();
+            _pool.GetGo<PoolItem>();
             Assert.Equal(4, _parent.childCount);
         }
 
@@ -117,20 +117,20 @@ namespace Game.Tests
         public void SecondPoolForATypeIsRefusedAndDestroyPoolEndsOnlyIt()
         {
             Fill(1, 0);
-            _pool.CreatePool(EngineHost.NewPrefab("Other").AddComponent<Job23PoolItem>(), null, 5);
-            Assert.Contains(Logs, l => l.StartsWith("Error") && l.Contains("Job23PoolItem"));
-            _pool.CreatePool(EngineHost.NewPrefab("Brick").AddComponent<Job23OtherItem>(), null, 1, 0);
+            _pool.CreatePool(EngineHost.NewPrefab("Other").AddComponent<PoolItem>(), null, 5);
+            Assert.Contains(Logs, l => l.StartsWith("Error") && l.Contains("PoolItem"));
+            _pool.CreatePool(EngineHost.NewPrefab("Brick").AddComponent<OtherPoolItem>(), null, 1, 0);
             EngineHost.RunSeconds(0.5f);
             Assert.Equal(2, _parent.childCount);
             Assert.Equal("Ball(Clone)", _parent.GetChild(0).name);
 
-            _pool.DestroyPool<Job23PoolItem>();
+            _pool.DestroyPool<PoolItem>();
             EngineHost.RunFrame();
 
             // The other type's pool keeps the shared parent and its objects.
             Assert.Equal("Brick(Clone)", _parent.GetChild(0).name);
             Assert.Equal(1, _parent.childCount);
-            Assert.Null(_pool.GetGo<Job23PoolItem>());
+            Assert.Null(_pool.GetGo<PoolItem>());
         }
     }
 }

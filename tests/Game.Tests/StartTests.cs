@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class Job01StartTests : HallTest
+    public class StartTests : HallTest
     {
         [Fact]
         public void StartAsksTheServerAndShowsTheHallWithCoinsAndGames()

@@ -9,8 +9,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job 24: the brick and ball game (TalroDor.CCBAN) in its scene.</summary>
-    public class Job24BallGameTests : GameTest
+    /// <summary>The brick and ball game (TalroDor.CCBAN) in its scene.</summary>
+    public class BallGameTests : GameTest
     {
         private static readonly Color Red = new Color(1f, 0f, 0f, 1f);
         private static readonly Color Green = new Color(0f, 1f, 0f, 1f);
@@ -20,7 +20,7 @@ namespace Game.Tests
         private Text _hudCoins, _hudBest, _hudScore, _overBest, _overScore;
         private GameObject _hud, _over, _replay, _mainMenu;
 
-        public Job24BallGameTests()
+        public BallGameTests()
         {
             ChannelActivity.Reset();
         }

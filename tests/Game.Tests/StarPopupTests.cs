@@ -8,10 +8,10 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job 25: the Star game's FairyGUI popups through UIMgr (UISetting, UITip, UIBase animations).</summary>
-    public class Job25StarPopupTests : GameTest
+    /// <summary>The Star game's FairyGUI popups through UIMgr (UISetting, UITip, UIBase animations).</summary>
+    public class StarPopupTests : GameTest
     {
-        public Job25StarPopupTests()
+        public StarPopupTests()
         {
             // The GameManager prefab of the first scene: GameMgr adds UIMgr, SceneMgr, ... on wake.
             var root = new GameObject("GameManager");

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class Job11LanguageTests : HallTest
+    public class LanguageTests : HallTest
     {
         const string Dropdown = "UIHall/SettingUI/Content/Dropdown";
         const string Login = "UIHall/SettingUI/Content/ButtonLogin/";

@@ -6,8 +6,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job 27: the knife game's apple counter (GeneralFunction) following Knife_SetAppleCnt through EventMgr.</summary>
-    public class Job27AppleCounterTests : GameTest
+    /// <summary>The knife game's apple counter (GeneralFunction) following Knife_SetAppleCnt through EventMgr.</summary>
+    public class AppleCounterTests : GameTest
     {
         private readonly Text _label;
         private readonly GeneralFunction _counter;
@@ -28,7 +28,7 @@ namespace Game.Tests
             public int EventPriority => Priority;
         }
 
-        public Job27AppleCounterTests()
+        public AppleCounterTests()
         {
             // GameMgr makes the event manager from its GoEventMgr prefab.
             Object.Instantiate(EngineHost.NewPrefab("EventMgr")).AddComponent<EventMgr>();
@@ -98,8 +98,8 @@ namespace Game.Tests
         }
     }
 
-    /// <summary>Job 27 as the game joins it: the counter in the knife scene, left for the hall.</summary>
-    public class Job27KnifeVisitTests : HallTest
+    /// <summary>The apple counter as the game joins it: the counter in the knife scene, left for the hall.</summary>
+    public class KnifeVisitTests : HallTest
     {
         [Fact]
         public void ACounterLeftBehindNoLongerHearsTheEvent()
@@ -107,7 +107,7 @@ namespace Game.Tests
             StartGame();
             Click("UIHall/Scroll View/Viewport/Content/ButtonKnife");
             EngineHost.RunSeconds(1f);
-            Job27AppleCounterTests.BuildCounter(out Text label);
+            AppleCounterTests.BuildCounter(out Text label);
             GoHome();
 
             EventMgr.Instance.SendEvent(EventDefine.Knife_SetAppleCnt, (ObscuredInt)3);

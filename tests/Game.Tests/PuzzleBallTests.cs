@@ -81,7 +81,7 @@ namespace Game.Tests
         }
     }
 
-    public class Job16UnlockLevelTests : PuzzleBallSceneTest
+    public class UnlockLevelTests : PuzzleBallSceneTest
     {
         [Fact]
         public void CoinUnlockStoresTheLevelAndOpensIt()
@@ -150,7 +150,7 @@ namespace Game.Tests
         }
     }
 
-    public class Job17HintTests : AdsSceneTest
+    public class HintTests : AdsSceneTest
     {
         PuzzleBall_ButtonGetHint BuildBoard(bool spinning)
         {
@@ -205,7 +205,7 @@ namespace Game.Tests
         }
     }
 
-    public class Job18SelectLevelTests : PuzzleBallSceneTest
+    public class SelectLevelTests : PuzzleBallSceneTest
     {
         [Fact]
         public void StartsAtTheStoredLevelGivesTheGiftAndGoesBack()

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class Job12TipTests : HallTest
+    public class TipTests : HallTest
     {
         const string Panel = "UIHall/TipUI/Panel/";
 

@@ -7,12 +7,12 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class Job05UnlockTests : HallTest
+    public class UnlockTests : HallTest
     {
         readonly List<EGameId> _unlocked = new List<EGameId>();
         readonly List<EGameId> _locked = new List<EGameId>();
 
-        public Job05UnlockTests()
+        public UnlockTests()
         {
             EventDispatcher.AddListener<EGameId>(EMessageType.UnLockedGame, _unlocked.Add);
             EventDispatcher.AddListener<EGameId>(EMessageType.LockedGame, _locked.Add);

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class Job04OpenGameTests : HallTest
+    public class OpenGameTests : HallTest
     {
         [Fact]
         public void HallGameButtonLoadsThatGame()

@@ -8,10 +8,10 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job 22: md5 update lists (Md5Map) and their folder helper.</summary>
-    public class Job22Md5MapTests : GameTest
+    /// <summary>Md5 update lists (Md5Map) and their folder helper.</summary>
+    public class Md5MapTests : GameTest
     {
-        private readonly string _dir = Path.Combine(Path.GetTempPath(), "job22-" + Guid.NewGuid().ToString("N"));
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "md5map-" + Guid.NewGuid().ToString("N"));
 
         public override void Dispose()
         {

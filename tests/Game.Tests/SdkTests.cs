@@ -9,7 +9,7 @@ using static Game.Tests.AdsSceneParts;
 
 namespace Game.Tests
 {
-    public class Job20SdkTests : AdsSceneTest
+    public class SdkTests : AdsSceneTest
     {
         /// <summary> The "_Init" scene's camera with the login screen. </summary>
         static GameObject BuildLogin()
@@ -177,7 +177,7 @@ namespace Game.Tests
         [Fact]
         public void PauseSavesPrefsAndResumeAsksAPopupHalfASecondLater()
         {
-            string file = Path.Combine(Path.GetTempPath(), "job20-prefs-" + System.Guid.NewGuid().ToString("N"));
+            string file = Path.Combine(Path.GetTempPath(), "sdk-prefs-" + System.Guid.NewGuid().ToString("N"));
             try
             {
                 Boot(coins: 77);

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class Job06CoinTests : HallTest
+    public class CoinTests : HallTest
     {
         static string Today => DateTime.Now.Year + "-" + DateTime.Now.Month + "-" + DateTime.Now.Day;
 

@@ -4,8 +4,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job 28: the hall's coin animations, CoinsEffect (flying coins) and CoinEffect (three animated effects).</summary>
-    public class Job28CoinAnimationTests : GameTest
+    /// <summary>The hall's coin animations, CoinsEffect (flying coins) and CoinEffect (three animated effects).</summary>
+    public class CoinAnimationTests : GameTest
     {
         private static readonly Vector3 Parked = new Vector3(9999, 9999, 9999);
 

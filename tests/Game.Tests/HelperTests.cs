@@ -7,15 +7,15 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>A singleton component as a manager would write one.</summary>
-    public class Job29Single : SeldeNex.SingletonMono<Job29Single>
+    public class SingletonProbe : SeldeNex.SingletonMono<SingletonProbe>
     {
         protected override void OnClear()
         {
         }
     }
 
-    /// <summary>Job 29: helpers (MSExtentionMethos, LoadAdsFinished, LoadShowAdmob, HomeBtn, VideoHintUI, LoadingAdUI).</summary>
-    public class Job29HelperTests : GameTest
+    /// <summary>Helpers (MSExtentionMethos, LoadAdsFinished, LoadShowAdmob, HomeBtn, VideoHintUI, LoadingAdUI).</summary>
+    public class HelperTests : GameTest
     {
         private static GameObject Child(GameObject parent, string name)
         {
@@ -163,14 +163,14 @@ namespace Game.Tests
         [Fact]
         public void DestroyedDuplicateSingletonKeepsTheInstance()
         {
-            var first = new GameObject("Mgr").AddComponent<Job29Single>();
-            var copy = new GameObject("Mgr").AddComponent<Job29Single>();
-            Assert.Contains(Logs, l => l.StartsWith("Error") && l.Contains("Job29Single"));
+            var first = new GameObject("Mgr").AddComponent<SingletonProbe>();
+            var copy = new GameObject("Mgr").AddComponent<SingletonProbe>();
+            Assert.Contains(Logs, l => l.StartsWith("Error") && l.Contains("SingletonProbe"));
 
             UnityEngine.Object.Destroy(copy.gameObject);
             EngineHost.RunFrame();
 
-            Assert.Same(first, Job29Single.Instance);
+            Assert.Same(first, SingletonProbe.Instance);
         }
 
         [Fact]
