@@ -13,7 +13,8 @@ namespace Game.Tests
     /// <summary>
     /// Base of the revive, PuzzleBall, ads and SDK tests: the GameManager that StartGame makes in
     /// "_Init" (GameMgr, AdsManager, ScreenFader, LoadAdsFinished, AdmobIntAds, SDKManager), no
-    /// Poly ads calls, and the English texts. Also resets the revive flags and login state the games keep in statics.
+    /// Poly ads calls, and the English texts. Also resets the revive flags and login state the
+    /// games keep in statics.
     /// </summary>
     public abstract class AdsSceneTest : GameTest
     {
